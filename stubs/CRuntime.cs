@@ -1,0 +1,47 @@
+// Stand-in for the C runtime's heap: operator new and the sized operator delete on the process
+// heap, memmove, and the boost shared count a shared pointer releases.
+using System;
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct HWND__ { }
+
+namespace boost.detail
+{
+    /// <summary>The counter pointer of a shared pointer (null while empty).</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct shared_count { }
+}
+
+internal unsafe partial class Module1
+{
+    internal static void* @new(uint size) => Marshal.AllocHGlobal((int)size).ToPointer();
+
+    internal static void delete(void* block, uint size) => Marshal.FreeHGlobal(new IntPtr(block));
+
+    internal static void* bca(uint size) => @new(size);
+
+    internal static void bbq(void* block, uint size) => delete(block, size);
+
+    internal static void blz(void* block, uint size) => delete(block, size);
+
+    internal static void memmove(void* destination, void* source, uint size) =>
+        Buffer.MemoryCopy(source, destination, size, size);
+
+    /// <summary>
+    /// Drops one use of a shared count (a spare word, the use count at +4, the weak count at
+    /// +8); the last use drops the weak reference the uses hold, and the last weak reference
+    /// frees the counter.
+    /// </summary>
+    internal static void ReleaseCounter(void* counter)
+    {
+        int* count = (int*)counter;
+        if (System.Threading.Interlocked.Decrement(ref count[1]) == 0 &&
+            System.Threading.Interlocked.Decrement(ref count[2]) == 0)
+        {
+            delete(counter, 12u);
+        }
+    }
+
+    internal static void bsl(int counter) => ReleaseCounter((void*)counter);
+
+    internal static void bsi(int counter) => ReleaseCounter((void*)counter);
+}
