@@ -16,4 +16,19 @@ namespace IPostProcessingQueue
             STATE_FAILED_MIN,
         }
     }
+
+    public enum eItemSource
+    {
+        ITEM_MUSIC_CBS,
+        ITEM_MUSIC_CDTEXT,
+        ITEM_MUSIC_CAPTURE,
+        ITEM_MUSIC_CAPTURE_MT,
+        ITEM_VIDEO_CAPTURE,
+        ITEM_VIDEO_FILES,
+        ITEM_RADIO_RECORDING,
+        ITEM_STREAM_RECORDING,
+        ITEM_VIDEO_STREAM_CAPTURE,
+    }
+
+    public struct PPInputFile { }
 }

@@ -112,7 +112,7 @@ internal partial class Module1
     {
         uint num = unchecked((uint)(*(int*)pos - 1));
         int result = unchecked((int)num);
-        HWND__* hWnd = *(int*)((nint)p + 32L);
+        HWND__* hWnd = (HWND__*)(*(int*)((nint)p + 32L));
         *(int*)pos = SendMessageW(hWnd, 4108u, num, unchecked((ushort)(2 & 0xFFFF))) + 1;
         return result;
     }
@@ -184,11 +184,6 @@ internal partial class Module1
     internal unsafe static void* crm(boost.detail.nv* p, type_info* A_0)
     {
         return null;
-    }
-
-    internal static int _AfxInitManaged()
-    {
-        return 0;
     }
 
     /// <summary>
