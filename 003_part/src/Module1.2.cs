@@ -13,7 +13,7 @@ internal unsafe partial class Module1
     {
         // Returns true when the item is unknown, so callers treat a missing id the same as an item
         // that may be processed.
-        CaptureCore.CaptureCoreTormeraItem item = bha((gj*)((byte*)p + 396)).GetItem(id);
+        CaptureCore.CaptureCoreTormeraItem item = GetCaptureCore((gj*)((byte*)p + 396)).GetItem(id);
         if ((object)item == null)
             return true;
 
@@ -28,20 +28,20 @@ internal unsafe partial class Module1
     internal static void bal(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         CaptureCore.StreamingProcessInfo spInfo = bjs(processInfo);
-        bha((gj*)((byte*)p + 396)).OnStreamingProcessCreated(spInfo);
+        GetCaptureCore((gj*)((byte*)p + 396)).OnStreamingProcessCreated(spInfo);
     }
 
     internal static void bam(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         CaptureCore.StreamingProcessInfo spInfo = bjs(processInfo);
-        bha((gj*)((byte*)p + 396)).OnStreamingProcessDestroyed(spInfo);
+        GetCaptureCore((gj*)((byte*)p + 396)).OnStreamingProcessDestroyed(spInfo);
     }
 
     internal static void ban(CCaptureCore* p, Capture.FeatureState state)
     {
-        if (null != (object)bha((gj*)((byte*)p + 396)).featureStates)
+        if (null != (object)GetCaptureCore((gj*)((byte*)p + 396)).featureStates)
         {
-            bha((gj*)((byte*)p + 396)).featureStates.RecordSoundcardFeatureState = state;
+            GetCaptureCore((gj*)((byte*)p + 396)).featureStates.RecordSoundcardFeatureState = state;
         }
 
         // When the soundcard feature is disabled and the flag at offset 24 is set, the captured
@@ -57,25 +57,25 @@ internal unsafe partial class Module1
         // Here the pointer is offset by -4 before the field offsets apply, so this callback
         // receives an address four bytes past the CCaptureCore start; the same adjustment is
         // required for every field read in these three methods.
-        if (null != (object)bha((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
         {
-            bha((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_ENABLED;
+            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_ENABLED;
         }
     }
 
     internal static void bap(CCaptureCore* p)
     {
-        if (null != (object)bha((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
         {
-            bha((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED;
+            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED;
         }
     }
 
     internal static void baq(CCaptureCore* p, bool timeLimitReached)
     {
-        if (null != (object)bha((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
         {
-            bha((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_DISABLED;
+            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_DISABLED;
         }
 
         if (timeLimitReached)
@@ -106,13 +106,13 @@ internal unsafe partial class Module1
         // new items.
         if (bbh(p, false))
         {
-            CaptureCore.ItemsStatesInfo audioItemsInfo = bha((gj*)((byte*)p + 396)).GetAudioItemsStatesInfo();
+            CaptureCore.ItemsStatesInfo audioItemsInfo = GetCaptureCore((gj*)((byte*)p + 396)).GetAudioItemsStatesInfo();
             audioItems = audioItemsInfo.newItems;
         }
 
         if (bbh(p, true))
         {
-            CaptureCore.ItemsStatesInfo videoItemsInfo = bha((gj*)((byte*)p + 396)).GetVideoItemsStatesInfo();
+            CaptureCore.ItemsStatesInfo videoItemsInfo = GetCaptureCore((gj*)((byte*)p + 396)).GetVideoItemsStatesInfo();
             videoItems = videoItemsInfo.newItems;
         }
 
@@ -142,7 +142,7 @@ internal unsafe partial class Module1
 
     internal static void bbg(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
     {
-        bha((gj*)((byte*)p + 396)).OnNewItem(item);
+        GetCaptureCore((gj*)((byte*)p + 396)).OnNewItem(item);
     }
 
     internal static bool bbh(CCaptureCore* p, bool isVideo)
@@ -165,7 +165,7 @@ internal unsafe partial class Module1
         SessionTags tags = null;
         // Tags are applied only when the feature holder exists; otherwise the call does nothing
         // and no tags object is created.
-        if ((object)bgv((gh*)((byte*)p + 12)) != null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
         {
             tags = new SessionTags();
             tags.Artist = new string(cgx((ATL.ac*)artist));
@@ -174,7 +174,7 @@ internal unsafe partial class Module1
             tags.Genre = new string(cgx((ATL.ac*)genre));
             tags.TrackNumber = trackNumber;
             tags.AutoIncrementTrackNumber = autoIncrementTrackNumber;
-            ((IStreamRecorderFeature)bgu((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
+            ((IStreamRecorderFeature)GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
         }
 
 
@@ -187,8 +187,8 @@ internal unsafe partial class Module1
 
     internal static void bbl(CCaptureCore* p, bool value)
     {
-        if ((object)bgv((gh*)((byte*)p + 12)) != null)
-            ((IStreamRecorderFeature)bgu((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
+            ((IStreamRecorderFeature)GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
     }
 
     internal static bool bbm(CCaptureCore* p, EOperationResult downloadResult, CaptureCore.CaptureCoreTormeraItem item)
@@ -254,7 +254,7 @@ internal unsafe partial class Module1
                 {
                     // Non-video items in the combined category query the download size limit
                     // instead of showing the feature prompt.
-                    bfy((gc*)((byte*)p + 224)).GetDownloadSizeLimit(true, true);
+                    GetLicenseChecker((gc*)((byte*)p + 224)).GetDownloadSizeLimit(true, true);
                 }
 
                 break;
@@ -299,17 +299,17 @@ internal unsafe partial class Module1
 
         // Both features are null when the feature holder is absent, so callers must check the
         // result.
-        if ((object)bgv((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
         {
             result = null;
         }
         else if (isVideo)
         {
-            result = bgu((gh*)((byte*)p + 12)).InternetVideoFeature;
+            result = GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature;
         }
         else
         {
-            result = bgu((gh*)((byte*)p + 12)).InternetAudioFeature;
+            result = GetMetaWebEx((gh*)((byte*)p + 12)).InternetAudioFeature;
         }
 
         return result;
@@ -319,17 +319,17 @@ internal unsafe partial class Module1
     {
         MetaWebEx.IFeature result;
 
-        if ((object)bgv((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
         {
             result = null;
         }
         else if (isContinuous)
         {
-            result = bgu((gh*)((byte*)p + 12)).StreamRecorderContinuousFeature;
+            result = GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderContinuousFeature;
         }
         else
         {
-            result = bgu((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature;
+            result = GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature;
         }
 
         return result;
@@ -339,38 +339,38 @@ internal unsafe partial class Module1
     {
         // Each link of the hook chain is checked because any of them may be missing; subtitle
         // capture is silently skipped then.
-        if (bgu((gh*)((byte*)p + 12)).InternetVideoFeature != null && bgu((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && bgu((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
         {
-            bgu((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
+            GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
         }
     }
 
     internal static void bcc(CCaptureCore* p, bool bEnable)
     {
-        if ((object)bgv((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
             return;
 
         // Unlike the other accessors, this assumes InternetVideoFeature exists once the holder
         // does.
-        bgu((gh*)((byte*)p + 12)).InternetVideoFeature.SetAdvancedSplitting(bEnable);
+        GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.SetAdvancedSplitting(bEnable);
     }
 
     internal static RecordingSpeed bcd(CCaptureCore* p)
     {
         // Returns null when there is no feature holder, not a default speed.
         RecordingSpeed speed = null;
-        if ((object)bgv((gh*)((byte*)p + 12)) != null)
-            speed = bgu((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed;
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
+            speed = GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed;
 
         return speed;
     }
 
     internal static void bce(CCaptureCore* p, RecordingSpeed value)
     {
-        if ((object)bgv((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
             return;
 
-        bgu((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed = value;
+        GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed = value;
     }
 
     internal static MetaWebEx.SiteHintBrowser bcf(CCaptureCore* p, MetaWebEx.SiteHint siteHint, string mainProcessName)
@@ -397,7 +397,7 @@ internal unsafe partial class Module1
         *(sbyte*)((byte*)p + 420) = 0;
         *(sbyte*)((byte*)p + 421) = 0;
 
-        CaptureCore.UserDataEventsManaged userEventsManaged = bgd((gd*)((byte*)p + 212));
+        CaptureCore.UserDataEventsManaged userEventsManaged = GetUserDataEvents((gd*)((byte*)p + 212));
         // The session info is sent after clearing, so listeners receive the now-empty value.
         string param1 = new string(cgx((ATL.ac*)((byte*)p + 416)));
         userEventsManaged.SetSessionInfo(param1, false);
@@ -411,7 +411,7 @@ internal unsafe partial class Module1
 
     internal static void bco(std.fc* p)
     {
-        bhe(p);
+        TidyHandleVector((std.gi*)p);
     }
 
     internal static void bcp(std.ff* p)

@@ -824,7 +824,7 @@ internal partial class Module1
             HWND__** lastElement = (HWND__**)(*(int*)last);
             HWND__** firstElement = (HWND__**)(*(int*)first);
             // Elements are destroyed before the storage is released, because the range walk reads
-            // memory that aty gives back.
+            // memory that Deallocate gives back.
             DestroyHandleRange(firstElement, lastElement, (std.gp*)p);
             // The end and first fields hold byte addresses of 4-byte slots, so shifting the
             // difference right by 2 gives capacity in slots; with first at 0x1000 and end at
@@ -832,7 +832,7 @@ internal partial class Module1
             uint count = (uint)(*(int*)end - *(int*)first >> 2);
             // The block is released with its full capacity in bytes, count * 4, measured to end
             // rather than to last, so unused reserved slots are included in the size passed back.
-            aty(*(int*)first, count * 4u);
+            Deallocate((void*)*(int*)first, count * 4u);
             *(int*)first = 0;
             *(int*)last = 0;
             *(int*)end = 0;

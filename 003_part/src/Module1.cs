@@ -200,11 +200,6 @@ internal partial class Module1
     {
         *_Obj = *_Val;
     }
-    internal static int _AfxInitManaged()
-    {
-        int result = 0;
-        return result;
-    }
     internal unsafe static void ConstructSystemPlaybackDeviceEnabler(CTormeraSystemPlaybackDeviceEnabler* p, MetaWebEx.IAudioCore audioCore)
     {
         AssignAudioCore((AudioCoreHandle*)((nint)p + 4), audioCore);
@@ -215,10 +210,10 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void InitCaptureCore(CCaptureCore* p, ManagedInterfaces.IFeaturesValidator featuresValidator, PostProcessing.IPostProcessing postProcessingQueue, ITormeraManager* pTormeraManager)
     {
-        AssignFeaturesValidator((FeaturesValidatorHandle*)((nint)p + 404), featuresValidator);
-        AssignPostProcessing((PostProcessingHandle*)((nint)p + 400), postProcessingQueue);
+        bdw((fo*)((nint)p + 404), featuresValidator);
+        beb((fp*)((nint)p + 400), postProcessingQueue);
         p->m_pTormeraManager = pTormeraManager;
-        GetLicenseChecker((LicenseCheckerHandle*)((nint)p + 224)).Init(GetFeaturesValidator((FeaturesValidatorHandle*)((nint)p + 404)));
+        GetLicenseChecker((gc*)((nint)p + 224)).Init(bdv((fo*)((nint)p + 404)));
     }
     /// <summary>
     /// The reference counter sits 4 bytes after the stored pointer. Only the count is released
@@ -251,9 +246,9 @@ internal partial class Module1
     internal unsafe static void StopFeature(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            feature = GetFeature(p, isVideo);
+            feature = bby(p, isVideo);
             if (feature != null && feature.IsStarted())
             {
                 feature.Stop();
@@ -279,7 +274,7 @@ internal partial class Module1
     internal unsafe static void SetFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
         MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        feature = bby(p, isVideo);
         if (feature != null)
         {
             feature.IsMuted = value;
@@ -289,7 +284,7 @@ internal partial class Module1
     internal unsafe static bool IsFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        feature = bby(p, isVideo);
         if (feature != null)
         {
             return feature.IsMuted;
@@ -299,7 +294,7 @@ internal partial class Module1
     internal unsafe static void SetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, int value)
     {
         MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        feature = bby(p, isVideo);
         if (feature != null)
         {
             feature.VolumeLevel = value;
@@ -311,7 +306,7 @@ internal partial class Module1
     internal unsafe static int GetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        feature = bby(p, isVideo);
         if (feature == null)
         {
             return 50;
@@ -324,9 +319,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SourcesByCategory GetWebLinks(CCaptureCore* p)
     {
         MetaWebEx.SourcesByCategory result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.WebLinks;
+            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.WebLinks;
         }
         else
         {
@@ -337,15 +332,15 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetSiteHints(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.SiteHints result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
             if (isVideo)
             {
-                result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
+                result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
             }
             else
             {
-                result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
+                result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
             }
         }
         else
@@ -357,9 +352,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetAudioSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
+            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
         }
         else
         {
@@ -370,9 +365,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetVideoSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
+            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
         }
         else
         {
@@ -383,9 +378,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetCustomRecordingModesSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.CustomRecordingModesSiteHints;
+            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.CustomRecordingModesSiteHints;
         }
         else
         {
@@ -400,9 +395,9 @@ internal partial class Module1
     internal unsafe static System.Collections.Generic.IList<string> GetKnownBrowserNames(CCaptureCore* p)
     {
         System.Collections.Generic.IList<string> result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            var siteMetadata = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata;
+            var siteMetadata = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata;
             result = MetaWebEx.SiteMetadata.KnownBrowserNames;
         }
         else
@@ -414,9 +409,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.IDomainRecognizer GetDomainRecognizer(CCaptureCore* p)
     {
         MetaWebEx.IDomainRecognizer result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).DomainRecognizer;
+            result = GetMetaWebEx((gh*)((nint)p + 12)).DomainRecognizer;
         }
         else
         {
@@ -522,9 +517,9 @@ internal partial class Module1
     {
         if (*(byte*)((nint)p + 264) != 0)
         {
-            if (PeekComponent((ComponentHandle*)((nint)p + 536)) != null)
+            if (bcs((fi*)((nint)p + 536)) != null)
             {
-                GetComponent((ComponentHandle*)((nint)p + 536)).FinalizeCO();
+                bcr((fi*)((nint)p + 536)).FinalizeCO();
             }
             *(sbyte*)((nint)p + 264) = 0;
         }
@@ -536,9 +531,9 @@ internal partial class Module1
     internal unsafe static double GetAvgVolumeLevel(CCaptureCore* p)
     {
         double result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
         }
         else
         {
@@ -549,9 +544,9 @@ internal partial class Module1
     internal unsafe static double GetAvgVolumeLevel(CCaptureCore* p, int streamingProcessId)
     {
         double result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
         }
         else
         {
@@ -563,9 +558,9 @@ internal partial class Module1
     internal unsafe static bool IsRecording(CCaptureCore* p)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording();
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording();
         }
         else
         {
@@ -577,9 +572,9 @@ internal partial class Module1
     internal unsafe static bool IsRecording(CCaptureCore* p, int streamingProcessId)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
         }
         else
         {
@@ -594,10 +589,10 @@ internal partial class Module1
     internal unsafe static void SetMute(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
         MetaWebEx.IFeature feature = null;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
             SetMasterMute(value);
-            feature = GetFeatureForMode(p, *(byte*)((nint)p + 217) != 0);
+            feature = bbz(p, *(byte*)((nint)p + 217) != 0);
             feature.IsMuted = value;
         }
     }
@@ -614,10 +609,10 @@ internal partial class Module1
     internal unsafe static void SetVolume(CCaptureCore* p, int value)
     {
         MetaWebEx.IFeature feature = null;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
             SetMasterVolume(value);
-            feature = GetFeatureForMode(p, *(byte*)((nint)p + 217) != 0);
+            feature = bbz(p, *(byte*)((nint)p + 217) != 0);
             if (feature != null)
             {
                 feature.VolumeLevel = value;
@@ -636,9 +631,9 @@ internal partial class Module1
     internal unsafe static bool IsHooking(CCaptureCore* p)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHooking;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHooking;
         }
         else
         {
@@ -650,9 +645,9 @@ internal partial class Module1
     internal unsafe static bool IsHighSpeedHooking(CCaptureCore* p)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
         }
         else
         {
@@ -662,18 +657,18 @@ internal partial class Module1
     }
     internal unsafe static void SetHighSpeedHooking(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsOptimizedForAudiobooks(CCaptureCore* p)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
         }
         else
         {
@@ -683,18 +678,18 @@ internal partial class Module1
     }
     internal unsafe static void SetOptimizedForAudiobooks(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsStudioQualityRecording(CCaptureCore* p)
     {
         bool result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
         }
         else
         {
@@ -704,17 +699,17 @@ internal partial class Module1
     }
     internal unsafe static void SetStudioQualityRecording(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
         }
     }
     internal unsafe static MetaWebEx.RecordingSpeed GetCurrentRecordingSpeed(CCaptureCore* p)
     {
         MetaWebEx.RecordingSpeed result;
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
         }
         else
         {
@@ -724,9 +719,9 @@ internal partial class Module1
     }
     internal unsafe static void SetCurrentRecordingSpeed(CCaptureCore* p, MetaWebEx.RecordingSpeed value)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
         }
     }
     /// <summary>
@@ -751,12 +746,12 @@ internal partial class Module1
                         // The status becomes Started before the MetaWebEx call. It stays Started
                         // even when the call returns false or no MetaWebEx instance exists.
                         item.SetDownloadingStatus(IPostProcessingQueue.CJob.eStates.eStarted);
-                        result = PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
-                            && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                        result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
+                            && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                         break;
                     case IPostProcessingQueue.CJob.eStates.eStarted:
-                        result = PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
-                            && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                        result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
+                            && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                         break;
                     case IPostProcessingQueue.CJob.eStates.eWaitingProcessing:
                         result = item.ExportDownloadedFile();
@@ -767,15 +762,15 @@ internal partial class Module1
                 }
                 break;
             case CaptureCoreCategory.CaptureCoreCategory_Upload:
-                result = PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
-                    && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
+                    && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                 break;
             case CaptureCoreCategory.CaptureCoreCategory_Capture:
                 // Capture items are reset before every start, so a restart does not carry over
                 // state from an earlier run.
                 item.coreItem.Reset();
-                result = PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
-                    && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
+                    && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                 break;
             default:
                 result = false;
@@ -785,7 +780,7 @@ internal partial class Module1
     }
     internal unsafe static ManagedInterfaces.IAdaptiveStreamingJoiner GetAdaptiveStreamingJoiner(CCaptureCore* p)
     {
-        ManagedInterfaces.IAdaptiveStreamingJoiner result = GetAdaptiveStreamingJoinerValue((AdaptiveStreamingJoinerHandle*)((nint)p + 408));
+        ManagedInterfaces.IAdaptiveStreamingJoiner result = bdq((fn*)((nint)p + 408));
         return result;
     }
     internal unsafe static IHookEngine* GetHookEngine(CCaptureCore* p)
@@ -795,7 +790,7 @@ internal partial class Module1
     }
     internal unsafe static CaptureCore.IFingerprintService GetFingerprintService(CCaptureCore* p)
     {
-        CaptureCore.IFingerprintService result = GetFingerprintServiceValue((FingerprintServiceHandle*)((nint)p + 528));
+        CaptureCore.IFingerprintService result = bdb((fk*)((nint)p + 528));
         return result;
     }
     internal unsafe static void ReleaseImageSharedPtr(boost.ImageSharedPtr* p)
@@ -816,9 +811,9 @@ internal partial class Module1
     }
     internal unsafe static void DownloadAudioLink(CCaptureCore* p, MetaWebEx.AudioLinkParams @params)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).DownloadAudioLink(@params);
+            GetMetaWebEx((gh*)((nint)p + 12)).DownloadAudioLink(@params);
         }
     }
     /// <summary>
@@ -832,18 +827,18 @@ internal partial class Module1
     }
     internal unsafe static void ClearCache(CCaptureCore* p)
     {
-        if (PeekMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
         {
-            GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).ClearCache();
+            GetMetaWebEx((gh*)((nint)p + 12)).ClearCache();
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsActiveTagPollingBroken(CCaptureCore* p)
     {
         bool activeTagPollingBroken;
-        if (PeekTaggingService((TaggingServiceHandle*)((nint)p + 412)) != null)
+        if (bdm((fm*)((nint)p + 412)) != null)
         {
-            activeTagPollingBroken = GetTaggingService((TaggingServiceHandle*)((nint)p + 412)).ActiveTagPollingBroken;
+            activeTagPollingBroken = bdl((fm*)((nint)p + 412)).ActiveTagPollingBroken;
         }
         else
         {
@@ -879,14 +874,14 @@ internal partial class Module1
     }
     internal unsafe static void OnNewDetectedItem(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
     {
-        GetEventsService((EventsServiceHandle*)((nint)p + 396)).OnNewDetectedItem(item);
+        GetCaptureCore((gj*)((nint)p + 396)).OnNewDetectedItem(item);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool HasDirectDownloadUrl(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
     {
         bool result;
         // Only non-video items with a non-empty download URL count as having a direct URL.
-        if (!string.IsNullOrEmpty(item.coreItem.DownloadUrl) && !item.CoreItem.IsVideo)
+        if (!string.IsNullOrEmpty(item.coreItem.DownloadUrl) && !item.coreItem.IsVideo)
         {
             result = true;
         }
@@ -902,7 +897,7 @@ internal partial class Module1
     internal unsafe static void OnProgressTimeReport(CCaptureCore* p, int id, int elapsedSeconds)
     {
         CaptureCore.CaptureCoreTormeraItem captureCoreTormeraItem = null;
-        captureCoreTormeraItem = GetEventsService((EventsServiceHandle*)((nint)p + 396)).GetItem(id);
+        captureCoreTormeraItem = GetCaptureCore((gj*)((nint)p + 396)).GetItem(id);
         if (captureCoreTormeraItem != null)
         {
             captureCoreTormeraItem.OnProgressTimeReport(elapsedSeconds);
