@@ -1,0 +1,88 @@
+// Stand-in for boost regex: basic_regex keeps a System.Text.RegularExpressions.Regex in a handle
+// slot, regex_search runs it and fills the match results in boost's 32-bit layout (sub-match
+// entries of 12 bytes: suffix, prefix, then the groups).
+using System;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
+
+namespace boost
+{
+    /// <summary>basic_regex: the expression's handle slot at +0, its shared count at +4.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oh { }
+    /// <summary>match_results: sub-match vector (begin, end, capacity) at +0, the null sub-match at +16,
+    /// the named groups' shared pointer at +28, the singular flag at +40.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 44)] public struct oe { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct of { }
+    /// <summary>A shared pointer: its count at +4.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oi { }
+    /// <summary>Holds a match_results pointer at +0.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oq { }
+}
+
+namespace boost.re_detail_107400
+{
+    /// <summary>Recursion info: match results at +8.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct ou { }
+}
+
+namespace boost.regex_constants
+{
+    public enum _match_flags { match_default = 0 }
+}
+
+internal unsafe partial class Module1
+{
+    /// <summary>Compiles the expression; 0, or 2 (bad pattern).</summary>
+    internal static uint chh(boost.oh* e, char* p, uint f)
+    {
+        if (*(int*)e != 0) GCHandle.FromIntPtr(new IntPtr(*(int*)e)).Free();
+        *(int*)e = 0;
+        try
+        {
+            *(int*)e = GCHandle.ToIntPtr(GCHandle.Alloc(new Regex(new string(p)))).ToInt32();
+            return 0u;
+        }
+        catch (ArgumentException)
+        {
+            return 2u;
+        }
+    }
+
+    private static void SubMatch(byte* entry, char* text, int start, int end, bool matched)
+    {
+        *(int*)entry = (int)(text + start);
+        *(int*)(entry + 4) = (int)(text + end);
+        entry[8] = (byte)(matched ? 1 : 0);
+    }
+
+    /// <summary>regex_search: on a match the results hold suffix, prefix and the groups.</summary>
+    internal static bool chq(std.kc first, std.kc last, boost.oe* m, boost.oh* e, boost.regex_constants._match_flags flags, std.kc @base)
+    {
+        char* text = *(char**)&first;
+        if (*(int*)e == 0) return false;
+        var input = new string(text, 0, (int)(*(char**)&last - text));
+        Match match = ((Regex)GCHandle.FromIntPtr(new IntPtr(*(int*)e)).Target).Match(input);
+        if (!match.Success) return false;
+        int count = match.Groups.Count + 2;
+        byte* subs = (byte*)bca((uint)(count * 12));
+        SubMatch(subs, text, match.Index + match.Length, input.Length, match.Index + match.Length < input.Length);
+        SubMatch(subs + 12, text, 0, match.Index, match.Index > 0);
+        for (int i = 0; i < match.Groups.Count; i++)
+            SubMatch(subs + 24 + i * 12, text, match.Groups[i].Index, match.Groups[i].Index + match.Groups[i].Length, match.Groups[i].Success);
+        *(int*)m = (int)subs;
+        *(int*)((byte*)m + 4) = *(int*)((byte*)m + 8) = (int)(subs + count * 12);
+        return true;
+    }
+
+    internal static void chm() => throw new InvalidOperationException("Attempt to access an uninitialized match_results class.");
+
+    /// <summary>match_results destructor; flag 1 frees the object.</summary>
+    internal static void cid(boost.oe* a, uint flags)
+    {
+        chl((boost.oi*)((byte*)a + 28));
+        chp((std.oj*)a);
+        if ((flags & 1u) != 0) bbq(a, 44u);
+    }
+
+    internal static void cie(boost.re_detail_107400.ou* a) => cid((boost.oe*)((byte*)a + 8), 0u);
+}
