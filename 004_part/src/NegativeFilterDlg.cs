@@ -9,7 +9,7 @@ public struct CNegativeFilterDlg { }
 
 internal partial class Module1
 {
-    private static List<bool> FilterEntries(int entries) => (List<bool>)GCHandle.FromIntPtr(new System.IntPtr(entries)).Target;
+    private unsafe static List<bool> FilterEntries(int entries) => (List<bool>)SlotTarget(&entries);
 
     /// <summary>The number of entries now, the snapshot the lists are refreshed from.</summary>
     internal static int cew(int entries) => FilterEntries(entries).Count;
