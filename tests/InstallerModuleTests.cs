@@ -49,8 +49,9 @@ public unsafe class InstallerModuleTests
         Directory.CreateDirectory(dir);
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
-        byte* d = Thread(&DownloadInstallerProc, 100), url = Native.Alloc(4), file = Native.Alloc(4), other = Native.Alloc(4);
+        byte* d = (byte*)Marshal.AllocHGlobal(100), url = Native.Alloc(4), file = Native.Alloc(4), other = Native.Alloc(4);
         var dl = (CDownloadInstallerFromThread*)d;
+        ConstructDownloadInstallerFromThread(dl);
         Native.Text(url, $"http://127.0.0.1:{((IPEndPoint)server.LocalEndpoint).Port}/setup.msi");
         Native.Text(file, dir + "/sub/../setup.msi");
         Native.Text(other, dir + "/other.msi");

@@ -86,6 +86,19 @@ internal unsafe partial class Module1
 
     private static uint ThreadProc(void* a) => (**(delegate*<CTThreadObject*, uint>**)a)((CTThreadObject*)a);
 
+    // The download object's vtable: entry 0 is its worker.
+    private static readonly IntPtr downloadInstallerVtable = Marshal.AllocHGlobal(IntPtr.Size);
+
+    /// <summary>Constructs the download object: its vtable, no thread, empty strings and flags.</summary>
+    internal static void ConstructDownloadInstallerFromThread(CDownloadInstallerFromThread* a)
+    {
+        byte* p = (byte*)a;
+        *(delegate*<CTThreadObject*, uint>*)downloadInstallerVtable = &DownloadInstallerProc;
+        *(IntPtr*)p = downloadInstallerVtable;
+        *(int*)(p + 8) = *(int*)(p + 16) = *(int*)(p + 56) = *(int*)(p + 60) = 0;
+        p[96] = p[97] = 0;
+    }
+
     /// <summary>The download worker: fetches the URL into the output path.</summary>
     internal static uint DownloadInstallerProc(CTThreadObject* t)
     {

@@ -144,7 +144,7 @@ namespace CaptureCore
 
         public void SetDownloadingStatus(CJob.eStates state) => downloadingStatus = state;
 
-        /// <summary>A download waiting for processing is handed on and counts as processed.</summary>
+        /// <summary>Marks a download waiting for processing as processed; false for any other state.</summary>
         public bool ExportDownloadedFile()
         {
             if (downloadingStatus != CJob.eStates.eWaitingProcessing)
