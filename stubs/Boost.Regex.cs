@@ -35,15 +35,14 @@ internal unsafe partial class Module1
     /// <summary>Compiles the expression; 0, or 2 (bad pattern).</summary>
     internal static uint chh(boost.oh* e, char* p, uint f)
     {
-        if (*(int*)e != 0) GCHandle.FromIntPtr(new IntPtr(*(int*)e)).Free();
-        *(int*)e = 0;
         try
         {
-            *(int*)e = GCHandle.ToIntPtr(GCHandle.Alloc(new Regex(new string(p)))).ToInt32();
+            SetSlotTarget(e, new Regex(new string(p)));
             return 0u;
         }
         catch (ArgumentException)
         {
+            SetSlotTarget(e, null);
             return 2u;
         }
     }
@@ -61,7 +60,7 @@ internal unsafe partial class Module1
         char* text = *(char**)&first;
         if (*(int*)e == 0) return false;
         var input = new string(text, 0, (int)(*(char**)&last - text));
-        Match match = ((Regex)GCHandle.FromIntPtr(new IntPtr(*(int*)e)).Target).Match(input);
+        Match match = ((Regex)SlotTarget(e)).Match(input);
         if (!match.Success) return false;
         int count = match.Groups.Count + 2;
         byte* subs = (byte*)bca((uint)(count * 12));

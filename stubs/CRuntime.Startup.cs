@@ -117,11 +117,7 @@ internal unsafe partial class Module1
     internal static void cmu() => cmp(null);
 
     /// <summary>Sets the string in a handle slot.</summary>
-    internal static void cns(qp* slot, string message)
-    {
-        if (*(int*)slot != 0) GCHandle.FromIntPtr(new IntPtr(*(int*)slot)).Free();
-        *(int*)slot = GCHandle.ToIntPtr(GCHandle.Alloc(message)).ToInt32();
-    }
+    internal static void cns(qp* slot, string message) => SetSlotTarget(slot, message);
 
     /// <summary>Domain unload: the exit callbacks run once.</summary>
     internal static void cnm(object source, EventArgs arguments)

@@ -1,5 +1,6 @@
 // Stand-in for the C runtime's heap: operator new and the sized operator delete on the process
-// heap, memmove, and the boost shared count a shared pointer releases.
+// heap, memmove, the boost shared count a shared pointer releases, and C++/CLI's gcroot: a 4-byte
+// slot holding a GCHandle to a managed object (0 while empty).
 using System;
 using System.Runtime.InteropServices;
 
@@ -44,4 +45,16 @@ internal unsafe partial class Module1
     internal static void bsl(int counter) => ReleaseCounter((void*)counter);
 
     internal static void bsi(int counter) => ReleaseCounter((void*)counter);
+
+    /// <summary>The object a gcroot slot holds; null while empty.</summary>
+    internal static object SlotTarget(void* slot) =>
+        *(int*)slot == 0 ? null : GCHandle.FromIntPtr(new IntPtr(*(int*)slot)).Target;
+
+    /// <summary>Frees the slot's handle, then holds target in it (null leaves it empty).</summary>
+    internal static void SetSlotTarget(void* slot, object target)
+    {
+        if (*(int*)slot != 0)
+            GCHandle.FromIntPtr(new IntPtr(*(int*)slot)).Free();
+        *(int*)slot = target == null ? 0 : GCHandle.ToIntPtr(GCHandle.Alloc(target)).ToInt32();
+    }
 }

@@ -40,8 +40,7 @@ namespace std
 
 internal unsafe partial class Module1
 {
-    private static System.IO.Stream BufferStream(std.fh* buffer) =>
-        (System.IO.Stream)GCHandle.FromIntPtr(new IntPtr(*(int*)buffer)).Target;
+    private static System.IO.Stream BufferStream(std.fh* buffer) => (System.IO.Stream)SlotTarget(buffer);
 
     /// <summary>Puts characters until the stream buffer takes no more; returns how many it took.</summary>
     internal static long StreamPut(std.fh* buffer, sbyte* s, long n)

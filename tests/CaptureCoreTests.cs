@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using CaptureCore;
 using Dialog_API;
 using MetaWebEx;
@@ -36,7 +35,7 @@ public unsafe class CaptureCoreTests
         Module1.SetMetaWebEx(Module1.AllocMetaWebExHandle((gh*)(b + 12)), mwe);
         Module1.SetUserDataEvents(Module1.AllocUserDataEventsHandle((gd*)(b + 212)), user);
         Module1.SetLicenseChecker(Module1.AllocLicenseCheckerHandle((gc*)(b + 224)), lic);
-        *(int*)(b + 396) = GCHandle.ToIntPtr(GCHandle.Alloc(events)).ToInt32();
+        Module1.SetSlotTarget(b + 396, events);
         Module1.bed((fp*)(b + 400));
         Module1.bdy((fo*)(b + 404));
         Module1.bds(Module1.bdu((fn*)(b + 408)), joiner);

@@ -12,7 +12,7 @@ using static Module1;
 public unsafe class InstallerModuleTests
 {
     static byte* Ptr(void* p) { byte* b = Native.Alloc(8); *(void**)b = p; return b; }
-    static byte* Buf(Stream s) { byte* b = Native.Alloc(4); *(int*)b = GCHandle.ToIntPtr(GCHandle.Alloc(s)).ToInt32(); return b; }
+    static byte* Buf(Stream s) { byte* b = Native.Alloc(4); SetSlotTarget(b, s); return b; }
     static byte* Io(Stream s) { byte* f = Native.Alloc(64); *(byte**)f = Buf(s); return f; }
     static sbyte* A(string s) => (sbyte*)Marshal.StringToHGlobalAnsi(s);
     static MemoryStream M(string s) => new MemoryStream(Encoding.ASCII.GetBytes(s));
@@ -289,7 +289,7 @@ public unsafe class InstallerModuleTests
         Assert.False(cms());
 
         byte* ls = Native.Alloc(4);
-        Func<string> message = () => (string)GCHandle.FromIntPtr((IntPtr)(*(int*)ls)).Target;
+        Func<string> message = () => (string)SlotTarget(ls);
         cnd((LanguageSupport*)ls);
         Assert.Contains("default appdomain", message());
         cnh((LanguageSupport*)ls);

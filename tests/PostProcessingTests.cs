@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using TormeraItems;
 using Xunit;
 using Src = IPostProcessingQueue.eItemSource;
@@ -14,7 +13,7 @@ public unsafe class PostProcessingTests
     readonly ItemData data = new ItemData();
     readonly Metadata meta = new Metadata();
 
-    static void Slot(byte* at, object o) => *(int*)at = GCHandle.ToIntPtr(GCHandle.Alloc(o)).ToInt32();
+    static void Slot(byte* at, object o) => Module1.SetSlotTarget(at, o);
     static int Int(byte* at) => *(int*)at;
     static User32.Window Win(byte* obj) => User32.Find(*(int*)(obj + 32));
     static CListCtrl* List(byte* d, int at) { *(int*)(d + at + 32) = User32.Create(); return (CListCtrl*)(d + at); }

@@ -41,9 +41,6 @@ internal partial class Module1
 {
     private static readonly Dictionary<CMovieNameQuality.EType, GCHandle> movieNameQualityTexts = new Dictionary<CMovieNameQuality.EType, GCHandle>();
 
-    internal unsafe static object SlotTarget(void* slot) =>
-        *(int*)slot == 0 ? null : GCHandle.FromIntPtr(new IntPtr(*(int*)slot)).Target;
-
     internal unsafe static TormeraItems.ItemData bll(bb* slot) => (TormeraItems.ItemData)SlotTarget(slot);
 
     internal unsafe static PostProcessing.ItemFilter bmw(dw* slot) => (PostProcessing.ItemFilter)SlotTarget(slot);
@@ -54,12 +51,7 @@ internal partial class Module1
 
     internal unsafe static PostProcessing.PPQJob cuq(ok* slot) => (PostProcessing.PPQJob)SlotTarget(slot);
 
-    internal unsafe static void cur(ok* slot, PostProcessing.PPQJob job)
-    {
-        if (*(int*)slot != 0)
-            GCHandle.FromIntPtr(new IntPtr(*(int*)slot)).Free();
-        *(int*)slot = job == null ? 0 : GCHandle.ToIntPtr(GCHandle.Alloc(job)).ToInt32();
-    }
+    internal unsafe static void cur(ok* slot, PostProcessing.PPQJob job) => SetSlotTarget(slot, job);
 
     internal unsafe static IPostProcessingQueue.CJob.eStates bmn(CTormeraItemState* p)
     {
