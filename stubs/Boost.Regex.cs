@@ -32,12 +32,12 @@ namespace boost.regex_constants
 
 internal unsafe partial class Module1
 {
-    /// <summary>Compiles the expression; 0, or 2 (bad pattern).</summary>
+    /// <summary>Compiles the expression, ignoring case under boost's icase flag; 0, or 2 (bad pattern).</summary>
     internal static uint chh(boost.oh* e, char* p, uint f)
     {
         try
         {
-            SetSlotTarget(e, new Regex(new string(p)));
+            SetSlotTarget(e, new Regex(new string(p), (f & 1048576u) != 0 ? RegexOptions.IgnoreCase : RegexOptions.None));
             return 0u;
         }
         catch (ArgumentException)

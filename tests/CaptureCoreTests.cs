@@ -99,6 +99,9 @@ public unsafe class CaptureCoreTests
         Assert.Equal(70, mwe.Continuous.VolumeLevel);
         Assert.Equal(50, mwe.Tagging.VolumeLevel);
         Module1.SetMute(p, false);
+        mwe.Continuous = null;
+        Module1.SetMute(p, true);
+        Assert.True(Module1.IsMute(p));
 
         NoEngine();
         Assert.Equal(50, Module1.GetFeatureVolume(p, true));

@@ -205,9 +205,17 @@ public unsafe class InstallerModuleTests
             Assert.True(cgx(re, good, true));
         }
         Assert.False(cgz(re, (std.fa*)Str(Native.Alloc(24), "none", 2)));
-        Assert.True(cgz(re, (std.fa*)Str(Native.Alloc(24), "call 12-34 now", 2)));
+        var text = (std.fa*)Str(Native.Alloc(24), "call 12-34 now", 2);
+        Assert.True(cgz(re, text));
         Assert.Equal("call 12-34 now", Read(r, 2));
         Assert.Equal(3u, che((boost.oe*)(r + 40)));
+        fixed (char* upper = "NOW")
+        {
+            Assert.True(cgx(re, upper, true));
+            Assert.False(cgz(re, text));
+            Assert.True(cgx(re, upper, false));
+            Assert.True(cgz(re, text));
+        }
     }
 
     [Fact]

@@ -219,9 +219,9 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cgx(BoostRegEx* a, char* pszRegExp, [MarshalAs(UnmanagedType.U1)] bool bCaseSensitive)
 	{
-		*(int*)((byte*)a + 84) = 0 | 65536;
+		*(int*)((byte*)a + 84) = (bCaseSensitive ? 0 : 1048576) | 65536;
 		boost.oh* expression = (boost.oh*)((byte*)a + 32);
-		*(sbyte*)((byte*)a + 89) = (sbyte)((Module1.chh(expression, pszRegExp, 0u) == 0u) ? 1 : 0);
+		*(sbyte*)((byte*)a + 89) = (sbyte)((Module1.chh(expression, pszRegExp, *(uint*)((byte*)a + 84)) == 0u) ? 1 : 0);
 		bool result = *(byte*)((byte*)a + 89) != 0;
 		return result;
 	}

@@ -201,13 +201,13 @@ namespace IxroVex.TormeraSessions
         private System.Timers.Timer pingingTimer = null;
         private void startPinging()
         {
-            // The timer is created only once. Later calls only start it again.
+            // The timer is created only once. Every call gives it the current interval and starts it.
             if (pingingTimer == null)
             {
                 pingingTimer = new System.Timers.Timer();
-                pingingTimer.Interval = pingingInterval;
                 pingingTimer.Elapsed += pingingTimer_Elapsed;
             }
+            pingingTimer.Interval = pingingInterval;
             pingingTimer.Start();
         }
 

@@ -584,7 +584,7 @@ internal partial class Module1
     }
     /// <summary>
     /// The master mute is set first, and then the same value is applied to the feature for the mode
-    /// flag at offset 217. Nothing changes when MetaWebEx is missing.
+    /// flag at offset 217, if it exists. Nothing changes when MetaWebEx is missing.
     /// </summary>
     internal unsafe static void SetMute(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
@@ -593,7 +593,10 @@ internal partial class Module1
         {
             SetMasterMute(value);
             feature = bbz(p, *(byte*)((nint)p + 217) != 0);
-            feature.IsMuted = value;
+            if (feature != null)
+            {
+                feature.IsMuted = value;
+            }
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
