@@ -1,16 +1,11 @@
 // Stand-in for ATL's CString: the string object is one 4-byte slot that holds a pinned GCHandle
-// to a System.String (0 while empty); its text is the pinned string's characters. The parts name
-// the type ATL.at (001), ATL.aa and ATL.ac (003), ATL.av and ATL.bg (004).
+// to a System.String (0 while empty); its text is the pinned string's characters.
 using System;
 using System.Runtime.InteropServices;
 
 namespace ATL
 {
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct at { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct aa { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ac { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct av { }
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct bg { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct CString { }
 
     internal static unsafe class CStringSlot
     {
@@ -42,22 +37,14 @@ namespace ATL
 internal unsafe partial class Module1
 {
     // Assign: the target gets its own handle to the source's text.
-    internal static void cox(ATL.at* target, ATL.at* source) => ATL.CStringSlot.Set(target, ATL.CStringSlot.Get(source));
-
-    internal static void dkd(ATL.av* target, ATL.av* source) => cox((ATL.at*)target, (ATL.at*)source);
+    internal static void AssignCString(ATL.CString* target, ATL.CString* source) => ATL.CStringSlot.Set(target, ATL.CStringSlot.Get(source));
 
     // Text: the address of the string's characters, valid while the string is held.
-    internal static char* cgx(ATL.ac* s) => ATL.CStringSlot.Text(s);
-
-    internal static char* dkp(ATL.bg* s) => cgx((ATL.ac*)s);
+    internal static char* GetCStringText(ATL.CString* s) => ATL.CStringSlot.Text(s);
 
     // Empty: the string is cleared and stays usable.
-    internal static void cjv(ATL.ac* s) => ATL.CStringSlot.Free(s);
-
-    internal static void dkq(ATL.bg* s) => cjv((ATL.ac*)s);
+    internal static void EmptyCString(ATL.CString* s) => ATL.CStringSlot.Free(s);
 
     // Destroy: the string's handle is released.
-    internal static void dkh(ATL.av* s) => ATL.CStringSlot.Free(s);
-
-    internal static void cgs(ATL.aa* s) => dkh((ATL.av*)s);
+    internal static void DestroyCString(ATL.CString* s) => ATL.CStringSlot.Free(s);
 }

@@ -7,61 +7,57 @@ using System.Runtime.InteropServices;
 namespace boost
 {
     /// <summary>A reference to a basic_iostream (pointer at +0).</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct kk { }
-    /// <summary>A shared pointer: the object (a std.fb) at +0.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct kj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct IOStreamReference { }
+    /// <summary>A shared pointer: the object (a std.StreamHolder) at +0.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 16)] public struct StreamHolderSharedPtr { }
     /// <summary>A reference to a stream buffer (pointer at +0).</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct ls { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct StreamBufferReference { }
 }
 
 namespace boost.iostreams
 {
     /// <summary>A reference to a stream buffer (pointer at +0).</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct mm { }
-    /// <summary>A device holding a boost.kj* at +0.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct my { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct StreamBufferDevice { }
+    /// <summary>A device holding a boost.StreamHolderSharedPtr* at +0.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct StreamHolderDevice { }
     /// <summary>A device holding a detail.lm* at +0.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct mz { }
-}
-
-namespace boost.iostreams.lc
-{
-    /// <summary>A string source: the string at +4, the read position at +32.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 40)] public struct ld { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct IOStreamDevice { }
 }
 
 namespace boost.iostreams.detail
 {
+    /// <summary>A string source: the string at +4, the read position at +32.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 40)] public struct StringSource { }
     /// <summary>A buffer: its block at +0 and size at +4.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct ks { }
-    /// <summary>A basic_iostream (std.fk layout).</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct lm { }
-    /// <summary>A wrapper of a boost.ls.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct lr { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct Buffer { }
+    /// <summary>A basic_iostream (std.IOStream layout).</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct IOStreamWrapper { }
+    /// <summary>A wrapper of a boost.StreamBufferReference.</summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct StreamBufferWrapper { }
     /// <summary>A zlib filter: the zlib_base at +0, its end-of-stream flag at +24.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 28)] public struct lv { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)] public struct ZlibDecompressor { }
     /// <summary>The z_stream pointer at +0 (made on first use).</summary>
     [StructLayout(LayoutKind.Sequential, Size = 24)] public struct zlib_base { }
 }
 
 internal unsafe partial class Module1
 {
-    internal static void* cdi(boost.kk* t) => *(void**)t;
+    internal static void* GetIOStream(boost.IOStreamReference* t) => *(void**)t;
 
-    internal static std.fb* ccr(boost.kj* t) => *(std.fb**)t;
+    internal static std.StreamHolder* GetStreamHolder(boost.StreamHolderSharedPtr* t) => *(std.StreamHolder**)t;
 
-    internal static long cfl(boost.ls* t, sbyte* s, long n) => StreamPut(cft(t), s, n);
+    internal static long Write(boost.StreamBufferReference* t, sbyte* s, long n) => StreamPut(GetStreamBuffer(t), s, n);
 
     /// <summary>Closing a stream buffer reference syncs the buffer.</summary>
-    internal static void cfm(boost.ls* t) => cgl(cft(t));
+    internal static void Close(boost.StreamBufferReference* t) => Sync(GetStreamBuffer(t));
 
-    internal static void ceq(boost.iostreams.mm* t) => cgl(*(std.fh**)t);
+    internal static void Close(boost.iostreams.StreamBufferDevice* t) => Sync(*(std.StreamBuffer**)t);
 
     /// <summary>Releases a buffer's block.</summary>
-    internal static void cbt(int buffer, int size) => delete((void*)buffer, (uint)size);
+    internal static void FreeBufferBlock(int buffer, int size) => delete((void*)buffer, (uint)size);
 
     /// <summary>Gets the next character of the string source; -1 at its end.</summary>
-    internal static int cgg(boost.iostreams.lc.ld* t)
+    internal static int NextChar(boost.iostreams.detail.StringSource* t)
     {
         byte* s = (byte*)t + 4;
         long position = *(long*)((byte*)t + 32);
@@ -82,13 +78,13 @@ internal unsafe partial class Module1
         {
             byte* stream = (byte*)Marshal.AllocHGlobal(112);
             for (int i = 0; i < 112; i++) stream[i] = 0;
-            brs(inflateInit_(stream, "1", 112));
+            CheckZlibStatus(inflateInit_(stream, "1", 112));
             *(byte**)z = stream;
         }
         return *(byte**)z;
     }
 
-    internal static void brv(boost.iostreams.detail.zlib_base* z, sbyte** begin_in, sbyte* end_in, sbyte** begin_out, sbyte* end_out)
+    internal static void PrepareZlibBuffers(boost.iostreams.detail.zlib_base* z, sbyte** begin_in, sbyte* end_in, sbyte** begin_out, sbyte* end_out)
     {
         byte* stream = ZStream(z);
         *(sbyte**)stream = *begin_in;
@@ -97,9 +93,9 @@ internal unsafe partial class Module1
         *(uint*)(stream + 32) = (uint)(end_out - *begin_out);
     }
 
-    internal static int bry(boost.iostreams.detail.zlib_base* z, int flush) => inflate(ZStream(z), flush);
+    internal static int Inflate(boost.iostreams.detail.zlib_base* z, int flush) => inflate(ZStream(z), flush);
 
-    internal static void brw(boost.iostreams.detail.zlib_base* z, sbyte** begin_in, sbyte** begin_out, bool compress)
+    internal static void UpdateZlibBuffers(boost.iostreams.detail.zlib_base* z, sbyte** begin_in, sbyte** begin_out, bool compress)
     {
         byte* stream = ZStream(z);
         *begin_in = *(sbyte**)stream;
@@ -107,11 +103,11 @@ internal unsafe partial class Module1
     }
 
     /// <summary>zlib's status check: OK, end of stream and a buffer short of input or room (-5) pass.</summary>
-    internal static void brs(int status)
+    internal static void CheckZlibStatus(int status)
     {
         if (status != 0 && status != 1 && status != -5) throw new System.IO.IOException("zlib error " + status);
     }
 
-    internal static void brz(boost.iostreams.detail.zlib_base* z, bool compress, bool realloc) =>
-        brs(realloc ? inflateReset(ZStream(z)) : inflateEnd(ZStream(z)));
+    internal static void ResetZlib(boost.iostreams.detail.zlib_base* z, bool compress, bool realloc) =>
+        CheckZlibStatus(realloc ? inflateReset(ZStream(z)) : inflateEnd(ZStream(z)));
 }

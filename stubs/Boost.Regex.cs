@@ -8,21 +8,21 @@ using System.Text.RegularExpressions;
 namespace boost
 {
     /// <summary>basic_regex: the expression's handle slot at +0, its shared count at +4.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oh { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct BasicRegex { }
     /// <summary>match_results: sub-match vector (begin, end, capacity) at +0, the null sub-match at +16,
     /// the named groups' shared pointer at +28, the singular flag at +40.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 44)] public struct oe { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct of { }
+    [StructLayout(LayoutKind.Sequential, Size = 44)] public struct MatchResults { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct SubMatch { }
     /// <summary>A shared pointer: its count at +4.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oi { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct NamedSubsSharedPtr { }
     /// <summary>Holds a match_results pointer at +0.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct oq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct MatchResultsHolder { }
 }
 
 namespace boost.re_detail_107400
 {
     /// <summary>Recursion info: match results at +8.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct ou { }
+    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct RecursionInfo { }
 }
 
 namespace boost.regex_constants
@@ -33,7 +33,7 @@ namespace boost.regex_constants
 internal unsafe partial class Module1
 {
     /// <summary>Compiles the expression, ignoring case under boost's icase flag; 0, or 2 (bad pattern).</summary>
-    internal static uint chh(boost.oh* e, char* p, uint f)
+    internal static uint AssignRegex(boost.BasicRegex* e, char* p, uint f)
     {
         try
         {
@@ -55,7 +55,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>regex_search: on a match the results hold suffix, prefix and the groups.</summary>
-    internal static bool chq(std.kc first, std.kc last, boost.oe* m, boost.oh* e, boost.regex_constants._match_flags flags, std.kc @base)
+    internal static bool RegexSearch(std.WideStringConstIterator first, std.WideStringConstIterator last, boost.MatchResults* m, boost.BasicRegex* e, boost.regex_constants._match_flags flags, std.WideStringConstIterator @base)
     {
         char* text = *(char**)&first;
         if (*(int*)e == 0) return false;
@@ -63,7 +63,7 @@ internal unsafe partial class Module1
         Match match = ((Regex)SlotTarget(e)).Match(input);
         if (!match.Success) return false;
         int count = match.Groups.Count + 2;
-        byte* subs = (byte*)bca((uint)(count * 12));
+        byte* subs = (byte*)@new((uint)(count * 12));
         SubMatch(subs, text, match.Index + match.Length, input.Length, match.Index + match.Length < input.Length);
         SubMatch(subs + 12, text, 0, match.Index, match.Index > 0);
         for (int i = 0; i < match.Groups.Count; i++)
@@ -73,15 +73,15 @@ internal unsafe partial class Module1
         return true;
     }
 
-    internal static void chm() => throw new InvalidOperationException("Attempt to access an uninitialized match_results class.");
+    internal static void RaiseLogicError() => throw new InvalidOperationException("Attempt to access an uninitialized match_results class.");
 
     /// <summary>match_results destructor; flag 1 frees the object.</summary>
-    internal static void cid(boost.oe* a, uint flags)
+    internal static void DestroyMatchResults(boost.MatchResults* a, uint flags)
     {
-        chl((boost.oi*)((byte*)a + 28));
-        chp((std.oj*)a);
-        if ((flags & 1u) != 0) bbq(a, 44u);
+        DestroySharedPtr((boost.NamedSubsSharedPtr*)((byte*)a + 28));
+        TidySubMatchVector((std.SubMatchVector*)a);
+        if ((flags & 1u) != 0) delete(a, 44u);
     }
 
-    internal static void cie(boost.re_detail_107400.ou* a) => cid((boost.oe*)((byte*)a + 8), 0u);
+    internal static void DestroyRecursionInfo(boost.re_detail_107400.RecursionInfo* a) => DestroyMatchResults((boost.MatchResults*)((byte*)a + 8), 0u);
 }

@@ -14,7 +14,7 @@ using System.Threading;
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct LanguageSupport { }
 
 /// <summary>A handle slot to a string.</summary>
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct qp { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct MessageHandle { }
 
 internal enum Progress { NotStarted, Started, Finished }
 
@@ -109,23 +109,23 @@ internal unsafe partial class Module1
     internal static void** __current_exception_context() => ExceptionSlots() + 1;
 
     // The module has per-process and native initialisers.
-    internal static bool cmq() => true;
+    internal static bool HasPerProcessInitializers() => true;
 
-    internal static bool cmr() => true;
+    internal static bool HasNativeInitializers() => true;
 
     /// <summary>Initialises the default domain: a call into it that does nothing.</summary>
-    internal static void cmu() => cmp(null);
+    internal static void CallInDefaultDomain() => DoNothing(null);
 
     /// <summary>Sets the string in a handle slot.</summary>
-    internal static void cns(qp* slot, string message) => SetSlotTarget(slot, message);
+    internal static void SetStartupMessage(MessageHandle* slot, string message) => SetSlotTarget(slot, message);
 
     /// <summary>Domain unload: the exit callbacks run once.</summary>
-    internal static void cnm(object source, EventArgs arguments)
+    internal static void DomainUnload(object source, EventArgs arguments)
     {
         if (Interlocked.Exchange(ref azn, 1) == 0)
         {
-            cnj();
-            cnk(null);
+            RunAppExitCallbacks();
+            UninitializeDefaultDomain(null);
         }
     }
 }

@@ -18,12 +18,6 @@ internal unsafe partial class Module1
 
     internal static void delete(void* block, uint size) => Marshal.FreeHGlobal(new IntPtr(block));
 
-    internal static void* bca(uint size) => @new(size);
-
-    internal static void bbq(void* block, uint size) => delete(block, size);
-
-    internal static void blz(void* block, uint size) => delete(block, size);
-
     internal static void memmove(void* destination, void* source, uint size) =>
         Buffer.MemoryCopy(source, destination, size, size);
 
@@ -42,9 +36,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void bsl(int counter) => ReleaseCounter((void*)counter);
-
-    internal static void bsi(int counter) => ReleaseCounter((void*)counter);
+    internal static void ReleaseCounter(int counter) => ReleaseCounter((void*)counter);
 
     /// <summary>The object a gcroot slot holds; null while empty.</summary>
     internal static object SlotTarget(void* slot) =>

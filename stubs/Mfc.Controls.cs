@@ -12,7 +12,7 @@ public struct __POSITION { }
 internal unsafe partial class Module1
 {
     /// <summary>CWnd::ShowWindow: SW_HIDE (0) hides the window; returns whether it was visible.</summary>
-    internal static int dot(CWnd* p, int nCmdShow)
+    internal static int ShowWindow(CWnd* p, int nCmdShow)
     {
         User32.Window window = User32.Find(*(int*)((nint)p + 32L));
         if (window == null) return 0;
@@ -22,7 +22,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>CListCtrl::SetItemState: the bits of nMask in the row's state take nState's.</summary>
-    internal static int dow(CListCtrl* p, int nItem, uint nState, uint nMask)
+    internal static int SetItemState(CListCtrl* p, int nItem, uint nState, uint nMask)
     {
         User32.Window window = User32.Find(*(int*)((nint)p + 32L));
         if (window == null || nItem < 0 || nItem >= window.rows.Count) return 0;
@@ -31,7 +31,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>CListCtrl::SetItemCountEx (LVM_SETITEMCOUNT).</summary>
-    internal static int dpd(CListCtrl* p, int iCount, uint dwFlags) =>
+    internal static int SetItemCountEx(CListCtrl* p, int iCount, uint dwFlags) =>
         SendMessageW((HWND__*)(*(int*)((nint)p + 32L)), 4143u, (uint)iCount, (int)dwFlags);
 
     /// <summary>The base handler cpi hands on to; nothing is left for it to do.</summary>

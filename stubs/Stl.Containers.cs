@@ -15,14 +15,13 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct Container { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ContainerBase { }
     /// <summary>Vectors: first, last and end of storage, 4 bytes each.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct fc { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct gi { }
-    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct gs { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct gr { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct HandleVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)] public struct HandleVectorValue { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct HandlePair { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ff { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct gn { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct gk { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] public struct gp { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] public struct HandleAllocator { }
 }
 
 namespace boost
@@ -53,7 +52,7 @@ namespace ClrPlacement
 internal unsafe partial class Module1
 {
     /// <summary>The format string's base is a CString: destroying it releases the string.</summary>
-    internal static void DestroyFormatStringBase(ATL.FormatStringBase* p) => cgs((ATL.aa*)p);
+    internal static void DestroyFormatStringBase(ATL.FormatStringBase* p) => DestroyCString((ATL.CString*)p);
 
     internal static void _invalid_parameter_noinfo_noreturn() => throw new ArgumentException("invalid parameter");
 

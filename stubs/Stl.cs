@@ -6,44 +6,40 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-    /// <summary>basic_string&lt;wchar_t&gt;: 7 characters inline.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 24)] public struct fa { }
-    /// <summary>basic_string&lt;char&gt;: 15 characters inline.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 24)] public struct ez { }
     /// <summary>basic_streambuf&lt;char&gt;: a 4-byte slot at +0 holding a handle to its System.IO.Stream.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct fh { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct StreamBuffer { }
     /// <summary>basic_iostream&lt;char&gt;: its stream buffer at +0, the state at +56 (end 1, fail 2, bad 4).</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct fk { }
+    [StructLayout(LayoutKind.Sequential, Size = 60)] public struct IOStream { }
     /// <summary>An object holding a basic_iostream at +24.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 84)] public struct fb { }
+    [StructLayout(LayoutKind.Sequential, Size = 84)] public struct StreamHolder { }
     /// <summary>String iterators: a character pointer.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct kc { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct ke { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct qn { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct pm { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct WideStringConstIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct WideStringIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct WideCharVectorIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] public struct TreeIterator { }
     public struct ev { }
-    public struct ft { }
-    public struct og { }
-    public struct ot { }
-    public struct ph { }
+    public struct WideCharAllocator { }
+    public struct SubMatchAllocator { }
+    public struct RecursionInfoAllocator { }
+    public struct TreeNodeAllocator { }
     public struct _Container_base0 { }
-    public struct oj { }
-    public struct om { }
-    public struct pb { }
-    public struct pc { }
-    public struct pe { }
-    public struct pf { }
-    public struct pg { }
-    public struct pq { }
-    public struct pr { }
+    public struct SubMatchVector { }
+    public struct RecursionInfoVector { }
+    public struct WideCharVector { }
+    public struct TreeContainer { }
+    public struct Tree { }
+    public struct TreeValue { }
+    public struct TreeNode { }
+    public struct TreeHeadHolder { }
+    public struct TreeNodeHolder { }
 }
 
 internal unsafe partial class Module1
 {
-    private static System.IO.Stream BufferStream(std.fh* buffer) => (System.IO.Stream)SlotTarget(buffer);
+    private static System.IO.Stream BufferStream(std.StreamBuffer* buffer) => (System.IO.Stream)SlotTarget(buffer);
 
     /// <summary>Puts characters until the stream buffer takes no more; returns how many it took.</summary>
-    internal static long StreamPut(std.fh* buffer, sbyte* s, long n)
+    internal static long StreamPut(std.StreamBuffer* buffer, sbyte* s, long n)
     {
         System.IO.Stream stream = BufferStream(buffer);
         long count = 0L;
@@ -58,27 +54,27 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Stream buffer sync.</summary>
-    internal static int cgl(std.fh* buffer)
+    internal static int Sync(std.StreamBuffer* buffer)
     {
         BufferStream(buffer).Flush();
         return 0;
     }
 
     /// <summary>Reads up to n characters; a short read sets the end and fail bits.</summary>
-    internal static long crs(std.fk* t, sbyte* s, long n)
+    internal static long Read(std.IOStream* t, sbyte* s, long n)
     {
         var data = new byte[n];
-        int count = BufferStream(*(std.fh**)t).Read(data, 0, (int)n);
+        int count = BufferStream(*(std.StreamBuffer**)t).Read(data, 0, (int)n);
         Marshal.Copy(data, 0, (IntPtr)s, count);
         if (count < n) *(int*)((byte*)t + 56) |= 3;
         return count;
     }
 
     /// <summary>Writes n characters; a short write sets the bad bit, and a failed stream gives -1.</summary>
-    internal static long crq(std.fk* t, sbyte* s, long n)
+    internal static long Write(std.IOStream* t, sbyte* s, long n)
     {
         if ((*(int*)((byte*)t + 56) & 6) != 0) return -1L;
-        long count = StreamPut(*(std.fh**)t, s, n);
+        long count = StreamPut(*(std.StreamBuffer**)t, s, n);
         if (count < n) *(int*)((byte*)t + 56) |= 4;
         return count;
     }
@@ -101,10 +97,10 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Wide string assign.</summary>
-    internal static void bpj(std.fa* a, char* _Ptr, uint _Count) => StringStore((byte*)a, (byte*)_Ptr, _Count, 2u);
+    internal static void AssignWideString(std.WideStringValue* a, char* _Ptr, uint _Count) => StringStore((byte*)a, (byte*)_Ptr, _Count, 2u);
 
     /// <summary>String replace: _N0 characters at _Off give way to _Count characters.</summary>
-    internal static void cff(std.ez* a, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
+    internal static void Replace(std.NarrowStringValue* a, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
     {
         uint size = *(uint*)((byte*)a + 16);
         byte* data = 16u <= *(uint*)((byte*)a + 20) ? *(byte**)a : (byte*)a;
@@ -117,7 +113,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Finds a character from an offset; npos when absent.</summary>
-    internal static uint ckv(char* _First, uint _Size, uint _Off, char _Ch)
+    internal static uint FindChar(char* _First, uint _Size, uint _Off, char _Ch)
     {
         for (uint i = _Off; i < _Size; i++)
             if (_First[i] == _Ch) return i;
@@ -125,12 +121,10 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Tree destructor: erases the nodes and frees the head.</summary>
-    internal static void cku(std.pf* a, std.ph* _Al)
+    internal static void TidyTree(std.TreeValue* a, std.TreeNodeAllocator* _Al)
     {
-        std.pg* head = *(std.pg**)a;
-        cim(a, _Al, *(std.pg**)((byte*)head + 4));
-        bbq(head, 64u);
+        std.TreeNode* head = *(std.TreeNode**)a;
+        EraseTree(a, _Al, *(std.TreeNode**)((byte*)head + 4));
+        delete(head, 64u);
     }
-
-    internal static void ciu(std.ph* _Al, std.pg* _Ptr) => cje(_Al, _Ptr);
 }

@@ -32,21 +32,21 @@ public unsafe class CaptureCoreTests
     {
         heard = 0;
         DialogAPI.Instance = new DialogAPI();
-        Module1.SetMetaWebEx(Module1.AllocMetaWebExHandle((gh*)(b + 12)), mwe);
-        Module1.SetUserDataEvents(Module1.AllocUserDataEventsHandle((gd*)(b + 212)), user);
+        Module1.SetMetaWebEx(Module1.AllocMetaWebExHandle((MetaWebExHandle*)(b + 12)), mwe);
+        Module1.SetUserDataEvents(Module1.AllocUserDataEventsHandle((UserDataEventsHandle*)(b + 212)), user);
         Module1.SetLicenseChecker(Module1.AllocLicenseCheckerHandle((gc*)(b + 224)), lic);
         Module1.SetSlotTarget(b + 396, events);
-        Module1.bed((fp*)(b + 400));
-        Module1.bdy((fo*)(b + 404));
-        Module1.bds(Module1.bdu((fn*)(b + 408)), joiner);
-        Module1.bdn(Module1.bdp((fm*)(b + 412)), config);
-        Module1.bdk((fl*)(b + 424));
-        Module1.bdd(Module1.bdf((fk*)(b + 528)), fingerprint);
-        Module1.bda((fj*)(b + 532));
-        Module1.bct(Module1.bcv((fi*)(b + 536)), component);
+        Module1.AllocPostProcessingHandle((PostProcessingHandle*)(b + 400));
+        Module1.AllocFeaturesValidatorHandle((FeaturesValidatorHandle*)(b + 404));
+        Module1.SetAdaptiveStreamingJoiner(Module1.AllocAdaptiveStreamingJoinerHandle((AdaptiveStreamingJoinerHandle*)(b + 408)), joiner);
+        Module1.SetMetaWebExConfig(Module1.AllocMetaWebExConfigHandle((MetaWebExConfigHandle*)(b + 412)), config);
+        Module1.AllocSiteHintHandle((SiteHintHandle*)(b + 424));
+        Module1.SetFingerprintService(Module1.AllocFingerprintServiceHandle((FingerprintServiceHandle*)(b + 528)), fingerprint);
+        Module1.AllocTvSessionTagsHandle((TvSessionTagsHandle*)(b + 532));
+        Module1.SetComponent(Module1.AllocComponentHandle((ComponentHandle*)(b + 536)), component);
     }
 
-    void NoEngine() => Module1.SetMetaWebEx((gh*)(b + 12), null);
+    void NoEngine() => Module1.SetMetaWebEx((MetaWebExHandle*)(b + 12), null);
 
     static CaptureCoreTormeraItem Item(Cat c, int id = 1, bool video = false, S s = S.STATE_UNKNOWN)
     {
@@ -62,8 +62,8 @@ public unsafe class CaptureCoreTests
     {
         var v = new Service();
         Module1.InitCaptureCore(p, v, v, (ITormeraManager*)8);
-        Assert.Same(v, Module1.bdv((fo*)(b + 404)));
-        Assert.Same(v, Module1.bdz((fp*)(b + 400)));
+        Assert.Same(v, Module1.GetFeaturesValidator((FeaturesValidatorHandle*)(b + 404)));
+        Assert.Same(v, Module1.GetPostProcessing((PostProcessingHandle*)(b + 400)));
         Assert.Same(v, lic.featuresValidator);
         Assert.True(p->m_pTormeraManager == (ITormeraManager*)8);
         var l = (ICaptureCoreListener*)Native.Alloc(8);
@@ -151,25 +151,25 @@ public unsafe class CaptureCoreTests
         Assert.True(Module1.IsHighSpeedHooking(p) && Module1.IsOptimizedForAudiobooks(p) && Module1.IsStudioQualityRecording(p));
         RecordingSpeed s = new RecordingSpeed(), v = new RecordingSpeed();
         Module1.SetCurrentRecordingSpeed(p, s);
-        Module1.bce(p, v);
+        Module1.SetVideoRecordingSpeed(p, v);
         Assert.Same(s, Module1.GetCurrentRecordingSpeed(p));
-        Assert.Same(v, Module1.bcd(p));
+        Assert.Same(v, Module1.GetVideoRecordingSpeed(p));
         Assert.Same(v, mwe.Video.CurrentRecordingSpeed);
-        Module1.bcb(p, true);
-        Module1.bcc(p, true);
+        Module1.CaptureSubtitles(p, true);
+        Module1.SetAdvancedSplitting(p, true);
         Assert.True(mwe.Video.Hook.CapturesSubtitles && mwe.Video.AdvancedSplitting);
 
         NoEngine();
         Module1.SetHighSpeedHooking(p, false);
         Module1.SetCurrentRecordingSpeed(p, null);
-        Module1.bce(p, null);
-        Module1.bcb(p, false);
-        Module1.bcc(p, false);
+        Module1.SetVideoRecordingSpeed(p, null);
+        Module1.CaptureSubtitles(p, false);
+        Module1.SetAdvancedSplitting(p, false);
         Assert.Equal(0.0, Module1.GetAvgVolumeLevel(p) + Module1.GetAvgVolumeLevel(p, 7));
         Assert.False(Module1.IsRecording(p) || Module1.IsRecording(p, 8) || Module1.IsHooking(p) || Module1.IsHighSpeedHooking(p)
             || Module1.IsOptimizedForAudiobooks(p) || Module1.IsStudioQualityRecording(p));
         Assert.Null(Module1.GetCurrentRecordingSpeed(p));
-        Assert.Null(Module1.bcd(p));
+        Assert.Null(Module1.GetVideoRecordingSpeed(p));
         Assert.True(mwe.Tagging.IsHighSpeedHooking && mwe.Video.Hook.CapturesSubtitles && mwe.Video.AdvancedSplitting);
     }
 
@@ -188,9 +188,9 @@ public unsafe class CaptureCoreTests
         var hint = new SiteHint();
         hint.Browsers.Add(new SiteHintBrowser { Id = "Fox" });
         hint.Browsers.Add(new SiteHintBrowser { Id = "web" });
-        Assert.Same(hint.Browsers[1], Module1.bcf(p, hint, @"C:\App\WebView.exe"));
-        Assert.Same(hint.Browsers[0], Module1.bcf(p, hint, "FOXWEB.EXE"));
-        Assert.Null(Module1.bcf(p, hint, "other.exe"));
+        Assert.Same(hint.Browsers[1], Module1.FindSiteHintBrowser(p, hint, @"C:\App\WebView.exe"));
+        Assert.Same(hint.Browsers[0], Module1.FindSiteHintBrowser(p, hint, "FOXWEB.EXE"));
+        Assert.Null(Module1.FindSiteHintBrowser(p, hint, "other.exe"));
         NoEngine();
         Assert.True(Module1.GetWebLinks(p) == null && Module1.GetSiteHints(p, true) == null && Module1.GetKnownBrowserNames(p) == null
             && Module1.GetCustomRecordingModesSiteHints(p) == null && Module1.GetDomainRecognizer(p) == null);
@@ -203,7 +203,7 @@ public unsafe class CaptureCoreTests
         Assert.IsType<OpenedSourcesMonitor>(Module1.CreateOpenedSourcesMonitor(p));
         Assert.IsType<UrlListRecorder>(Module1.CreateUrlListRecorder(p));
         Assert.IsType<DisplayResolutionManager>(Module1.CreateDisplayResolutionManager(p));
-        Assert.IsType<AudioCore>(Module1.baw(p));
+        Assert.IsType<AudioCore>(Module1.LoadAudioCore(p));
         var d = Assert.IsType<RecommendedRecordingSpeedDetectorManaged>(
             Module1.CreateRecommendedRecordingSpeedDetector(p, new Capture.RecordingSpeedDetectorCreationParams { StreamingProcessId = 5 }));
         Assert.Equal(5, Assert.IsType<RecommendedSpeedDetector>(d.detector).Params.StreamingProcessId);
@@ -246,7 +246,7 @@ public unsafe class CaptureCoreTests
     {
         Assert.True(Module1.bak(p, 5));
         var i = Item(Cat.CAPTURECORE_CATEGORY_AUDIO, 5);
-        Module1.bbg(p, i);
+        Module1.OnNewItem(p, i);
         Assert.True(Module1.bak(p, 5));
         i.coreItem.HasUserDescription = true;
         Assert.False(Module1.bak(p, 5));
@@ -254,17 +254,17 @@ public unsafe class CaptureCoreTests
         i.coreItem.IsEditMode = true;
         Assert.False(Module1.bak(p, 5));
 
-        Assert.False(Module1.bbb(p));
+        Assert.False(Module1.HasNewItems(p));
         b[304] = 1;
-        Assert.True(Module1.bbb(p));
+        Assert.True(Module1.HasNewItems(p));
         i.SetDownloadingStatus(S.eStarted);
-        Module1.bbg(p, Item(Cat.CAPTURECORE_CATEGORY_VIDEO, 6, true));
-        Assert.False(Module1.bbb(p));
+        Module1.OnNewItem(p, Item(Cat.CAPTURECORE_CATEGORY_VIDEO, 6, true));
+        Assert.False(Module1.HasNewItems(p));
 
-        Assert.True(Module1.bbm(p, EOperationResult.OPERATIONRESULT_FAILED, i));
-        Assert.False(Module1.bbm(p, EOperationResult.OPERATIONRESULT_DONE, i));
+        Assert.True(Module1.IsItemFinished(p, EOperationResult.OPERATIONRESULT_FAILED, i));
+        Assert.False(Module1.IsItemFinished(p, EOperationResult.OPERATIONRESULT_DONE, i));
         i.FinalizeIt = true;
-        Assert.True(Module1.bbm(p, EOperationResult.OPERATIONRESULT_DONE, i));
+        Assert.True(Module1.IsItemFinished(p, EOperationResult.OPERATIONRESULT_DONE, i));
 
         foreach (Cat c in new[] { Cat.CAPTURECORE_CATEGORY_ALL, Cat.CAPTURECORE_CATEGORY_AUDIO, Cat.CAPTURECORE_CATEGORY_VIDEO, Cat.CAPTURECORE_CATEGORY_SPEECH })
         {
@@ -326,38 +326,38 @@ public unsafe class CaptureCoreTests
         var i = Item(Cat.CaptureCoreCategory_Capture, 8);
         Module1.OnNewDetectedItem(p, i);
         Assert.Same(i, detected);
-        Module1.bbg(p, i);
+        Module1.OnNewItem(p, i);
         Module1.OnProgressTimeReport(p, 8, 12);
         Module1.OnProgressTimeReport(p, 9, 30);
         Assert.Equal(12, i.coreItem.ElapsedSeconds);
 
         var info = new IMetaWebExListener.StreamingProcessInfo { ProcessId = 4, ProcessName = "player" };
-        Module1.bal(p, info);
-        Module1.bam(p, info);
+        Module1.OnStreamingProcessCreated(p, info);
+        Module1.OnStreamingProcessDestroyed(p, info);
         Assert.True(created.ProcessId == 4 && created.ProcessName == "player" && destroyed.ProcessId == 4);
 
         var session = (CCapturedTormeraSession*)(b + 288);
         session->_active = 1;
-        Module1.ban(p, Capture.FeatureState.FEATURESTATE_ENABLED);
+        Module1.OnRecordSoundcardFeatureStateChanged(p, Capture.FeatureState.FEATURESTATE_ENABLED);
         Assert.Equal(Capture.FeatureState.FEATURESTATE_ENABLED, events.featureStates.RecordSoundcardFeatureState);
-        Module1.ban(p, Capture.FeatureState.FEATURESTATE_DISABLED);
+        Module1.OnRecordSoundcardFeatureStateChanged(p, Capture.FeatureState.FEATURESTATE_DISABLED);
         Assert.Equal(1, session->_active);
         *(int*)(b + 24) = 1;
-        Module1.ban(p, Capture.FeatureState.FEATURESTATE_DISABLED);
+        Module1.OnRecordSoundcardFeatureStateChanged(p, Capture.FeatureState.FEATURESTATE_DISABLED);
         Assert.Equal(0, session->_active);
 
         var q = (CCaptureCore*)(b + 4);
-        Module1.bao(q);
+        Module1.OnScreenCaptureEnabled(q);
         Assert.Equal(Capture.FeatureState.FEATURESTATE_ENABLED, events.featureStates.ScreenCaptureFeatureState);
-        Module1.bap(q);
+        Module1.OnScreenCapturePartiallyEnabled(q);
         Assert.Equal(Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED, events.featureStates.ScreenCaptureFeatureState);
-        Module1.baq(q, false);
+        Module1.OnScreenCaptureDisabled(q, false);
         Assert.Equal(Capture.FeatureState.FEATURESTATE_DISABLED, events.featureStates.ScreenCaptureFeatureState);
         Assert.Null(DialogAPI.Instance.Offered);
         events.featureStates = null;
-        Module1.baq(q, true);
+        Module1.OnScreenCaptureDisabled(q, true);
         Assert.Equal(F.WATCH_ENTIRE_VIDEO, DialogAPI.Instance.Offered);
-        Module1.ban(p, Capture.FeatureState.FEATURESTATE_ENABLED);
+        Module1.OnRecordSoundcardFeatureStateChanged(p, Capture.FeatureState.FEATURESTATE_ENABLED);
     }
 
     [Fact]
@@ -367,24 +367,24 @@ public unsafe class CaptureCoreTests
         Native.Text(s, "Artist");
         Native.Text(s + 4, "Album");
         Native.Text(s + 8, "Genre");
-        Module1.bbj(p, (ATL.aa*)s, (ATL.aa*)(s + 4), 2001, (ATL.aa*)(s + 8), 3, true);
-        Module1.bbl(p, true);
+        Module1.SetSessionTags(p, (ATL.CString*)s, (ATL.CString*)(s + 4), 2001, (ATL.CString*)(s + 8), 3, true);
+        Module1.SetSessionTagsActive(p, true);
         var t = mwe.Tagging.Tags;
         Assert.True(t.Artist == "Artist" && t.Album == "Album" && t.Genre == "Genre" && t.Year == 2001 && t.TrackNumber == 3
             && t.AutoIncrementTrackNumber && mwe.Tagging.TagsActive);
         var tv = new ManagedInterfaces.TvSessionTags();
-        Module1.bbk(p, tv);
-        Assert.Same(tv, Module1.bcw((fj*)(b + 532)));
+        Module1.SetTvSessionTags(p, tv);
+        Assert.Same(tv, Module1.GetTvSessionTags((TvSessionTagsHandle*)(b + 532)));
 
         Native.Text(b + 416, "session");
         b[420] = b[421] = 1;
-        Module1.bdi((fl*)(b + 424), new SiteHint());
+        Module1.SetSiteHint((SiteHintHandle*)(b + 424), new SiteHint());
         user.SetSessionInfo("old", true);
-        Module1.bci(p);
+        Module1.ResetSession(p);
         Assert.True(Native.Text(b + 416) == "" && b[420] == 0 && b[421] == 0);
         Assert.True(user.SessionInfo == "" && !user.SessionActive);
-        Assert.Null(Module1.bdg((fl*)(b + 424)));
-        Assert.Null(Module1.bcw((fj*)(b + 532)));
+        Assert.Null(Module1.GetSiteHint((SiteHintHandle*)(b + 424)));
+        Assert.Null(Module1.GetTvSessionTags((TvSessionTagsHandle*)(b + 532)));
     }
 
     [Fact]
@@ -421,9 +421,9 @@ public unsafe class CaptureCoreTests
 
         int* pair = (int*)Native.Alloc(16);
         pair[0] = 1; pair[1] = 2; pair[2] = 3; pair[3] = 4;
-        Module1.SwapPair((std.fc*)pair, (std.fc*)(pair + 2));
+        Module1.SwapPair((std.HandleVector*)pair, (std.HandleVector*)(pair + 2));
         Assert.Equal(new[] { 3, 4, 1, 2 }, new[] { pair[0], pair[1], pair[2], pair[3] });
-        Module1.SwapPair((std.fc*)pair, (std.fc*)pair);
+        Module1.SwapPair((std.HandleVector*)pair, (std.HandleVector*)pair);
         Assert.Equal(3, pair[0]);
     }
 
@@ -441,9 +441,9 @@ public unsafe class CaptureCoreTests
         Assert.Same(fingerprint, Module1.GetFingerprintService(p));
         Assert.Same(joiner, Module1.GetAdaptiveStreamingJoiner(p));
         var c = new Service();
-        Module1.bbe(p, c);
-        Assert.Same(c, Module1.bcr((fi*)(b + 536)));
-        Module1.bdn((fm*)(b + 412), null);
+        Module1.SetComponent(p, c);
+        Assert.Same(c, Module1.GetComponent((ComponentHandle*)(b + 536)));
+        Module1.SetMetaWebExConfig((MetaWebExConfigHandle*)(b + 412), null);
         Assert.False(Module1.IsActiveTagPollingBroken(p));
         NoEngine();
         Module1.DownloadAudioLink(p, link);

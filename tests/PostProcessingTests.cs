@@ -36,7 +36,7 @@ public unsafe class PostProcessingTests
         Slot(p + 320, "");
         meta.Artist = "A"; meta.Genre = ""; meta.Year = 2001; meta.TvNetworkName = "meta net";
         data.fileTagsData.genre = "Rock"; data.fileTagsData.trackNumber = 5; data.fileTagsData.sourceUrl = "old";
-        Module1.crz(item);
+        Module1.UpdateItemData(item);
         var t = data.fileTagsData;
         Assert.Equal("cur.mp3", data.currentFilePath);
         Assert.Equal("HQ", data.converterData.profileName);
@@ -49,7 +49,7 @@ public unsafe class PostProcessingTests
         Slot(p + 8, d2);
         Slot(p + 320, "http://x");
         meta.Duration = TimeSpan.FromMinutes(3.5);
-        Module1.crz(item);
+        Module1.UpdateItemData(item);
         Assert.Equal((null, 210000, "http://x"), (d2.fileTagsData.albumArtist, d2.fileTagsData.duration, d2.fileTagsData.sourceUrl));
     }
 
@@ -59,31 +59,31 @@ public unsafe class PostProcessingTests
         Action<Action, St, bool> check = (f, s, ok) =>
         {
             f();
-            Assert.Equal(s, Module1.bmn((CTormeraItemState*)(p + 36)));
-            Assert.Equal(ok, Module1.ctp(item));
+            Assert.Equal(s, Module1.GetState((CTormeraItemState*)(p + 36)));
+            Assert.Equal(ok, Module1.IsProcessedOk(item));
         };
-        check(() => Module1.ctg(item), St.STATE_PROCESSED_OK, true);
-        check(() => Module1.cte(item), St.STATE_PROCESSED_WITH_WARNING, true);
-        check(() => Module1.ctf(item), St.STATE_PROCESSED_WITH_ERROR, false);
-        check(() => Module1.ctd(item), St.STATE_UNKNOWN, false);
-        Module1.csd(item, new PostProcessing.PPQJob());
-        check(() => Module1.csv(item), St.STATE_FAILED_MIN, false);
-        Assert.True(Module1.cse(item));
+        check(() => Module1.SetProcessedOk(item), St.STATE_PROCESSED_OK, true);
+        check(() => Module1.SetProcessedWithWarning(item), St.STATE_PROCESSED_WITH_WARNING, true);
+        check(() => Module1.SetProcessedWithError(item), St.STATE_PROCESSED_WITH_ERROR, false);
+        check(() => Module1.ResetState(item), St.STATE_UNKNOWN, false);
+        Module1.Bind(item, new PostProcessing.PPQJob());
+        check(() => Module1.SetFailed(item), St.STATE_FAILED_MIN, false);
+        Assert.True(Module1.IsUnbound(item));
     }
 
     [Fact]
     public void JobBinding()
     {
-        Assert.True(Module1.cse(item));
-        Module1.csc(item, (IPostProcessingQueue.CJob*)0x1234);
-        Assert.False(Module1.cse(item));
-        Module1.csd(item, new PostProcessing.PPQJob());
+        Assert.True(Module1.IsUnbound(item));
+        Module1.Bind(item, (IPostProcessingQueue.CJob*)0x1234);
+        Assert.False(Module1.IsUnbound(item));
+        Module1.Bind(item, new PostProcessing.PPQJob());
         Assert.Equal(0, Int(p + 24));
-        Assert.False(Module1.cse(item));
-        Module1.csc(item, (IPostProcessingQueue.CJob*)0x1234);
-        Assert.Null(Module1.cuq((ok*)(p + 20)));
-        Module1.ctd(item);
-        Assert.True(Module1.cse(item));
+        Assert.False(Module1.IsUnbound(item));
+        Module1.Bind(item, (IPostProcessingQueue.CJob*)0x1234);
+        Assert.Null(Module1.GetJob((JobHandle*)(p + 20)));
+        Module1.ResetState(item);
+        Assert.True(Module1.IsUnbound(item));
     }
 
     [Fact]
@@ -94,7 +94,7 @@ public unsafe class PostProcessingTests
         for (int s = 0; s < expected.Length; s++)
         {
             *(int*)(p + 32) = s;
-            bool[] r = { Module1.ctk(item), Module1.ctl(item), Module1.ctm(item), Module1.ctn(item), Module1.cto(item), Module1.cua(item) };
+            bool[] r = { Module1.IsMusicCbsOrCdText(item), Module1.IsMusicCapture(item), Module1.IsVideoOrMultitrackCapture(item), Module1.IsVideoSource(item), Module1.IsRecordingSource(item), Module1.cua(item) };
             Assert.Equal(expected[s], string.Concat(Array.ConvertAll(r, b => b ? "1" : "0")));
         }
         p[370] = 0;
@@ -111,7 +111,7 @@ public unsafe class PostProcessingTests
             data.songLengthInMilliseconds = ms;
             data.rippedFileData.isContinuousRip = continuous;
             data.isJingle = true;
-            Module1.ctq(item);
+            Module1.UpdateJingleFlag(item);
             return data.isJingle;
         };
         Assert.True(jingle(Src.ITEM_MUSIC_CAPTURE, 29999, false));
@@ -125,9 +125,9 @@ public unsafe class PostProcessingTests
     [Fact]
     public void DuplicatesToDelete()
     {
-        Module1.ctw(item, 5);
-        Module1.ctw(item, 7);
-        Module1.ctw(item, 5);
+        Module1.AddDuplicateFileToBeDeleted(item, 5);
+        Module1.AddDuplicateFileToBeDeleted(item, 7);
+        Module1.AddDuplicateFileToBeDeleted(item, 5);
         Assert.Equal(new[] { 5, 7 }, data.duplicateFilesToBeDeleted);
     }
 
@@ -141,11 +141,11 @@ public unsafe class PostProcessingTests
         w.Write("data".ToCharArray()); w.Write(24000); w.Write(new byte[24000]);
         w.Close();
         Native.Text(p + 112, wav);
-        Assert.Equal(3000, Module1.cud(item));
+        Assert.Equal(3000, Module1.GetSongLength(item));
         Native.Text(p + 112, wav + ".missing");
-        Assert.Equal(3000, Module1.cud(item));
+        Assert.Equal(3000, Module1.GetSongLength(item));
         data.songLengthInMilliseconds = -1;
-        Assert.Equal(-1, Module1.cud(item));
+        Assert.Equal(-1, Module1.GetSongLength(item));
         File.Delete(wav);
     }
 
@@ -154,12 +154,12 @@ public unsafe class PostProcessingTests
     {
         byte* s = Native.Alloc(4);
         Native.Text(s, "pre");
-        Module1.csk(item, (ATL.av*)s);
+        Module1.SetPreBufferPath(item, (ATL.CString*)s);
         Native.Text(s, "post");
-        Module1.csm(item, (ATL.av*)s);
-        Assert.Equal(("pre", "post"), (Native.Text((byte*)Module1.csj(item)), Native.Text((byte*)Module1.csl(item))));
+        Module1.SetPostBufferPath(item, (ATL.CString*)s);
+        Assert.Equal(("pre", "post"), (Native.Text((byte*)Module1.GetPreBufferPath(item)), Native.Text((byte*)Module1.GetPostBufferPath(item))));
         Native.Text(p + 112, "cur");
-        Module1.css(item);
+        Module1.ClearCurrentFile(item);
         Assert.Equal("", Native.Text(p + 112));
     }
 
@@ -167,8 +167,8 @@ public unsafe class PostProcessingTests
     public void QualityOrdering()
     {
         Func<long, double, SourceType, IntPtr> info = (score, rating, type) =>
-            (IntPtr)Module1.crv((h.MoAutomaticFileQualityInfo*)Native.Alloc(24), new MediaManager.Model.MediaFile { QualityScore = score, AutoloadResultRating = rating, SourceType = type });
-        Func<IntPtr, IntPtr, bool> less = (a, b) => Module1.cru((h.MoAutomaticFileQualityInfo*)a, (h.MoAutomaticFileQualityInfo*)b);
+            (IntPtr)Module1.ConstructQualityInfo((h.MoAutomaticFileQualityInfo*)Native.Alloc(24), new MediaManager.Model.MediaFile { QualityScore = score, AutoloadResultRating = rating, SourceType = type });
+        Func<IntPtr, IntPtr, bool> less = (a, b) => Module1.IsHigherQuality((h.MoAutomaticFileQualityInfo*)a, (h.MoAutomaticFileQualityInfo*)b);
         IntPtr video = info(5, 1.5, SourceType.MusicVideoStream), best = info(100, 2.0, SourceType.MusicVideoStream);
         IntPtr high = info(9, 0.5, SourceType.Unknown), low = info(7, 9.0, SourceType.FullMusicClipStream);
         byte* v = (byte*)video;
@@ -186,15 +186,15 @@ public unsafe class PostProcessingTests
     public void FilterDialogTimer()
     {
         var d = (CNegativeFilterDlg*)dlg;
-        Assert.False(Module1.coi(d));
+        Assert.False(Module1.StartTimer(d));
         Assert.Equal(0, Int(dlg + 2480));
         *(int*)(dlg + 32) = User32.Create();
-        Assert.True(Module1.coi(d));
-        Assert.False(Module1.coi(d));
+        Assert.True(Module1.StartTimer(d));
+        Assert.False(Module1.StartTimer(d));
         Assert.Equal(new nuint[] { 2 }, Win(dlg).timers);
-        Module1.coj(d);
+        Module1.StopTimer(d);
         Assert.Empty(Win(dlg).timers);
-        Assert.True(Module1.coi(d));
+        Assert.True(Module1.StartTimer(d));
         *(int*)(dlg + 2484) = (int)Module1.SetTimer(Int(dlg + 32), 7, 50, 0);
         Module1.coh(d);
         Assert.Equal(0, Int(dlg + 2484));
@@ -208,30 +208,30 @@ public unsafe class PostProcessingTests
         *(int*)(dlg + 32) = User32.Create();
         CListCtrl* all = List(dlg, 544), manual = List(dlg, 1440), auto = List(dlg, 2080);
         Slot(dlg + 2584, new List<bool> { true, false, true, true });
-        Module1.dpd(manual, 9, 3);
-        Module1.coq(d, 1, 0);
+        Module1.SetItemCountEx(manual, 9, 3);
+        Module1.RefreshLists(d, 1, 0);
         Assert.Equal((4, 9, 3), (Win((byte*)all).rows.Count, Win((byte*)manual).rows.Count, Win((byte*)auto).rows.Count));
         Assert.True(Win((byte*)auto).invalid && !Win((byte*)manual).invalid);
-        Module1.coq(d, 0, 1);
+        Module1.RefreshLists(d, 0, 1);
         Assert.Single(Win((byte*)manual).rows);
 
         byte* nm = Native.Alloc(44);
         int* result = (int*)Native.Alloc(4);
         *result = 5;
-        Action<int, uint> notify = (row, state) => { *(int*)(nm + 12) = row; *(uint*)(nm + 20) = state; Module1.cow(d, (tagNMHDR*)nm, result); };
-        Module1.dow(all, 2, 7, 7);
-        Module1.dow(all, 1, 3, 3);
+        Action<int, uint> notify = (row, state) => { *(int*)(nm + 12) = row; *(uint*)(nm + 20) = state; Module1.OnListItemChanged(d, (tagNMHDR*)nm, result); };
+        Module1.SetItemState(all, 2, 7, 7);
+        Module1.SetItemState(all, 1, 3, 3);
         notify(2, 2);
         notify(1, 4);
         notify(-1, 3);
         Assert.Equal(new uint[] { 0, 3, 4, 0 }, Win((byte*)all).rows);
         Assert.Equal(0, *result);
 
-        Module1.dow(auto, 0, 2, 2);
-        Module1.dow(auto, 2, 2, 2);
+        Module1.SetItemState(auto, 0, 2, 2);
+        Module1.SetItemState(auto, 2, 2, 2);
         __POSITION* pos = (__POSITION*)(Module1.SendMessageW((HWND__*)Int((byte*)auto + 32), 4108, uint.MaxValue, 2) + 1);
-        Assert.Equal((0, 3), (Module1.cph(auto, &pos), (int)pos));
-        Assert.Equal((2, 0), (Module1.cph(auto, &pos), (int)pos));
+        Assert.Equal((0, 3), (Module1.GetNextSelectedItem(auto, &pos), (int)pos));
+        Assert.Equal((2, 0), (Module1.GetNextSelectedItem(auto, &pos), (int)pos));
 
         Module1.coz(d);
         Assert.False(Win(dlg).visible);

@@ -53,8 +53,8 @@ internal static class ManagedData
 internal unsafe partial class Module1
 {
     // zlib's finish flush and end-of-stream status.
-    internal static readonly int ala = 4;
-    internal static readonly int ali = 1;
+    internal static readonly int ZlibFinish = 4;
+    internal static readonly int ZlibStreamEnd = 1;
 
     // Start-up state.
     internal static int azt, azn;
@@ -64,7 +64,7 @@ internal unsafe partial class Module1
     internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
 
     /// <summary>Creates the worker thread suspended; -1 when it cannot be created.</summary>
-    internal static int bcl(CTThreadObject* a)
+    internal static int CreateThread(CTThreadObject* a)
     {
         *(int*)((byte*)a + 16) = 0;
         int thread = CreateThread(null, 0u, &ThreadProc, a, 4u, (uint*)((byte*)a + 12));
@@ -72,13 +72,13 @@ internal unsafe partial class Module1
         return thread == 0 ? -1 : thread;
     }
 
-    internal static void bcm(CTThreadObject* a) => *(int*)((byte*)a + 16) = 1;
+    internal static void RequestStop(CTThreadObject* a) => *(int*)((byte*)a + 16) = 1;
 
     /// <summary>Resumes the thread; returns its suspend count before the call.</summary>
-    internal static uint bcn(CTThreadObject* a) => ResumeThread(*(int*)((byte*)a + 8));
+    internal static uint ResumeThread(CTThreadObject* a) => ResumeThread(*(int*)((byte*)a + 8));
 
     /// <summary>Whether the worker thread is live.</summary>
-    internal static bool bco(CTThreadObject* a)
+    internal static bool IsThreadAlive(CTThreadObject* a)
     {
         uint code;
         return *(int*)((byte*)a + 8) != 0 && GetExitCodeThread(*(int*)((byte*)a + 8), &code) != 0 && code == 259u;
@@ -117,26 +117,26 @@ internal unsafe partial class Module1
         return 0u;
     }
 
-    internal static void IceNormalizePath(ATL.at* path) =>
+    internal static void IceNormalizePath(ATL.CString* path) =>
         ATL.CStringSlot.Set(path, System.IO.Path.GetFullPath(ATL.CStringSlot.Get(path)));
 
     /// <summary>Keeps the source string.</summary>
-    internal static void cgy(BoostRegEx* a, std.fa* csSource)
+    internal static void SetSource(BoostRegEx* a, std.WideStringValue* csSource)
     {
-        std.ke text;
-        Module1.chk(csSource, &text);
-        Module1.bpj((std.fa*)a, *(char**)&text, *(uint*)((byte*)csSource + 16));
+        std.WideStringIterator text;
+        Module1.Begin(csSource, &text);
+        Module1.AssignWideString((std.WideStringValue*)a, *(char**)&text, *(uint*)((byte*)csSource + 16));
     }
 
     /// <summary>Searches the source string for the expression.</summary>
-    internal static bool cha(BoostRegEx* a)
+    internal static bool Search(BoostRegEx* a)
     {
-        std.ke first, last;
-        Module1.chk((std.fa*)a, &first);
-        Module1.chj((std.fa*)a, &last);
-        return Module1.chq(*(std.kc*)&first, *(std.kc*)&last, (boost.oe*)((byte*)a + 40), (boost.oh*)((byte*)a + 32), boost.regex_constants._match_flags.match_default);
+        std.WideStringIterator first, last;
+        Module1.Begin((std.WideStringValue*)a, &first);
+        Module1.End((std.WideStringValue*)a, &last);
+        return Module1.RegexSearch(*(std.WideStringConstIterator*)&first, *(std.WideStringConstIterator*)&last, (boost.MatchResults*)((byte*)a + 40), (boost.BasicRegex*)((byte*)a + 32), boost.regex_constants._match_flags.match_default);
     }
 
     /// <summary>Destroys the module's logger at exit.</summary>
-    internal static void clk() => ManagedData.g_localLogger = null;
+    internal static void DestroyLogger() => ManagedData.g_localLogger = null;
 }

@@ -7,29 +7,29 @@ using System.Security.Permissions;
 
 internal partial class Module1
 {
-	internal unsafe static boost.iostreams.mm* cth(boost.iostreams.mm* t)
+	internal unsafe static boost.iostreams.StreamBufferDevice* Unwrap(boost.iostreams.StreamBufferDevice* t)
 	{
-		boost.iostreams.mm* result;
+		boost.iostreams.StreamBufferDevice* result;
 		result = t;
 		return result;
 	}
 
-    internal unsafe static void cei(boost.iostreams.mm* t, int which)
+    internal unsafe static void Close(boost.iostreams.StreamBufferDevice* t, int which)
     {
-        // Mode 3 forwards to ceq; every other mode has no effect.
+        // Mode 3 forwards to Close; every other mode has no effect.
         if (which == 3)
         {
-            Module1.ceq(t);
+            Module1.Close(t);
 
             return;
         }
-        Module1.cth(t);
+        Module1.Unwrap(t);
     }
 
-    internal unsafe static long cej(boost.kk* t, sbyte* s, long n)
+    internal unsafe static long Read(boost.IOStreamReference* t, sbyte* s, long n)
 	{
 		long result;
-		long value = Module1.crs((std.fk*)Module1.cdi(t), s, n);
+		long value = Module1.Read((std.IOStream*)Module1.GetIOStream(t), s, n);
 		if (value != 0L)
 		{
 			result = value;
@@ -42,29 +42,29 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void cek(boost.iostreams.detail.ks* a)
+	internal unsafe static void DestroyBuffer(boost.iostreams.detail.Buffer* a)
 	{
-		Module1.cbt(*(int*)a, *(int*)((byte*)a + 4));
+		Module1.FreeBufferBlock(*(int*)a, *(int*)((byte*)a + 4));
 		return;
 	}
 
-	internal unsafe static boost.iostreams.my* cer(boost.iostreams.my* t)
+	internal unsafe static boost.iostreams.StreamHolderDevice* Unwrap(boost.iostreams.StreamHolderDevice* t)
 	{
-		boost.iostreams.my* result;
+		boost.iostreams.StreamHolderDevice* result;
 		result = t;
 		return result;
 	}
 
-	internal unsafe static long ces(boost.iostreams.my* a, sbyte* s, long n)
+	internal unsafe static long Write(boost.iostreams.StreamHolderDevice* a, sbyte* s, long n)
 	{
 		long num = 0L;
 		// Writes until n bytes are accepted; a -1 from the device stops the loop, and the count
 		// written so far is returned, so a short count means failure.
 		while (num < n)
 		{
-			boost.kj* ptr = *(boost.kj**)a;
-			std.fb* value = Module1.ccr(ptr);
-			long num2 = Module1.crq((std.fk*)((byte*)value + 24), s + num, n - num);
+			boost.StreamHolderSharedPtr* ptr = *(boost.StreamHolderSharedPtr**)a;
+			std.StreamHolder* value = Module1.GetStreamHolder(ptr);
+			long num2 = Module1.Write((std.IOStream*)((byte*)value + 24), s + num, n - num);
 			if (num2 == -1L)
 			{
 				break;
@@ -74,21 +74,21 @@ internal partial class Module1
 		return num;
 	}
 
-	internal unsafe static long cet(boost.iostreams.detail.lr* a, sbyte* s, long n)
+	internal unsafe static long Write(boost.iostreams.detail.StreamBufferWrapper* a, sbyte* s, long n)
 	{
-		long result = Module1.cfl((boost.ls*)a, s, n);
+		long result = Module1.Write((boost.StreamBufferReference*)a, s, n);
 		return result;
 	}
 
-	internal unsafe static void ceu(boost.iostreams.detail.lr* a)
+	internal unsafe static void Close(boost.iostreams.detail.StreamBufferWrapper* a)
 	{
-		Module1.cfm((boost.ls*)a);
+		Module1.Close((boost.StreamBufferReference*)a);
 		return;
 	}
 
-	internal unsafe static void cfe(boost.iostreams.lc.ld* a, std.ez* s)
+	internal unsafe static void ReplaceConsumed(boost.iostreams.detail.StringSource* a, std.NarrowStringValue* s)
 	{
-		std.ez* target = (std.ez*)((byte*)a + 4);
+		std.NarrowStringValue* target = (std.NarrowStringValue*)((byte*)a + 4);
 		uint num = (uint)(*(long*)((byte*)a + 32));
 		uint size = *(uint*)((byte*)s + 16);
 		sbyte* _Ptr = (sbyte*)s;
@@ -98,80 +98,80 @@ internal partial class Module1
 		{
 			_Ptr = *(sbyte**)s;
 		}
-		Module1.cff(target, 0u, num, _Ptr, size);
+		Module1.Replace(target, 0u, num, _Ptr, size);
 		*(long*)((byte*)a + 32) = 0L;
 		return;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cfg(boost.iostreams.detail.lv* a, sbyte** begin_in, sbyte* end_in, sbyte** begin_out, sbyte* end_out, [MarshalAs(UnmanagedType.U1)] bool flush)
+	internal unsafe static bool Filter(boost.iostreams.detail.ZlibDecompressor* a, sbyte** begin_in, sbyte* end_in, sbyte** begin_out, sbyte* end_out, [MarshalAs(UnmanagedType.U1)] bool flush)
 	{
 		boost.iostreams.detail.zlib_base* zlib = (boost.iostreams.detail.zlib_base*)a;
-		Module1.brv(zlib, begin_in, end_in, begin_out, end_out);
-		int status = Module1.bry(zlib, Module1.ala);
-		Module1.brw(zlib, begin_in, begin_out, false);
-		Module1.brs(status);
+		Module1.PrepareZlibBuffers(zlib, begin_in, end_in, begin_out, end_out);
+		int status = Module1.Inflate(zlib, Module1.ZlibFinish);
+		Module1.UpdateZlibBuffers(zlib, begin_in, begin_out, false);
+		Module1.CheckZlibStatus(status);
 		// Success means the compressor reported the end-of-stream status; the return value is the
 		// inverse, true while more work remains.
-		byte result = (byte)((status == Module1.ali) ? 1 : 0);
+		byte result = (byte)((status == Module1.ZlibStreamEnd) ? 1 : 0);
 		*(byte*)((byte*)a + 24) = result;
 		return result == 0;
 	}
 
-	internal unsafe static int cfo(boost.iostreams.lc.ld* t)
+	internal unsafe static int GetChar(boost.iostreams.detail.StringSource* t)
 	{
-		int result = Module1.cgg(Module1.cgf(t));
+		int result = Module1.NextChar(Module1.Unwrap(t));
 		return result;
 	}
 
-	internal unsafe static std.fh* cft(boost.ls* t)
+	internal unsafe static std.StreamBuffer* GetStreamBuffer(boost.StreamBufferReference* t)
 	{
-		std.fh* result;
-		result = *(std.fh**)t;
+		std.StreamBuffer* result;
+		result = *(std.StreamBuffer**)t;
 		return result;
 	}
 
-	internal unsafe static void cgb(boost.iostreams.detail.lv* a)
+	internal unsafe static void Close(boost.iostreams.detail.ZlibDecompressor* a)
 	{
 		*(sbyte*)((byte*)a + 24) = 0;
-		Module1.brz((boost.iostreams.detail.zlib_base*)a, false, true);
+		Module1.ResetZlib((boost.iostreams.detail.zlib_base*)a, false, true);
 		return;
 	}
 
-	internal unsafe static void cgc(boost.ls* t, int which)
+	internal unsafe static void Close(boost.StreamBufferReference* t, int which)
 	{
 		// Mode 3 closes the device; mode 2 operates on its buffer; other modes do nothing.
 		if (which == 3)
 		{
-			Module1.cfm(t);
+			Module1.Close(t);
 
 			return;
 		}
-		std.fh* buffer = Module1.cft(t);
+		std.StreamBuffer* buffer = Module1.GetStreamBuffer(t);
 		if (which == 2)
 		{
-			Module1.cgl(buffer);
+			Module1.Sync(buffer);
 		}
 	}
 
-	internal unsafe static boost.iostreams.lc.ld* cgf(boost.iostreams.lc.ld* t)
+	internal unsafe static boost.iostreams.detail.StringSource* Unwrap(boost.iostreams.detail.StringSource* t)
 	{
-		boost.iostreams.lc.ld* result;
+		boost.iostreams.detail.StringSource* result;
 		result = t;
 		return result;
 	}
 
-	internal unsafe static boost.iostreams.detail.lm* cgj(boost.iostreams.detail.lm* t)
+	internal unsafe static boost.iostreams.detail.IOStreamWrapper* Unwrap(boost.iostreams.detail.IOStreamWrapper* t)
 	{
-		boost.iostreams.detail.lm* result;
+		boost.iostreams.detail.IOStreamWrapper* result;
 		result = t;
 		return result;
 	}
 
-	internal unsafe static long cgk(boost.iostreams.detail.lm* t, sbyte* s, long n)
+	internal unsafe static long Read(boost.iostreams.detail.IOStreamWrapper* t, sbyte* s, long n)
 	{
 		long result;
-		long value = Module1.crs((std.fk*)t, s, n);
+		long value = Module1.Read((std.IOStream*)t, s, n);
 		if (value != 0L)
 		{
 			result = value;
@@ -185,21 +185,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static boost.iostreams.mz* cgm(boost.iostreams.mz* t)
+	internal unsafe static boost.iostreams.IOStreamDevice* Unwrap(boost.iostreams.IOStreamDevice* t)
 	{
-		boost.iostreams.mz* result;
+		boost.iostreams.IOStreamDevice* result;
 		result = t;
 		return result;
 	}
 
-	internal unsafe static long cgn(boost.iostreams.mz* a, sbyte* s, long n)
+	internal unsafe static long Write(boost.iostreams.IOStreamDevice* a, sbyte* s, long n)
 	{
 		long num = 0L;
 		while (num < n)
 		{
-			boost.iostreams.detail.lm* ptr = *(boost.iostreams.detail.lm**)a;
-			boost.iostreams.detail.lm* device = Module1.cgj(ptr);
-			long num2 = Module1.crq((std.fk*)device, s + num, n - num);
+			boost.iostreams.detail.IOStreamWrapper* ptr = *(boost.iostreams.detail.IOStreamWrapper**)a;
+			boost.iostreams.detail.IOStreamWrapper* device = Module1.Unwrap(ptr);
+			long num2 = Module1.Write((std.IOStream*)device, s + num, n - num);
 			if (num2 == -1L)
 			{
 				break;
@@ -209,39 +209,39 @@ internal partial class Module1
 		return num;
 	}
 
-	internal unsafe static std.fh* cgo(std.fh* t)
+	internal unsafe static std.StreamBuffer* Unwrap(std.StreamBuffer* t)
 	{
-		std.fh* result;
+		std.StreamBuffer* result;
 		result = t;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cgx(BoostRegEx* a, char* pszRegExp, [MarshalAs(UnmanagedType.U1)] bool bCaseSensitive)
+	internal unsafe static bool SetRegExp(BoostRegEx* a, char* pszRegExp, [MarshalAs(UnmanagedType.U1)] bool bCaseSensitive)
 	{
 		*(int*)((byte*)a + 84) = (bCaseSensitive ? 0 : 1048576) | 65536;
-		boost.oh* expression = (boost.oh*)((byte*)a + 32);
-		*(sbyte*)((byte*)a + 89) = (sbyte)((Module1.chh(expression, pszRegExp, *(uint*)((byte*)a + 84)) == 0u) ? 1 : 0);
+		boost.BasicRegex* expression = (boost.BasicRegex*)((byte*)a + 32);
+		*(sbyte*)((byte*)a + 89) = (sbyte)((Module1.AssignRegex(expression, pszRegExp, *(uint*)((byte*)a + 84)) == 0u) ? 1 : 0);
 		bool result = *(byte*)((byte*)a + 89) != 0;
 		return result;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cgz(BoostRegEx* a, std.fa* csSource)
+	internal unsafe static bool Search(BoostRegEx* a, std.WideStringValue* csSource)
 	{
-		Module1.cgy(a, csSource);
-		bool result = Module1.cha(a);
+		Module1.SetSource(a, csSource);
+		bool result = Module1.Search(a);
 		return result;
 	}
 
-	internal unsafe static boost.of* chd(boost.oe* a, int sub)
+	internal unsafe static boost.SubMatch* GetSubMatch(boost.MatchResults* a, int sub)
 	{
-		boost.of* result;
+		boost.SubMatch* result;
 		// Asking for a group from an empty results set while the flag at offset 40 is set calls
-		// chm first.
+		// RaiseLogicError first.
 		if (*(byte*)((byte*)a + 40) != 0 && *(int*)a == *(int*)((byte*)a + 4))
 		{
-			Module1.chm();
+			Module1.RaiseLogicError();
 		}
 		// Group numbers are shifted by 2 because the first two entries of the results array are
 		// not user groups; group 0 maps to entry 2.
@@ -250,18 +250,18 @@ internal partial class Module1
 		int num = (*(int*)((byte*)a + 4) - *(int*)a) / 12;
 		if (sub < num && sub >= 0)
 		{
-			result = (boost.of*)((byte*)(*(boost.of**)a) + sub * 12);
+			result = (boost.SubMatch*)((byte*)(*(boost.SubMatch**)a) + sub * 12);
 		}
 		else
 		{
 			// An index outside the array returns the object at offset 16 of the results instead of
 			// reading past the end.
-			result = (boost.of*)((byte*)a + 16);
+			result = (boost.SubMatch*)((byte*)a + 16);
 		}
 		return result;
 	}
 
-	internal unsafe static uint che(boost.oe* a)
+	internal unsafe static uint GetMatchSize(boost.MatchResults* a)
 	{
 		uint result;
 		int count = (*(int*)((byte*)a + 4) - *(int*)a) / 12;
@@ -278,17 +278,17 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void chi(boost.oh* a)
+	internal unsafe static void DestroyRegex(boost.BasicRegex* a)
 	{
 		int* sharedCount = (int*)((byte*)a + 4);
 		if (*sharedCount != 0)
 		{
-			Module1.bsl(*sharedCount);
+			Module1.ReleaseCounter(*sharedCount);
 		}
 		return;
 	}
 
-	internal unsafe static std.ke* chj(std.fa* a, std.ke* iterator)
+	internal unsafe static std.WideStringIterator* End(std.WideStringValue* a, std.WideStringIterator* iterator)
 	{
 		char* _Ptr = (char*)a;
 		// For wide strings the inline limit is 8 characters, so the heap pointer is read only when
@@ -297,63 +297,63 @@ internal partial class Module1
 		{
 			_Ptr = *(char**)a;
 		}
-		char* _Ptr2 = Module1.chs(_Ptr) + *(int*)((byte*)a + 16);
+		char* _Ptr2 = Module1.Unfancy(_Ptr) + *(int*)((byte*)a + 16);
 		*(char**)iterator = _Ptr2;
 		return iterator;
 	}
 
-	internal unsafe static std.ke* chk(std.fa* a, std.ke* iterator)
+	internal unsafe static std.WideStringIterator* Begin(std.WideStringValue* a, std.WideStringIterator* iterator)
 	{
 		char* _Ptr = (char*)a;
 		if (8u <= *(uint*)((byte*)a + 20))
 		{
 			_Ptr = *(char**)a;
 		}
-		char* _Ptr2 = Module1.chs(_Ptr);
+		char* _Ptr2 = Module1.Unfancy(_Ptr);
 		*(char**)iterator = _Ptr2;
 		return iterator;
 	}
 
-	internal unsafe static void chl(boost.oi* a)
+	internal unsafe static void DestroySharedPtr(boost.NamedSubsSharedPtr* a)
 	{
 		int* sharedCount = (int*)((byte*)a + 4);
 		if (*sharedCount != 0)
 		{
-			Module1.bsl(*sharedCount);
+			Module1.ReleaseCounter(*sharedCount);
 		}
 		return;
 	}
 
-	internal unsafe static void chn(std.oj* a)
+	internal unsafe static void DestroySubMatchVector(std.SubMatchVector* a)
 	{
-		Module1.chp(a);
+		Module1.TidySubMatchVector(a);
 	}
 
-	internal unsafe static void cho(std.fa* a, std.fa* _Right, std.ev __unnamed001)
+	internal unsafe static void ConstructWideStringCopy(std.WideStringValue* a, std.WideStringValue* _Right, std.ev __unnamed001)
 	{
-		Module1.cht((std.ft*)a, (std.ft*)_Right);
+		Module1.CopyAllocator((std.WideCharAllocator*)a, (std.WideCharAllocator*)_Right);
 		uint num = *(uint*)((byte*)_Right + 16);
 		char* _Ptr = (char*)_Right;
 		if (8u <= *(uint*)((byte*)_Right + 20))
 		{
 			_Ptr = *(char**)_Right;
 		}
-		Module1.bpj(a, _Ptr, num);
+		Module1.AssignWideString(a, _Ptr, num);
 		return;
 	}
 
-	internal unsafe static void chp(std.oj* a)
+	internal unsafe static void TidySubMatchVector(std.SubMatchVector* a)
 	{
-		boost.of** ptr = (boost.of**)a;
-		boost.of** ptr2 = (boost.of**)((byte*)a + 4);
-		boost.of** ptr3 = (boost.of**)((byte*)a + 8);
+		boost.SubMatch** ptr = (boost.SubMatch**)a;
+		boost.SubMatch** ptr2 = (boost.SubMatch**)((byte*)a + 4);
+		boost.SubMatch** ptr3 = (boost.SubMatch**)((byte*)a + 8);
 		if (*ptr != null)
 		{
-			Module1.chu(*ptr, *ptr2, (std.og*)a);
+			Module1.DestroySubMatchRange(*ptr, *ptr2, (std.SubMatchAllocator*)a);
 			// Capacity is measured in 12-byte entries, and the same byte size is passed to the
 			// release call; the three pointers are nulled so a second call finds nothing to free.
 			uint size = (uint)(((byte*)*ptr3 - (byte*)*ptr) / 12);
-			Module1.bbq((void*)*ptr, size * 12u);
+			Module1.delete((void*)*ptr, size * 12u);
 			*ptr = null;
 			*ptr2 = null;
 			*ptr3 = null;
@@ -361,180 +361,180 @@ internal partial class Module1
 	}
 
     [return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool chq(std.kc first, std.kc last, boost.oe* m, boost.oh* e, boost.regex_constants._match_flags flags)
+	internal unsafe static bool RegexSearch(std.WideStringConstIterator first, std.WideStringConstIterator last, boost.MatchResults* m, boost.BasicRegex* e, boost.regex_constants._match_flags flags)
 	{
-		bool result = Module1.chq(first, last, m, e, flags, first);
+		bool result = Module1.RegexSearch(first, last, m, e, flags, first);
 		return result;
 	}
 
-	internal unsafe static char* chs(char* _Ptr)
+	internal unsafe static char* Unfancy(char* _Ptr)
 	{
 		char* result;
 		result = _Ptr;
 		return result;
 	}
 
-	internal unsafe static void cht(std.ft* _Left, std.ft* _Right)
+	internal unsafe static void CopyAllocator(std.WideCharAllocator* _Left, std.WideCharAllocator* _Right)
 	{
 		return;
 	}
 
-	internal unsafe static void chu(boost.of* _First, boost.of* _Last, std.og* _Al)
+	internal unsafe static void DestroySubMatchRange(boost.SubMatch* _First, boost.SubMatch* _Last, std.SubMatchAllocator* _Al)
 	{
 		return;
 	}
 
-	internal unsafe static void chx(std.om* a)
+	internal unsafe static void DestroyRecursionVector(std.RecursionInfoVector* a)
 	{
-		Module1.cib(a);
+		Module1.TidyRecursionVector(a);
 	}
 
-	internal unsafe static void chz(boost.oq* a)
+	internal unsafe static void DestroyMatchResultsPtr(boost.MatchResultsHolder* a)
 	{
-		boost.oe* results = *(boost.oe**)a;
+		boost.MatchResults* results = *(boost.MatchResults**)a;
 		if (results != null)
 		{
-			Module1.cid(results, 1u);
+			Module1.DestroyMatchResults(results, 1u);
 		}
 	}
 
-	internal unsafe static void cib(std.om* a)
+	internal unsafe static void TidyRecursionVector(std.RecursionInfoVector* a)
 	{
-		boost.re_detail_107400.ou** ptr = (boost.re_detail_107400.ou**)a;
-		boost.re_detail_107400.ou** ptr2 = (boost.re_detail_107400.ou**)((byte*)a + 4);
-		boost.re_detail_107400.ou** ptr3 = (boost.re_detail_107400.ou**)((byte*)a + 8);
+		boost.re_detail_107400.RecursionInfo** ptr = (boost.re_detail_107400.RecursionInfo**)a;
+		boost.re_detail_107400.RecursionInfo** ptr2 = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 4);
+		boost.re_detail_107400.RecursionInfo** ptr3 = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 8);
 		if (*ptr != null)
 		{
-			Module1.cic(*ptr, *ptr2, (std.ot*)a);
-			// The element size here is 60 bytes, matching the step used in cic.
+			Module1.DestroyRecursionRange(*ptr, *ptr2, (std.RecursionInfoAllocator*)a);
+			// The element size here is 60 bytes, matching the step used in DestroyRecursionRange.
 			uint count = (uint)(((byte*)*ptr3 - (byte*)*ptr) / 60);
-			Module1.bbq((void*)*ptr, count * 60u);
+			Module1.delete((void*)*ptr, count * 60u);
 			*ptr = null;
 			*ptr2 = null;
 			*ptr3 = null;
 		}
 	}
   
-	internal unsafe static void cic(boost.re_detail_107400.ou* _First, boost.re_detail_107400.ou* _Last, std.ot* _Al)
+	internal unsafe static void DestroyRecursionRange(boost.re_detail_107400.RecursionInfo* _First, boost.re_detail_107400.RecursionInfo* _Last, std.RecursionInfoAllocator* _Al)
 	{
 		while (_First != _Last)
 		{
-			Module1.cie(_First);
+			Module1.DestroyRecursionInfo(_First);
 			
-            _First = (boost.re_detail_107400.ou*)((byte*)_First + 60);
+            _First = (boost.re_detail_107400.RecursionInfo*)((byte*)_First + 60);
 		}
 	}
 
-	internal unsafe static void cii(std.pe* a)
+	internal unsafe static void ClearTree(std.Tree* a)
 	{
-		std.pf* ptr = (std.pf*)a;
-		std.pg* head = *(std.pg**)ptr;
-		std.pg* node = *(std.pg**)((byte*)head + 4);
+		std.TreeValue* ptr = (std.TreeValue*)a;
+		std.TreeNode* head = *(std.TreeNode**)ptr;
+		std.TreeNode* node = *(std.TreeNode**)((byte*)head + 4);
 		// The byte at offset 13 marks the sentinel head; erasing stops there, then the head is
 		// linked to itself and the size is set to 0, which leaves an empty tree.
 		while (*(sbyte*)((byte*)node + 13) == 0)
 		{
-			Module1.cim(ptr, (std.ph*)a, *(std.pg**)((byte*)node + 8));
-			std.pg* erased = node;
-			node = *(std.pg**)node;
-			Module1.ciu((std.ph*)a, erased);
+			Module1.EraseTree(ptr, (std.TreeNodeAllocator*)a, *(std.TreeNode**)((byte*)node + 8));
+			std.TreeNode* erased = node;
+			node = *(std.TreeNode**)node;
+			Module1.FreeTreeNode((std.TreeNodeAllocator*)a, erased);
 		}
-		*(std.pg**)((byte*)head + 4) = head;
-		*(std.pg**)head = head;
-		*(std.pg**)((byte*)head + 8) = head;
+		*(std.TreeNode**)((byte*)head + 4) = head;
+		*(std.TreeNode**)head = head;
+		*(std.TreeNode**)((byte*)head + 8) = head;
 		*(int*)((byte*)ptr + 4) = 0;
 	}
 
-	internal unsafe static void cij(std.pb* a)
+	internal unsafe static void ClearCharVector(std.WideCharVector* a)
 	{
 		char** ptr = (char**)a;
 		char** ptr2 = (char**)((byte*)a + 4);
-		Module1.cio(*ptr, *ptr2, (std.ft*)a);
+		Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
 		*ptr2 = *ptr;
 	}
 
-	internal unsafe static void cil(std.pb* a, char* _First, char* _Last)
+	internal unsafe static void DestroyElements(std.WideCharVector* a, char* _First, char* _Last)
 	{
-		Module1.cio(_First, _Last, (std.ft*)a);
+		Module1.DestroyRange(_First, _Last, (std.WideCharAllocator*)a);
 	}
 
-	internal unsafe static void cim(std.pf* a, std.ph* _Al, std.pg* _Rootnode)
+	internal unsafe static void EraseTree(std.TreeValue* a, std.TreeNodeAllocator* _Al, std.TreeNode* _Rootnode)
 	{
 		// Right subtrees are erased by recursion and left ones by iteration, so stack depth grows
 		// only with right-leaning height.
 		while (*(sbyte*)((byte*)_Rootnode + 13) == 0)
 		{
-			Module1.cim(a, _Al, *(std.pg**)((byte*)_Rootnode + 8));
+			Module1.EraseTree(a, _Al, *(std.TreeNode**)((byte*)_Rootnode + 8));
 
-			std.pg* erased = _Rootnode;
-			_Rootnode = *(std.pg**)_Rootnode;
-			Module1.ciu(_Al, erased);
+			std.TreeNode* erased = _Rootnode;
+			_Rootnode = *(std.TreeNode**)_Rootnode;
+			Module1.FreeTreeNode(_Al, erased);
 		}
 	}
 
-	internal unsafe static void cio(char* _First, char* _Last, std.ft* _Al)
+	internal unsafe static void DestroyRange(char* _First, char* _Last, std.WideCharAllocator* _Al)
 	{
 		return;
 	}
 
-	internal unsafe static std.pm* cip(std.pm* a, std.pg* _Pnode, std.pf* _Plist)
+	internal unsafe static std.TreeIterator* ConstructTreeIterator(std.TreeIterator* a, std.TreeNode* _Pnode, std.TreeValue* _Plist)
 	{
-		*(std.pg**)a = _Pnode;
+		*(std.TreeNode**)a = _Pnode;
 		return a;
 	}
 
-	internal unsafe static void cir(std.pb* a, char* _Newvec, uint _Newsize, uint _Newcapacity)
+	internal unsafe static void ChangeArray(std.WideCharVector* a, char* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
 		char** ptr = (char**)a;
 		char** ptr2 = (char**)((byte*)a + 4);
 		char** ptr3 = (char**)((byte*)a + 8);
 		if (*ptr != null)
 		{
-			Module1.cio(*ptr, *ptr2, (std.ft*)a);
+			Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
 			uint num = (uint)(*ptr3 - *ptr);
 			// Capacity is counted in 2-byte characters, so the byte count passed to the release
 			// call is doubled.
-			Module1.bbq((void*)*ptr, num * 2u);
+			Module1.delete((void*)*ptr, num * 2u);
 		}
 		*ptr = _Newvec;
 		*ptr2 = _Newvec + _Newsize;
 		*ptr3 = _Newvec + _Newcapacity;
 	}
 
-	internal unsafe static char* civ(char* _First, char* _Last, char* _Dest, std.ft* _Al)
+	internal unsafe static char* UninitializedMove(char* _First, char* _Last, char* _Dest, std.WideCharAllocator* _Al)
 	{
-		Module1.cjf(_First, _Last, _Dest);
+		Module1.CopyMemmove(_First, _Last, _Dest);
 		char* result = _Dest + (_Last - _First);
 		return result;
 	}
 
-	internal unsafe static void ciy(std.pr* a)
+	internal unsafe static void FreeTreeHead(std.TreeNodeHolder* a)
 	{
 		if (*(int*)((byte*)a + 4) != 0)
 		{
-			Module1.bbq((void*)*(std.pg**)((byte*)a + 4), 64u);
+			Module1.delete((void*)*(std.TreeNode**)((byte*)a + 4), 64u);
 		}
 		return;
 	}
 
-	internal unsafe static void ciz(std.pq* a)
+	internal unsafe static void FreeTreeHead(std.TreeHeadHolder* a)
 	{
 		if (*(int*)((byte*)a + 4) != 0)
 		{
-			Module1.bbq((void*)*(std.pg**)((byte*)a + 4), 64u);
+			Module1.delete((void*)*(std.TreeNode**)((byte*)a + 4), 64u);
 		}
 		return;
 	}
 
-	internal unsafe static void cje(std.ph* _Al, std.pg* _Ptr)
+	internal unsafe static void FreeTreeNode(std.TreeNodeAllocator* _Al, std.TreeNode* _Ptr)
 	{
-		Module1.cjg((std.pg**)_Ptr);
-		Module1.cjg((std.pg**)((byte*)_Ptr + 4));
-		Module1.cjg((std.pg**)((byte*)_Ptr + 8));
-		Module1.bbq((void*)_Ptr, 64u);
+		Module1.DestroyNodePointer((std.TreeNode**)_Ptr);
+		Module1.DestroyNodePointer((std.TreeNode**)((byte*)_Ptr + 4));
+		Module1.DestroyNodePointer((std.TreeNode**)((byte*)_Ptr + 8));
+		Module1.delete((void*)_Ptr, 64u);
 	}
 
-	internal unsafe static char* cjf(char* _First, char* _Last, char* _Dest)
+	internal unsafe static char* CopyMemmove(char* _First, char* _Last, char* _Dest)
 	{
 		// The byte difference lets overlapping ranges be moved with memmove.
 		uint num = (uint)((byte*)_Last - (byte*)_First);
@@ -543,44 +543,44 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void cjg(std.pg** _Obj)
+	internal unsafe static void DestroyNodePointer(std.TreeNode** _Obj)
 	{
 		return;
 	}
 
-	internal unsafe static void cjh(std.pq* a)
+	internal unsafe static void AllocateTreeHead(std.TreeHeadHolder* a)
 	{
 		*(int*)((byte*)a + 4) = 0;
-		std.pg* node = (std.pg*)Module1.bca(64u);
-		*(std.pg**)((byte*)a + 4) = node;
+		std.TreeNode* node = (std.TreeNode*)Module1.@new(64u);
+		*(std.TreeNode**)((byte*)a + 4) = node;
 	}
 
-	internal unsafe static void cji(std.pg** _Obj, std.pg** source)
+	internal unsafe static void ConstructNodePointer(std.TreeNode** _Obj, std.TreeNode** source)
 	{
 		*(int*)_Obj = *(int*)source;
 	}
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool cjn(CDownloadInstallerFromThread* a, ATL.at* strUrl, ATL.at* strOutputFile)
+    internal unsafe static bool Download(CDownloadInstallerFromThread* a, ATL.CString* strUrl, ATL.CString* strOutputFile)
 	{
 		bool result;
 		// A second Download while the worker is live is rejected rather than overwriting the URL
 		// and output path the running thread reads.
-		if (Module1.bco((CTThreadObject*)a))
+		if (Module1.IsThreadAlive((CTThreadObject*)a))
 		{
 			ManagedData.g_localLogger.logError("Worker thread is already live in CDownloadInstallerFromThread::Download");
 			result = false;
 		}
 		else
 		{
-			Module1.cox((ATL.at*)((byte*)a + 56), strUrl);
-			Module1.cox((ATL.at*)((byte*)a + 60), strOutputFile);
+			Module1.AssignCString((ATL.CString*)((byte*)a + 56), strUrl);
+			Module1.AssignCString((ATL.CString*)((byte*)a + 60), strOutputFile);
 			// The output path is normalized after it is copied into the object, so the worker sees
 			// only the normalized form.
-			Module1.IceNormalizePath((ATL.at*)((byte*)a + 60));
+			Module1.IceNormalizePath((ATL.CString*)((byte*)a + 60));
 			*(sbyte*)((byte*)a + 97) = 0;
 			*(sbyte*)((byte*)a + 96) = 0;
-			if (Module1.bcl((CTThreadObject*)a) == -1)
+			if (Module1.CreateThread((CTThreadObject*)a) == -1)
 			{
 				ManagedData.g_localLogger.logError("CDownloadInstallerFromThread::Start Could not create process executer thread");
 				
@@ -588,26 +588,26 @@ internal partial class Module1
 			}
 			else
 			{
-                Module1.bcn((CTThreadObject*)a);
+                Module1.ResumeThread((CTThreadObject*)a);
 				result = true;
 			}
 		}
 		return result;
 	}
 
-	internal unsafe static void cjo(CDownloadInstallerFromThread* a)
+	internal unsafe static void Stop(CDownloadInstallerFromThread* a)
 	{
 		ManagedData.g_localLogger.logInfo("CDownloadInstallerFromThread::Stop");
-		if (Module1.bco((CTThreadObject*)a))
+		if (Module1.IsThreadAlive((CTThreadObject*)a))
 		{
-			Module1.bcm((CTThreadObject*)a);
-			// Spins until the count reported by bcn falls to 1, then waits in 10 ms sleeps until
+			Module1.RequestStop((CTThreadObject*)a);
+			// Spins until the count reported by ResumeThread falls to 1, then waits in 10 ms sleeps until
 			// the thread is no longer live; both loops must finish before the flags below are
 			// cleared.
-			while (Module1.bcn((CTThreadObject*)a) > 1u)
+			while (Module1.ResumeThread((CTThreadObject*)a) > 1u)
 			{
 			}
-			while (Module1.bco((CTThreadObject*)a))
+			while (Module1.IsThreadAlive((CTThreadObject*)a))
 			{
 				Module1.Sleep(10u);
 			}
@@ -626,7 +626,7 @@ internal partial class Module1
         return a;
     }
 
-    internal unsafe static int cka(ATL.CRegKey* a, char* pszValueName, char* pszValue, uint dwType)
+    internal unsafe static int SetStringValue(ATL.CRegKey* a, char* pszValueName, char* pszValue, uint dwType)
     {
         int result;
         int num;
@@ -652,7 +652,7 @@ internal partial class Module1
         return result;
     }
 
-	internal unsafe static void ckc(PMSIHANDLE* a)
+	internal unsafe static void DestroyMsiHandle(PMSIHANDLE* a)
 	{
 		if (*(int*)a != 0)
 		{
@@ -661,7 +661,7 @@ internal partial class Module1
 		return;
 	}
 
-	internal unsafe static uint* ckd(PMSIHANDLE* a)
+	internal unsafe static uint* ResetAndGetAddress(PMSIHANDLE* a)
 	{
 		if (*(int*)a != 0)
 		{
@@ -679,13 +679,13 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ckj(std.pc* a)
+	internal unsafe static void DestroyTree(std.TreeContainer* a)
 	{
-		std.pf* ptr = (std.pf*)a;
-		Module1.cku(ptr, (std.ph*)a);
+		std.TreeValue* ptr = (std.TreeValue*)a;
+		Module1.TidyTree(ptr, (std.TreeNodeAllocator*)a);
 	}
 
-	internal unsafe static int ckm(CProcessExecuter* a, [MarshalAs(UnmanagedType.U1)] bool bMarkStopped)
+	internal unsafe static int Stop(CProcessExecuter* a, [MarshalAs(UnmanagedType.U1)] bool bMarkStopped)
 	{
 		if (bMarkStopped)
 		{
@@ -695,12 +695,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ckn(std.pb* a)
+	internal unsafe static void DestroyCharVector(std.WideCharVector* a)
 	{
-		Module1.cks(a);
+		Module1.TidyCharVector(a);
 	}
 
-	internal unsafe static uint bof(std.fa* a, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
+	internal unsafe static uint Find(std.WideStringValue* a, [MarshalAs(UnmanagedType.U2)] char _Ch, uint _Off)
 	{
 		uint size = *(uint*)((byte*)a + 16);
 		char* _First = (char*)a;
@@ -708,53 +708,53 @@ internal partial class Module1
 		{
 			_First = *(char**)a;
 		}
-		uint result = Module1.ckv(_First, size, _Off, _Ch);
+		uint result = Module1.FindChar(_First, size, _Off, _Ch);
 		return result;
 	}
 
-	internal unsafe static std.qn* ckq(std.qn* a, char* _Parg, std._Container_base0* _Pvector)
+	internal unsafe static std.WideCharVectorIterator* ConstructVectorIterator(std.WideCharVectorIterator* a, char* _Parg, std._Container_base0* _Pvector)
 	{
 		*(char**)a = _Parg;
 		return a;
 	}
 
-	internal unsafe static void cks(std.pb* a)
+	internal unsafe static void TidyCharVector(std.WideCharVector* a)
 	{
 		char** ptr = (char**)a;
 		char** ptr2 = (char**)((byte*)a + 4);
 		char** ptr3 = (char**)((byte*)a + 8);
 		if (*ptr != null)
 		{
-			Module1.cio(*ptr, *ptr2, (std.ft*)a);
+			Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
 			uint num = (uint)(*ptr3 - *ptr);
-			Module1.bbq((void*)*ptr, num * 2u);
+			Module1.delete((void*)*ptr, num * 2u);
 			*ptr = null;
 			*ptr2 = null;
 			*ptr3 = null;
 		}
 	}
 
-	internal unsafe static void ckx(std.pg** _Obj, std.pg** source)
+	internal unsafe static void CopyNodePointer(std.TreeNode** _Obj, std.TreeNode** source)
 	{
 		*(int*)_Obj = *(int*)source;
 	}
 
-	internal unsafe static void cle(CStartProcessFromThread* a, [MarshalAs(UnmanagedType.U1)] bool bMarkStopped)
+	internal unsafe static void Stop(CStartProcessFromThread* a, [MarshalAs(UnmanagedType.U1)] bool bMarkStopped)
 	{
 		ManagedData.g_localLogger.logError("CStartProcessFromThread::Stop");
 		// The executer is asked to stop before the thread is waited on, so a thread blocked on the
 		// process can return.
-		Module1.ckm((CProcessExecuter*)((byte*)a + 112), bMarkStopped);
+		Module1.Stop((CProcessExecuter*)((byte*)a + 112), bMarkStopped);
 		ManagedData.g_localLogger.logError("CStartProcessFromThread::Stop() process executer stopped request");
 		// The worker thread is stopped only when the value at offset 104 is zero; otherwise only
 		// the process executer receives the stop request.
-		if (*(int*)((byte*)a + 104) == 0 && Module1.bco((CTThreadObject*)a))
+		if (*(int*)((byte*)a + 104) == 0 && Module1.IsThreadAlive((CTThreadObject*)a))
 		{
-			Module1.bcm((CTThreadObject*)a);
-			while (Module1.bcn((CTThreadObject*)a) > 1u)
+			Module1.RequestStop((CTThreadObject*)a);
+			while (Module1.ResumeThread((CTThreadObject*)a) > 1u)
 			{
 			}
-			while (Module1.bco((CTThreadObject*)a))
+			while (Module1.IsThreadAlive((CTThreadObject*)a))
 			{
 				Module1.Sleep(10u);
 			}
@@ -762,18 +762,18 @@ internal partial class Module1
 		return;
 	}
 
-	internal unsafe static void clj()
+	internal unsafe static void RegisterLoggerCleanup()
 	{
-		Module1._atexit_m((delegate*<void>)(&Module1.clk));
+		Module1._atexit_m((delegate*<void>)(&Module1.DestroyLogger));
 	}
 
-	internal unsafe static BelsaTra.BaseServices.log4NetNativeWrapper.Log* cll(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* name)
+	internal unsafe static BelsaTra.BaseServices.log4NetNativeWrapper.Log* ConstructLog(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* name)
 	{
 		*(int*)a = 0;
 		return a;
 	}
 
-	internal unsafe static void clm(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
+	internal unsafe static void DestroyLog(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
 		if (*(int*)a != 0)
 		{
@@ -817,48 +817,48 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void cls(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void cls(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void clt(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void clt(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void clu(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void clu(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void clv(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void clv(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void clw(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void clw(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void clx(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void clx(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static void cly(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.at* msg)
+	internal unsafe static void cly(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
 	{
 		return;
 	}
 
-	internal unsafe static PostDllMain* cmb(PostDllMain* a)
+	internal unsafe static PostDllMain* ConstructPostDllMain(PostDllMain* a)
 	{
 		*(int*)a = 0;
 		*(int*)a = AfxIsModuleDll();
 		HINSTANCE__* value = AfxGetInstanceHandleHelper();
 		*(HINSTANCE__**)((byte*)a + 4) = value;
-		// The internal DLL main is called only when the module is a DLL; cmc uses the same test so
+		// The internal DLL main is called only when the module is a DLL; DestroyPostDllMain uses the same test so
 		// attach and detach stay paired.
 		if (*(int*)a != 0)
 		{
@@ -867,7 +867,7 @@ internal partial class Module1
 		return a;
 	}
 
-	internal unsafe static void cmc(PostDllMain* a)
+	internal unsafe static void DestroyPostDllMain(PostDllMain* a)
 	{
 		if (*(int*)a != 0)
 		{
@@ -876,27 +876,27 @@ internal partial class Module1
 		return;
 	}
 
-	internal unsafe static PostRawDllMain* cmf(PostRawDllMain* a)
+	internal unsafe static PostRawDllMain* ConstructPostRawDllMain(PostRawDllMain* a)
 	{
 		RawDllMain(0, 1u, 0);
 		return a;
 	}
 
-	internal unsafe static void cmg()
+	internal unsafe static void AttachRawDllMain()
 	{
         RawDllMain(0, 1u, 0);
 		// The detach call is registered at exit so it balances the attach made just above.
-		Module1._atexit_m((delegate*<void>)(&Module1.cmh));
+		Module1._atexit_m((delegate*<void>)(&Module1.DetachRawDllMain));
 	}
 
-	internal unsafe static void cmh()
+	internal unsafe static void DetachRawDllMain()
 	{
 		RawDllMain(0, 0u, 0);
 		return;
 	}
 
 	[SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), SecurityPermission(SecurityAction.Assert, UnmanagedCode = true)]
-	internal unsafe static int cmi(_EXCEPTION_POINTERS* pExPtrs)
+	internal unsafe static int CppExceptionFilter(_EXCEPTION_POINTERS* pExPtrs)
 	{
 		EHExceptionRecord* _Src = *(EHExceptionRecord**)pExPtrs;
 		// Only exceptions whose code matches this C++ exception value are handled; any other code
@@ -912,28 +912,28 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static void cmj(Exception innerException, Exception nestedException)
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
 		throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
-	internal static void cmk(string errorMessage)
+	internal static void ThrowModuleLoadException(string errorMessage)
 	{
 		throw new ModuleLoadException(errorMessage);
 	}
 
-	internal static void cmk(string errorMessage, Exception innerException)
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
 		throw new ModuleLoadException(errorMessage, innerException);
 	}
 
-	internal static void cml(EventHandler handler)
+	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
 		ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Guid cmm(_GUID* guid)
+	internal unsafe static Guid FromGUID(_GUID* guid)
 	{
 		byte* bytes = (byte*)guid;
 		// The fields are read at offsets 0, 4, 6 and 8 to 15, matching the layout of a Win32 GUID.
@@ -958,7 +958,7 @@ internal partial class Module1
 	}
 
     [SecuritySafeCritical]
-    internal unsafe static int cmp(void* cookie)
+    internal unsafe static int DoNothing(void* cookie)
 	{
 		GC.KeepAlive(int.MaxValue);
 
@@ -968,12 +968,12 @@ internal partial class Module1
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	[SecuritySafeCritical]
-	internal static bool cms()
+	internal static bool IsManagedStartupNeeded()
 	{
 		int result;
 		// Managed start-up is needed either when the first check holds and azr is not yet set, or
 		// when the second holds, azy is clear and native start-up has not begun.
-		if (Module1.cmq() && !Module1.azr || Module1.cmr() && !Module1.azy && (int)Module1.__scrt_current_native_startup_state == 0)
+		if (Module1.HasPerProcessInitializers() && !Module1.azr || Module1.HasNativeInitializers() && !Module1.azy && (int)Module1.__scrt_current_native_startup_state == 0)
 		{
 			result = 1;
 		}
@@ -1035,30 +1035,30 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static void cnd(LanguageSupport* a)
+	internal unsafe static void InitializeDefaultAppDomain(LanguageSupport* a)
 	{
-		Module1.cns((qp *)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		Module1.cmu();
+		Module1.SetStartupMessage((MessageHandle *)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		Module1.CallInDefaultDomain();
 		return;
 	}
 
 	[DebuggerStepThrough, SecurityCritical]
-	internal unsafe static void cnh(LanguageSupport* a)
+	internal unsafe static void InitializeUninitializer(LanguageSupport* a)
 	{
-		Module1.cns((qp *)a, "The C++ module failed to load during registration for the unload events.\n");
-		cml(new EventHandler(Module1.cnm));
+		Module1.SetStartupMessage((MessageHandle *)a, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
 		return;
 	}
 
 	[SecurityCritical]
-	internal static void cnj()
+	internal static void RunAppExitCallbacks()
 	{
 		_app_exit_callback();
 		return;
 	}
 
 	[SecurityCritical]
-	internal unsafe static int cnk(void* cookie)
+	internal unsafe static int UninitializeDefaultDomain(void* cookie)
 	{
 		_exit_callback();
 		Module1.azr = false;

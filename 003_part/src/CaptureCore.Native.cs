@@ -62,32 +62,32 @@ internal struct AudioCoreHandle { private IntPtr handle; }
 
 // The 4-byte GCHandle slots of the core's managed services.
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fh { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fi { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fj { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fk { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fl { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fm { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fn { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fo { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fp { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fq { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fr { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ft { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fu { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fv { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fw { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fx { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fy { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct fz { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ga { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gb { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ComponentHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TvSessionTagsHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FingerprintServiceHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct SiteHintHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct MetaWebExConfigHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct AdaptiveStreamingJoinerHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct FeaturesValidatorHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PostProcessingHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PlaybackDeviceProviderHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct DriverCheckerHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct AsyncerHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct PlaybackDeviceResetterHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct VideoRecorderHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct EqualizersManagerHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct EncodingBackendHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct MediaFileFactoryHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TagsReaderFactoryHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TextProviderHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ProxyRetrieverHandle { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gc { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gd { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ge { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gf { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gg { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gh { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gj { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UserDataEventsHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct DownloaderHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UrlResolverHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct IdGeneratorHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct MetaWebExHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct CaptureCoreHandle { }
 
 internal unsafe partial class Module1
 {
@@ -100,12 +100,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Ends the captured session.</summary>
-    internal static void bmy(CCapturedTormeraSession* session)
+    internal static void EndCapturedSession(CCapturedTormeraSession* session)
     {
         session->_active = 0;
     }
 
-    internal static CaptureCore.StreamingProcessInfo bjs(MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
+    internal static CaptureCore.StreamingProcessInfo ToStreamingProcessInfo(MetaWebEx.IMetaWebExListener.StreamingProcessInfo processInfo)
     {
         return new CaptureCore.StreamingProcessInfo { ProcessId = processInfo.ProcessId, ProcessName = processInfo.ProcessName };
     }

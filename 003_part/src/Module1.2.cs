@@ -13,7 +13,7 @@ internal unsafe partial class Module1
     {
         // Returns true when the item is unknown, so callers treat a missing id the same as an item
         // that may be processed.
-        CaptureCore.CaptureCoreTormeraItem item = GetCaptureCore((gj*)((byte*)p + 396)).GetItem(id);
+        CaptureCore.CaptureCoreTormeraItem item = GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).GetItem(id);
         if ((object)item == null)
             return true;
 
@@ -25,57 +25,57 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void bal(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
+    internal static void OnStreamingProcessCreated(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
     {
-        CaptureCore.StreamingProcessInfo spInfo = bjs(processInfo);
-        GetCaptureCore((gj*)((byte*)p + 396)).OnStreamingProcessCreated(spInfo);
+        CaptureCore.StreamingProcessInfo spInfo = ToStreamingProcessInfo(processInfo);
+        GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).OnStreamingProcessCreated(spInfo);
     }
 
-    internal static void bam(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
+    internal static void OnStreamingProcessDestroyed(CCaptureCore* p, IMetaWebExListener.StreamingProcessInfo processInfo)
     {
-        CaptureCore.StreamingProcessInfo spInfo = bjs(processInfo);
-        GetCaptureCore((gj*)((byte*)p + 396)).OnStreamingProcessDestroyed(spInfo);
+        CaptureCore.StreamingProcessInfo spInfo = ToStreamingProcessInfo(processInfo);
+        GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).OnStreamingProcessDestroyed(spInfo);
     }
 
-    internal static void ban(CCaptureCore* p, Capture.FeatureState state)
+    internal static void OnRecordSoundcardFeatureStateChanged(CCaptureCore* p, Capture.FeatureState state)
     {
-        if (null != (object)GetCaptureCore((gj*)((byte*)p + 396)).featureStates)
+        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).featureStates)
         {
-            GetCaptureCore((gj*)((byte*)p + 396)).featureStates.RecordSoundcardFeatureState = state;
+            GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).featureStates.RecordSoundcardFeatureState = state;
         }
 
         // When the soundcard feature is disabled and the flag at offset 24 is set, the captured
         // session is handled right away rather than left running.
         if (state == Capture.FeatureState.FEATURESTATE_DISABLED && *(int*)((byte*)p + 24) != 0)
         {
-            bmy((CCapturedTormeraSession*)((byte*)p + 288));
+            EndCapturedSession((CCapturedTormeraSession*)((byte*)p + 288));
         }
     }
 
-    internal static void bao(CCaptureCore* p)
+    internal static void OnScreenCaptureEnabled(CCaptureCore* p)
     {
         // Here the pointer is offset by -4 before the field offsets apply, so this callback
         // receives an address four bytes past the CCaptureCore start; the same adjustment is
         // required for every field read in these three methods.
-        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
-            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_ENABLED;
+            GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_ENABLED;
         }
     }
 
-    internal static void bap(CCaptureCore* p)
+    internal static void OnScreenCapturePartiallyEnabled(CCaptureCore* p)
     {
-        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
-            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED;
+            GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED;
         }
     }
 
-    internal static void baq(CCaptureCore* p, bool timeLimitReached)
+    internal static void OnScreenCaptureDisabled(CCaptureCore* p, bool timeLimitReached)
     {
-        if (null != (object)GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates)
+        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
-            GetCaptureCore((gj*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_DISABLED;
+            GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_DISABLED;
         }
 
         if (timeLimitReached)
@@ -86,7 +86,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static IAudioCore baw(CCaptureCore* p)
+    internal static IAudioCore LoadAudioCore(CCaptureCore* p)
     {
         IAudioCore result = null;
         // A new loader is created on every call, so each call may return a separate interface
@@ -97,22 +97,22 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static bool bbb(CCaptureCore* p)
+    internal static bool HasNewItems(CCaptureCore* p)
     {
         var audioItems = 0;
         var videoItems = 0;
 
         // Each media kind is counted only when its flag is on; a disabled kind contributes zero
         // new items.
-        if (bbh(p, false))
+        if (IsMediaActive(p, false))
         {
-            CaptureCore.ItemsStatesInfo audioItemsInfo = GetCaptureCore((gj*)((byte*)p + 396)).GetAudioItemsStatesInfo();
+            CaptureCore.ItemsStatesInfo audioItemsInfo = GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).GetAudioItemsStatesInfo();
             audioItems = audioItemsInfo.newItems;
         }
 
-        if (bbh(p, true))
+        if (IsMediaActive(p, true))
         {
-            CaptureCore.ItemsStatesInfo videoItemsInfo = GetCaptureCore((gj*)((byte*)p + 396)).GetVideoItemsStatesInfo();
+            CaptureCore.ItemsStatesInfo videoItemsInfo = GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).GetVideoItemsStatesInfo();
             videoItems = videoItemsInfo.newItems;
         }
 
@@ -129,23 +129,23 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static void bbe(CCaptureCore* p, ManagedInterfaces.ICOMediatorManaged mediator)
+    internal static void SetComponent(CCaptureCore* p, ManagedInterfaces.ICOMediatorManaged mediator)
     {
-        bct((fi*)((byte*)p + 536), mediator);
+        SetComponent((ComponentHandle*)((byte*)p + 536), mediator);
     }
 
-    internal static IDomainRecognizerNative* bbf(CCaptureCore* p)
+    internal static IDomainRecognizerNative* GetDomainRecognizerNative(CCaptureCore* p)
     {
         // The pointer is read as a 32-bit value, matching the 32-bit slot layout used throughout.
         return (IDomainRecognizerNative*)*(int*)((byte*)p + 540);
     }
 
-    internal static void bbg(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
+    internal static void OnNewItem(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
     {
-        GetCaptureCore((gj*)((byte*)p + 396)).OnNewItem(item);
+        GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).OnNewItem(item);
     }
 
-    internal static bool bbh(CCaptureCore* p, bool isVideo)
+    internal static bool IsMediaActive(CCaptureCore* p, bool isVideo)
     {
         // The video flag sits one byte after the audio flag.
         if (isVideo)
@@ -154,44 +154,44 @@ internal unsafe partial class Module1
         return *((byte*)p + 304) != 0;
     }
 
-    internal static bool bbh(CCaptureCore* p)
+    internal static bool IsMediaActive(CCaptureCore* p)
     {
         // True when at least one of audio or video is active.
-        return bbh(p, false) || bbh(p, true);
+        return IsMediaActive(p, false) || IsMediaActive(p, true);
     }
 
-    internal static void bbj(CCaptureCore* p, ATL.aa* artist, ATL.aa* album, int year, ATL.aa* genre, int trackNumber, bool autoIncrementTrackNumber)
+    internal static void SetSessionTags(CCaptureCore* p, ATL.CString* artist, ATL.CString* album, int year, ATL.CString* genre, int trackNumber, bool autoIncrementTrackNumber)
     {
         SessionTags tags = null;
         // Tags are applied only when the feature holder exists; otherwise the call does nothing
         // and no tags object is created.
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
         {
             tags = new SessionTags();
-            tags.Artist = new string(cgx((ATL.ac*)artist));
-            tags.Album = new string(cgx((ATL.ac*)album));
+            tags.Artist = new string(GetCStringText((ATL.CString*)artist));
+            tags.Album = new string(GetCStringText((ATL.CString*)album));
             tags.Year = year;
-            tags.Genre = new string(cgx((ATL.ac*)genre));
+            tags.Genre = new string(GetCStringText((ATL.CString*)genre));
             tags.TrackNumber = trackNumber;
             tags.AutoIncrementTrackNumber = autoIncrementTrackNumber;
-            ((IStreamRecorderFeature)GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
+            ((IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
         }
 
 
     }
 
-    internal static void bbk(CCaptureCore* p, ManagedInterfaces.TvSessionTags tags)
+    internal static void SetTvSessionTags(CCaptureCore* p, ManagedInterfaces.TvSessionTags tags)
     {
-        bcy((fj*)((byte*)p + 532), tags);
+        SetTvSessionTags((TvSessionTagsHandle*)((byte*)p + 532), tags);
     }
 
-    internal static void bbl(CCaptureCore* p, bool value)
+    internal static void SetSessionTagsActive(CCaptureCore* p, bool value)
     {
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
-            ((IStreamRecorderFeature)GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
+            ((IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
     }
 
-    internal static bool bbm(CCaptureCore* p, EOperationResult downloadResult, CaptureCore.CaptureCoreTormeraItem item)
+    internal static bool IsItemFinished(CCaptureCore* p, EOperationResult downloadResult, CaptureCore.CaptureCoreTormeraItem item)
     {
         // The item is finished on any failure, but on success only when it is marked to be
         // finalized.
@@ -288,92 +288,92 @@ internal unsafe partial class Module1
 
     }
 
-    internal static void bbx(CCaptureCore* p, ATL.aa* siteHintSourceKey)
+    internal static void bbx(CCaptureCore* p, ATL.CString* siteHintSourceKey)
     {
-        cgs(siteHintSourceKey);
+        DestroyCString(siteHintSourceKey);
     }
 
-    internal static MetaWebEx.IFeature bby(CCaptureCore* p, bool isVideo)
+    internal static MetaWebEx.IFeature GetFeature(CCaptureCore* p, bool isVideo)
     {
         MetaWebEx.IFeature result;
 
         // Both features are null when the feature holder is absent, so callers must check the
         // result.
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
         {
             result = null;
         }
         else if (isVideo)
         {
-            result = GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature;
+            result = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature;
         }
         else
         {
-            result = GetMetaWebEx((gh*)((byte*)p + 12)).InternetAudioFeature;
+            result = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetAudioFeature;
         }
 
         return result;
     }
 
-    internal static MetaWebEx.IFeature bbz(CCaptureCore* p, bool isContinuous)
+    internal static MetaWebEx.IFeature GetFeatureForMode(CCaptureCore* p, bool isContinuous)
     {
         MetaWebEx.IFeature result;
 
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
         {
             result = null;
         }
         else if (isContinuous)
         {
-            result = GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderContinuousFeature;
+            result = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderContinuousFeature;
         }
         else
         {
-            result = GetMetaWebEx((gh*)((byte*)p + 12)).StreamRecorderWithTaggingFeature;
+            result = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderWithTaggingFeature;
         }
 
         return result;
     }
 
-    internal static void bcb(CCaptureCore* p, bool bCapture)
+    internal static void CaptureSubtitles(CCaptureCore* p, bool bCapture)
     {
         // Each link of the hook chain is checked because any of them may be missing; subtitle
         // capture is silently skipped then.
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
         {
-            GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
+            GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
         }
     }
 
-    internal static void bcc(CCaptureCore* p, bool bEnable)
+    internal static void SetAdvancedSplitting(CCaptureCore* p, bool bEnable)
     {
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
             return;
 
         // Unlike the other accessors, this assumes InternetVideoFeature exists once the holder
         // does.
-        GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.SetAdvancedSplitting(bEnable);
+        GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.SetAdvancedSplitting(bEnable);
     }
 
-    internal static RecordingSpeed bcd(CCaptureCore* p)
+    internal static RecordingSpeed GetVideoRecordingSpeed(CCaptureCore* p)
     {
         // Returns null when there is no feature holder, not a default speed.
         RecordingSpeed speed = null;
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) != null)
-            speed = GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed;
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
+            speed = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed;
 
         return speed;
     }
 
-    internal static void bce(CCaptureCore* p, RecordingSpeed value)
+    internal static void SetVideoRecordingSpeed(CCaptureCore* p, RecordingSpeed value)
     {
-        if ((object)AccessMetaWebEx((gh*)((byte*)p + 12)) == null)
+        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
             return;
 
-        GetMetaWebEx((gh*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed = value;
+        GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed = value;
     }
 
-    internal static MetaWebEx.SiteHintBrowser bcf(CCaptureCore* p, MetaWebEx.SiteHint siteHint, string mainProcessName)
+    internal static MetaWebEx.SiteHintBrowser FindSiteHintBrowser(CCaptureCore* p, MetaWebEx.SiteHint siteHint, string mainProcessName)
     {
         foreach (MetaWebEx.SiteHintBrowser browser in siteHint.Browsers)
         {
@@ -391,27 +391,27 @@ internal unsafe partial class Module1
     /// Resets the session: clears the string at 416 and both flag bytes at 420 and 421, which
     /// re-enables the upgrade dialog in bbv.
     /// </summary>
-    internal static void bci(CCaptureCore* p)
+    internal static void ResetSession(CCaptureCore* p)
     {
-        cjv((ATL.ac*)((byte*)p + 416));
+        EmptyCString((ATL.CString*)((byte*)p + 416));
         *(sbyte*)((byte*)p + 420) = 0;
         *(sbyte*)((byte*)p + 421) = 0;
 
-        CaptureCore.UserDataEventsManaged userEventsManaged = GetUserDataEvents((gd*)((byte*)p + 212));
+        CaptureCore.UserDataEventsManaged userEventsManaged = GetUserDataEvents((UserDataEventsHandle*)((byte*)p + 212));
         // The session info is sent after clearing, so listeners receive the now-empty value.
-        string param1 = new string(cgx((ATL.ac*)((byte*)p + 416)));
+        string param1 = new string(GetCStringText((ATL.CString*)((byte*)p + 416)));
         userEventsManaged.SetSessionInfo(param1, false);
 
         // Clearing the site hint and TV tags sets the handle targets to null without freeing the
         // handles, so the slots stay usable for the next session.
-        bdi((fl*)((byte*)p + 424), null);
+        SetSiteHint((SiteHintHandle*)((byte*)p + 424), null);
 
-        bcy((fj*)((byte*)p + 532), null);
+        SetTvSessionTags((TvSessionTagsHandle*)((byte*)p + 532), null);
     }
 
-    internal static void bco(std.fc* p)
+    internal static void DestroyVector(std.HandleVector* p)
     {
-        TidyHandleVector((std.gi*)p);
+        TidyHandleVector((std.HandleVector*)p);
     }
 
     internal static void bcp(std.ff* p)
@@ -434,7 +434,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static ManagedInterfaces.ICOMediatorManaged bcr(fi* p)
+    internal static ManagedInterfaces.ICOMediatorManaged GetComponent(ComponentHandle* p)
     {
         ManagedInterfaces.ICOMediatorManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -448,7 +448,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static ManagedInterfaces.ICOMediatorManaged bcs(fi* p)
+    internal static ManagedInterfaces.ICOMediatorManaged AccessComponent(ComponentHandle* p)
     {
         ManagedInterfaces.ICOMediatorManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -461,9 +461,9 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static fi* bct(fi* p, ManagedInterfaces.ICOMediatorManaged t)
+    internal static ComponentHandle* SetComponent(ComponentHandle* p, ManagedInterfaces.ICOMediatorManaged t)
     {
-        fi* result;
+        ComponentHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -477,7 +477,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void bcu(fi* p)
+    internal static void FreeComponentHandle(ComponentHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -487,7 +487,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fi* bcv(fi* p)
+    internal static ComponentHandle* AllocComponentHandle(ComponentHandle* p)
     {
         // The slot owns a normal GCHandle allocated around null, so later setters only swap Target
         // and never reallocate; every slot set up here must be released exactly once by its
@@ -500,7 +500,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static ManagedInterfaces.TvSessionTags bcw(fj* p)
+    internal static ManagedInterfaces.TvSessionTags GetTvSessionTags(TvSessionTagsHandle* p)
     {
         ManagedInterfaces.TvSessionTags result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -512,7 +512,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static ManagedInterfaces.TvSessionTags bcx(fj* p)
+    internal static ManagedInterfaces.TvSessionTags AccessTvSessionTags(TvSessionTagsHandle* p)
     {
         ManagedInterfaces.TvSessionTags result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -525,9 +525,9 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static fj* bcy(fj* p, ManagedInterfaces.TvSessionTags t)
+    internal static TvSessionTagsHandle* SetTvSessionTags(TvSessionTagsHandle* p, ManagedInterfaces.TvSessionTags t)
     {
-        fj* result;
+        TvSessionTagsHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -539,7 +539,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void bcz(fj* p)
+    internal static void FreeTvSessionTagsHandle(TvSessionTagsHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -549,7 +549,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fj* bda(fj* p)
+    internal static TvSessionTagsHandle* AllocTvSessionTagsHandle(TvSessionTagsHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((ManagedInterfaces.TvSessionTags)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -559,7 +559,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static CaptureCore.FingerprintServiceManaged bdb(fk* p)
+    internal static CaptureCore.FingerprintServiceManaged GetFingerprintService(FingerprintServiceHandle* p)
     {
         CaptureCore.FingerprintServiceManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -571,7 +571,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static CaptureCore.FingerprintServiceManaged bdc(fk* p)
+    internal static CaptureCore.FingerprintServiceManaged AccessFingerprintService(FingerprintServiceHandle* p)
     {
         CaptureCore.FingerprintServiceManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -584,9 +584,9 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static fk* bdd(fk* p, CaptureCore.FingerprintServiceManaged t)
+    internal static FingerprintServiceHandle* SetFingerprintService(FingerprintServiceHandle* p, CaptureCore.FingerprintServiceManaged t)
     {
-        fk* result;
+        FingerprintServiceHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -598,7 +598,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void bde(fk* p)
+    internal static void FreeFingerprintServiceHandle(FingerprintServiceHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -608,7 +608,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fk* bdf(fk* p)
+    internal static FingerprintServiceHandle* AllocFingerprintServiceHandle(FingerprintServiceHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((CaptureCore.FingerprintServiceManaged)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -618,7 +618,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static MetaWebEx.SiteHint bdg(fl* p)
+    internal static MetaWebEx.SiteHint GetSiteHint(SiteHintHandle* p)
     {
         MetaWebEx.SiteHint result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -630,7 +630,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static MetaWebEx.SiteHint bdh(fl* p)
+    internal static MetaWebEx.SiteHint AccessSiteHint(SiteHintHandle* p)
     {
         MetaWebEx.SiteHint result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -643,9 +643,9 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static fl* bdi(fl* p, MetaWebEx.SiteHint t)
+    internal static SiteHintHandle* SetSiteHint(SiteHintHandle* p, MetaWebEx.SiteHint t)
     {
-        fl* result;
+        SiteHintHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -657,7 +657,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void bdj(fl* p)
+    internal static void FreeSiteHintHandle(SiteHintHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -667,7 +667,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fl* bdk(fl* p)
+    internal static SiteHintHandle* AllocSiteHintHandle(SiteHintHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((MetaWebEx.SiteHint)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -677,7 +677,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static MetaWebExConfigManaged bdl(fm* p)
+    internal static MetaWebExConfigManaged GetMetaWebExConfig(MetaWebExConfigHandle* p)
     {
         MetaWebExConfigManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -689,7 +689,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static MetaWebExConfigManaged bdm(fm* p)
+    internal static MetaWebExConfigManaged AccessMetaWebExConfig(MetaWebExConfigHandle* p)
     {
         MetaWebExConfigManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -702,9 +702,9 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static fm* bdn(fm* p, MetaWebExConfigManaged t)
+    internal static MetaWebExConfigHandle* SetMetaWebExConfig(MetaWebExConfigHandle* p, MetaWebExConfigManaged t)
     {
-        fm* result;
+        MetaWebExConfigHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -716,7 +716,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void bdo(fm* p)
+    internal static void FreeMetaWebExConfigHandle(MetaWebExConfigHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -726,7 +726,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fm* bdp(fm* p)
+    internal static MetaWebExConfigHandle* AllocMetaWebExConfigHandle(MetaWebExConfigHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((MetaWebExConfigManaged)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -736,7 +736,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static CaptureCore.AdaptiveStreamingJoinerManaged bdq(fn* p)
+    internal static CaptureCore.AdaptiveStreamingJoinerManaged GetAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p)
     {
         CaptureCore.AdaptiveStreamingJoinerManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -748,7 +748,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static CaptureCore.AdaptiveStreamingJoinerManaged bdr(fn* p)
+    internal static CaptureCore.AdaptiveStreamingJoinerManaged AccessAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p)
     {
         CaptureCore.AdaptiveStreamingJoinerManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -761,9 +761,9 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static fn* bds(fn* p, CaptureCore.AdaptiveStreamingJoinerManaged t)
+    internal static AdaptiveStreamingJoinerHandle* SetAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p, CaptureCore.AdaptiveStreamingJoinerManaged t)
     {
-        fn* result;
+        AdaptiveStreamingJoinerHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -775,7 +775,7 @@ internal unsafe partial class Module1
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void bdt(fn* p)
+    internal static void FreeAdaptiveStreamingJoinerHandle(AdaptiveStreamingJoinerHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -785,7 +785,7 @@ internal unsafe partial class Module1
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static fn* bdu(fn* p)
+    internal static AdaptiveStreamingJoinerHandle* AllocAdaptiveStreamingJoinerHandle(AdaptiveStreamingJoinerHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((CaptureCore.AdaptiveStreamingJoinerManaged)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -795,7 +795,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static ManagedInterfaces.IFeaturesValidator bdv(fo* p)
+    internal static ManagedInterfaces.IFeaturesValidator GetFeaturesValidator(FeaturesValidatorHandle* p)
     {
         ManagedInterfaces.IFeaturesValidator result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -808,9 +808,9 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static fo* bdw(fo* p, ManagedInterfaces.IFeaturesValidator t)
+    internal static FeaturesValidatorHandle* SetFeaturesValidator(FeaturesValidatorHandle* p, ManagedInterfaces.IFeaturesValidator t)
     {
-        fo* result;
+        FeaturesValidatorHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -822,7 +822,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void bdx(fo* p)
+    internal static void FreeFeaturesValidatorHandle(FeaturesValidatorHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -832,7 +832,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fo* bdy(fo* p)
+    internal static FeaturesValidatorHandle* AllocFeaturesValidatorHandle(FeaturesValidatorHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((ManagedInterfaces.IFeaturesValidator)null);
         *((int*)p) = (int)ptr.ToPointer();
@@ -842,7 +842,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static PostProcessing.IPostProcessing bdz(fp* p)
+    internal static PostProcessing.IPostProcessing GetPostProcessing(PostProcessingHandle* p)
     {
         PostProcessing.IPostProcessing result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -854,7 +854,7 @@ internal unsafe partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static PostProcessing.IPostProcessing bea(fp* p)
+    internal static PostProcessing.IPostProcessing AccessPostProcessing(PostProcessingHandle* p)
     {
         PostProcessing.IPostProcessing result;
         IntPtr ptr = new IntPtr(*((int*)p));
@@ -867,9 +867,9 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static fp* beb(fp* p, PostProcessing.IPostProcessing t)
+    internal static PostProcessingHandle* SetPostProcessing(PostProcessingHandle* p, PostProcessing.IPostProcessing t)
     {
-        fp* result;
+        PostProcessingHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
@@ -881,7 +881,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void bec(fp* p)
+    internal static void FreePostProcessingHandle(PostProcessingHandle* p)
     {
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
@@ -891,7 +891,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static fp* bed(fp* p)
+    internal static PostProcessingHandle* AllocPostProcessingHandle(PostProcessingHandle* p)
     {
         IntPtr ptr = (IntPtr)GCHandle.Alloc((PostProcessing.IPostProcessing)null);
         *((int*)p) = (int)ptr.ToPointer();

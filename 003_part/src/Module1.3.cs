@@ -10,7 +10,7 @@ internal partial class Module1
     /// on the first 4 bytes of their native object.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe PlaybackDeviceProvider GetPlaybackDeviceProvider(fq* p)
+    internal static unsafe PlaybackDeviceProvider GetPlaybackDeviceProvider(PlaybackDeviceProviderHandle* p)
     {
         PlaybackDeviceProvider result;
         // The first 4 bytes of the native object hold a GCHandle value. It must come from
@@ -25,9 +25,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe fq* SetPlaybackDeviceProvider(fq* p, PlaybackDeviceProvider t)
+    internal static unsafe PlaybackDeviceProviderHandle* SetPlaybackDeviceProvider(PlaybackDeviceProviderHandle* p, PlaybackDeviceProvider t)
     {
-        fq* result;
+        PlaybackDeviceProviderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         // Replacing the target keeps the same handle value, so native copies of the slot stay
@@ -39,7 +39,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreePlaybackDeviceProviderHandle(fq* p)
+    internal static unsafe void FreePlaybackDeviceProviderHandle(PlaybackDeviceProviderHandle* p)
     {
         // The slot is zeroed after Free so a later read of this field sees 0 instead of a stale
         // handle value.
@@ -52,7 +52,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fq* AllocPlaybackDeviceProviderHandle(fq* p)
+    internal static unsafe PlaybackDeviceProviderHandle* AllocPlaybackDeviceProviderHandle(PlaybackDeviceProviderHandle* p)
     {
         // The handle is created with a null target so native code owns a slot before any object
         // exists; SetPlaybackDeviceProvider fills it later. Storing the handle as an int assumes a
@@ -65,7 +65,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DriverChecker GetDriverChecker(fr* p)
+    internal static unsafe DriverChecker GetDriverChecker(DriverCheckerHandle* p)
     {
         DriverChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -78,7 +78,7 @@ internal partial class Module1
     /// Same read as GetDriverChecker; both names are kept and give identical results.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe DriverChecker AccessDriverChecker(fr* p)
+    internal static unsafe DriverChecker AccessDriverChecker(DriverCheckerHandle* p)
     {
         DriverChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -88,9 +88,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe fr* SetDriverChecker(fr* p, DriverChecker t)
+    internal static unsafe DriverCheckerHandle* SetDriverChecker(DriverCheckerHandle* p, DriverChecker t)
     {
-        fr* result;
+        DriverCheckerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -99,7 +99,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeDriverCheckerHandle(fr* p)
+    internal static unsafe void FreeDriverCheckerHandle(DriverCheckerHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -108,7 +108,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fr* AllocDriverCheckerHandle(fr* p)
+    internal static unsafe DriverCheckerHandle* AllocDriverCheckerHandle(DriverCheckerHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -116,7 +116,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe CaptureCoreAsyncer GetAsyncer(ft* p)
+    internal static unsafe CaptureCoreAsyncer GetAsyncer(AsyncerHandle* p)
     {
         CaptureCoreAsyncer result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -126,9 +126,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe ft* SetAsyncer(ft* p, CaptureCoreAsyncer t)
+    internal static unsafe AsyncerHandle* SetAsyncer(AsyncerHandle* p, CaptureCoreAsyncer t)
     {
-        ft* result;
+        AsyncerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -137,7 +137,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeAsyncerHandle(ft* p)
+    internal static unsafe void FreeAsyncerHandle(AsyncerHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -146,7 +146,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe ft* AllocAsyncerHandle(ft* p)
+    internal static unsafe AsyncerHandle* AllocAsyncerHandle(AsyncerHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -154,7 +154,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe SystemDefaultPlaybackDeviceResetterManaged GetPlaybackDeviceResetter(fu* p)
+    internal static unsafe SystemDefaultPlaybackDeviceResetterManaged GetPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p)
     {
         SystemDefaultPlaybackDeviceResetterManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -167,7 +167,7 @@ internal partial class Module1
     /// Same read as GetPlaybackDeviceResetter.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe SystemDefaultPlaybackDeviceResetterManaged AccessPlaybackDeviceResetter(fu* p)
+    internal static unsafe SystemDefaultPlaybackDeviceResetterManaged AccessPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p)
     {
         SystemDefaultPlaybackDeviceResetterManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -177,9 +177,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe fu* SetPlaybackDeviceResetter(fu* p, SystemDefaultPlaybackDeviceResetterManaged t)
+    internal static unsafe PlaybackDeviceResetterHandle* SetPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p, SystemDefaultPlaybackDeviceResetterManaged t)
     {
-        fu* result;
+        PlaybackDeviceResetterHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -188,7 +188,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreePlaybackDeviceResetterHandle(fu* p)
+    internal static unsafe void FreePlaybackDeviceResetterHandle(PlaybackDeviceResetterHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -197,7 +197,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fu* AllocPlaybackDeviceResetterHandle(fu* p)
+    internal static unsafe PlaybackDeviceResetterHandle* AllocPlaybackDeviceResetterHandle(PlaybackDeviceResetterHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -205,7 +205,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe HookingVideoRecorderManaged GetVideoRecorder(fv* p)
+    internal static unsafe HookingVideoRecorderManaged GetVideoRecorder(VideoRecorderHandle* p)
     {
         HookingVideoRecorderManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -215,9 +215,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe fv* SetVideoRecorder(fv* p, HookingVideoRecorderManaged t)
+    internal static unsafe VideoRecorderHandle* SetVideoRecorder(VideoRecorderHandle* p, HookingVideoRecorderManaged t)
     {
-        fv* result;
+        VideoRecorderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -226,7 +226,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeVideoRecorderHandle(fv* p)
+    internal static unsafe void FreeVideoRecorderHandle(VideoRecorderHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -235,7 +235,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fv* AllocVideoRecorderHandle(fv* p)
+    internal static unsafe VideoRecorderHandle* AllocVideoRecorderHandle(VideoRecorderHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -243,7 +243,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe EqualizersManagerManaged GetEqualizersManager(fw* p)
+    internal static unsafe EqualizersManagerManaged GetEqualizersManager(EqualizersManagerHandle* p)
     {
         EqualizersManagerManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -253,9 +253,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe fw* SetEqualizersManager(fw* p, EqualizersManagerManaged t)
+    internal static unsafe EqualizersManagerHandle* SetEqualizersManager(EqualizersManagerHandle* p, EqualizersManagerManaged t)
     {
-        fw* result;
+        EqualizersManagerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -264,7 +264,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeEqualizersManagerHandle(fw* p)
+    internal static unsafe void FreeEqualizersManagerHandle(EqualizersManagerHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -273,7 +273,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fw* AllocEqualizersManagerHandle(fw* p)
+    internal static unsafe EqualizersManagerHandle* AllocEqualizersManagerHandle(EqualizersManagerHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -281,7 +281,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe EncodingBackendManaged GetEncodingBackend(fx* p)
+    internal static unsafe EncodingBackendManaged GetEncodingBackend(EncodingBackendHandle* p)
     {
         EncodingBackendManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -291,9 +291,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe fx* SetEncodingBackend(fx* p, EncodingBackendManaged t)
+    internal static unsafe EncodingBackendHandle* SetEncodingBackend(EncodingBackendHandle* p, EncodingBackendManaged t)
     {
-        fx* result;
+        EncodingBackendHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -302,7 +302,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeEncodingBackendHandle(fx* p)
+    internal static unsafe void FreeEncodingBackendHandle(EncodingBackendHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -311,7 +311,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe fx* AllocEncodingBackendHandle(fx* p)
+    internal static unsafe EncodingBackendHandle* AllocEncodingBackendHandle(EncodingBackendHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -319,7 +319,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe MediaFileFactoryManaged GetMediaFileFactory(fy* p)
+    internal static unsafe MediaFileFactoryManaged GetMediaFileFactory(MediaFileFactoryHandle* p)
     {
         MediaFileFactoryManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -329,9 +329,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe fy* SetMediaFileFactory(fy* p, MediaFileFactoryManaged t)
+    internal static unsafe MediaFileFactoryHandle* SetMediaFileFactory(MediaFileFactoryHandle* p, MediaFileFactoryManaged t)
     {
-        fy* result;
+        MediaFileFactoryHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -340,7 +340,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeMediaFileFactoryHandle(fy* p)
+    internal static unsafe void FreeMediaFileFactoryHandle(MediaFileFactoryHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -349,7 +349,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe fy* AllocMediaFileFactoryHandle(fy* p)
+    internal static unsafe MediaFileFactoryHandle* AllocMediaFileFactoryHandle(MediaFileFactoryHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -357,7 +357,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe TagsReaderFactoryManaged GetTagsReaderFactory(fz* p)
+    internal static unsafe TagsReaderFactoryManaged GetTagsReaderFactory(TagsReaderFactoryHandle* p)
     {
         TagsReaderFactoryManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -367,9 +367,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe fz* SetTagsReaderFactory(fz* p, TagsReaderFactoryManaged t)
+    internal static unsafe TagsReaderFactoryHandle* SetTagsReaderFactory(TagsReaderFactoryHandle* p, TagsReaderFactoryManaged t)
     {
-        fz* result;
+        TagsReaderFactoryHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -378,7 +378,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeTagsReaderFactoryHandle(fz* p)
+    internal static unsafe void FreeTagsReaderFactoryHandle(TagsReaderFactoryHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -387,7 +387,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe fz* AllocTagsReaderFactoryHandle(fz* p)
+    internal static unsafe TagsReaderFactoryHandle* AllocTagsReaderFactoryHandle(TagsReaderFactoryHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -395,7 +395,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe CaptureCoreTextProvider GetTextProvider(ga* p)
+    internal static unsafe CaptureCoreTextProvider GetTextProvider(TextProviderHandle* p)
     {
         CaptureCoreTextProvider result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -405,9 +405,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe ga* SetTextProvider(ga* p, CaptureCoreTextProvider t)
+    internal static unsafe TextProviderHandle* SetTextProvider(TextProviderHandle* p, CaptureCoreTextProvider t)
     {
-        ga* result;
+        TextProviderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -416,7 +416,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeTextProviderHandle(ga* p)
+    internal static unsafe void FreeTextProviderHandle(TextProviderHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -425,7 +425,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe ga* AllocTextProviderHandle(ga* p)
+    internal static unsafe TextProviderHandle* AllocTextProviderHandle(TextProviderHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -433,7 +433,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe ProxyRetrieverManaged GetProxyRetriever(gb* p)
+    internal static unsafe ProxyRetrieverManaged GetProxyRetriever(ProxyRetrieverHandle* p)
     {
         ProxyRetrieverManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -443,9 +443,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe gb* SetProxyRetriever(gb* p, ProxyRetrieverManaged t)
+    internal static unsafe ProxyRetrieverHandle* SetProxyRetriever(ProxyRetrieverHandle* p, ProxyRetrieverManaged t)
     {
-        gb* result;
+        ProxyRetrieverHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -454,7 +454,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeProxyRetrieverHandle(gb* p)
+    internal static unsafe void FreeProxyRetrieverHandle(ProxyRetrieverHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -463,7 +463,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe gb* AllocProxyRetrieverHandle(gb* p)
+    internal static unsafe ProxyRetrieverHandle* AllocProxyRetrieverHandle(ProxyRetrieverHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -522,7 +522,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe CaptureCore.UserDataEventsManaged GetUserDataEvents(gd* p)
+    internal static unsafe CaptureCore.UserDataEventsManaged GetUserDataEvents(UserDataEventsHandle* p)
     {
         CaptureCore.UserDataEventsManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -535,7 +535,7 @@ internal partial class Module1
     /// Same read as GetUserDataEvents.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe CaptureCore.UserDataEventsManaged AccessUserDataEvents(gd* p)
+    internal static unsafe CaptureCore.UserDataEventsManaged AccessUserDataEvents(UserDataEventsHandle* p)
     {
         CaptureCore.UserDataEventsManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -545,9 +545,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe gd* SetUserDataEvents(gd* p, CaptureCore.UserDataEventsManaged t)
+    internal static unsafe UserDataEventsHandle* SetUserDataEvents(UserDataEventsHandle* p, CaptureCore.UserDataEventsManaged t)
     {
-        gd* result;
+        UserDataEventsHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -556,7 +556,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeUserDataEventsHandle(gd* p)
+    internal static unsafe void FreeUserDataEventsHandle(UserDataEventsHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -565,7 +565,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe gd* AllocUserDataEventsHandle(gd* p)
+    internal static unsafe UserDataEventsHandle* AllocUserDataEventsHandle(UserDataEventsHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -573,7 +573,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe DownloaderManaged GetDownloader(ge* p)
+    internal static unsafe DownloaderManaged GetDownloader(DownloaderHandle* p)
     {
         DownloaderManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -583,9 +583,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe ge* SetDownloader(ge* p, DownloaderManaged t)
+    internal static unsafe DownloaderHandle* SetDownloader(DownloaderHandle* p, DownloaderManaged t)
     {
-        ge* result;
+        DownloaderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -594,7 +594,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeDownloaderHandle(ge* p)
+    internal static unsafe void FreeDownloaderHandle(DownloaderHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -603,7 +603,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe ge* AllocDownloaderHandle(ge* p)
+    internal static unsafe DownloaderHandle* AllocDownloaderHandle(DownloaderHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -611,7 +611,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe UrlResolverManaged GetUrlResolver(gf* p)
+    internal static unsafe UrlResolverManaged GetUrlResolver(UrlResolverHandle* p)
     {
         UrlResolverManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -621,9 +621,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe gf* SetUrlResolver(gf* p, UrlResolverManaged t)
+    internal static unsafe UrlResolverHandle* SetUrlResolver(UrlResolverHandle* p, UrlResolverManaged t)
     {
-        gf* result;
+        UrlResolverHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -632,7 +632,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeUrlResolverHandle(gf* p)
+    internal static unsafe void FreeUrlResolverHandle(UrlResolverHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -641,7 +641,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe gf* AllocUrlResolverHandle(gf* p)
+    internal static unsafe UrlResolverHandle* AllocUrlResolverHandle(UrlResolverHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -649,7 +649,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IdGeneratorManaged GetIdGenerator(gg* p)
+    internal static unsafe IdGeneratorManaged GetIdGenerator(IdGeneratorHandle* p)
     {
         IdGeneratorManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -659,9 +659,9 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe gg* SetIdGenerator(gg* p, IdGeneratorManaged t)
+    internal static unsafe IdGeneratorHandle* SetIdGenerator(IdGeneratorHandle* p, IdGeneratorManaged t)
     {
-        gg* result;
+        IdGeneratorHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -670,7 +670,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void FreeIdGeneratorHandle(gg* p)
+    internal static unsafe void FreeIdGeneratorHandle(IdGeneratorHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -679,7 +679,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe gg* AllocIdGeneratorHandle(gg* p)
+    internal static unsafe IdGeneratorHandle* AllocIdGeneratorHandle(IdGeneratorHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -687,7 +687,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe MetaWebEx.IMetaWebEx GetMetaWebEx(gh* p)
+    internal static unsafe MetaWebEx.IMetaWebEx GetMetaWebEx(MetaWebExHandle* p)
     {
         MetaWebEx.IMetaWebEx result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -701,7 +701,7 @@ internal partial class Module1
     /// SetMetaWebEx is returned.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe MetaWebEx.IMetaWebEx AccessMetaWebEx(gh* p)
+    internal static unsafe MetaWebEx.IMetaWebEx AccessMetaWebEx(MetaWebExHandle* p)
     {
         MetaWebEx.IMetaWebEx result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -711,9 +711,9 @@ internal partial class Module1
     }
 
     [SecurityCritical, DebuggerStepThrough]
-    internal static unsafe gh* SetMetaWebEx(gh* p, MetaWebEx.IMetaWebEx t)
+    internal static unsafe MetaWebExHandle* SetMetaWebEx(MetaWebExHandle* p, MetaWebEx.IMetaWebEx t)
     {
-        gh* result;
+        MetaWebExHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
@@ -722,7 +722,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeMetaWebExHandle(gh* p)
+    internal static unsafe void FreeMetaWebExHandle(MetaWebExHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -731,7 +731,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe gh* AllocMetaWebExHandle(gh* p)
+    internal static unsafe MetaWebExHandle* AllocMetaWebExHandle(MetaWebExHandle* p)
     {
         IntPtr handlePtr = (IntPtr)GCHandle.Alloc(null);
         *(int*)p = (int)handlePtr.ToPointer();
@@ -742,7 +742,7 @@ internal partial class Module1
     /// Destroying the vector is the same as tidying it; the object holding the fields is not freed
     /// here.
     /// </summary>
-    internal static unsafe void DestroyHandleVector(std.gi* p)
+    internal static unsafe void DestroyHandleVector(std.HandleVector* p)
     {
         TidyHandleVector(p);
     }
@@ -752,7 +752,7 @@ internal partial class Module1
     /// filled elsewhere before these reads.
     /// </summary>
     [SecuritySafeCritical]
-    internal static unsafe CaptureCore.CaptureCoreManaged GetCaptureCore(gj* p)
+    internal static unsafe CaptureCore.CaptureCoreManaged GetCaptureCore(CaptureCoreHandle* p)
     {
         CaptureCore.CaptureCoreManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -762,7 +762,7 @@ internal partial class Module1
     }
 
     [SecuritySafeCritical]
-    internal static unsafe CaptureCore.CaptureCoreManaged AccessCaptureCore(gj* p)
+    internal static unsafe CaptureCore.CaptureCoreManaged AccessCaptureCore(CaptureCoreHandle* p)
     {
         CaptureCore.CaptureCoreManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
@@ -776,7 +776,7 @@ internal partial class Module1
     /// other free helpers.
     /// </summary>
     [DebuggerStepThrough, SecurityCritical]
-    internal static unsafe void FreeCaptureCoreHandle(gj* p)
+    internal static unsafe void FreeCaptureCoreHandle(CaptureCoreHandle* p)
     {
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
@@ -788,11 +788,11 @@ internal partial class Module1
     /// Swaps two 8-byte pairs field by field, the 4-byte value at offset 0 and then the one at
     /// offset 4; the two pointers may be the same, in which case both values stay unchanged.
     /// </summary>
-    internal static unsafe void SwapPair(std.fc* p, std.fc* _Right)
+    internal static unsafe void SwapPair(std.HandleVector* p, std.HandleVector* _Right)
     {
-        std.gr* right;
-        std.gr* left = (std.gr*)p;
-        right = (std.gr*)_Right;
+        std.HandlePair* right;
+        std.HandlePair* left = (std.HandlePair*)p;
+        right = (std.HandlePair*)_Right;
         int firstValue = *(int*)left;
         *(int*)left = *(int*)right;
         *(int*)right = firstValue;
@@ -809,11 +809,11 @@ internal partial class Module1
     /// Tears down a handle vector: destroys its live elements, releases its storage, then zeroes
     /// all three fields so later reads see an empty vector.
     /// </summary>
-    internal static unsafe void TidyHandleVector(std.gi* p)
+    internal static unsafe void TidyHandleVector(std.HandleVector* p)
     {
         // The vector is read as three 4-byte fields: first element at offset 0, one past the last
         // element at 4, and end of capacity at 8. The layout assumes 32-bit pointers.
-        std.gs* vector = (std.gs*)p;
+        std.HandleVectorValue* vector = (std.HandleVectorValue*)p;
         HWND__*** first = (HWND__***)vector;
         HWND__*** last = (HWND__***)((byte*)vector + 4);
         HWND__*** end = (HWND__***)((byte*)vector + 8);
@@ -825,7 +825,7 @@ internal partial class Module1
             HWND__** firstElement = (HWND__**)(*(int*)first);
             // Elements are destroyed before the storage is released, because the range walk reads
             // memory that Deallocate gives back.
-            DestroyHandleRange(firstElement, lastElement, (std.gp*)p);
+            DestroyHandleRange(firstElement, lastElement, (std.HandleAllocator*)p);
             // The end and first fields hold byte addresses of 4-byte slots, so shifting the
             // difference right by 2 gives capacity in slots; with first at 0x1000 and end at
             // 0x1010 the count is 4.
@@ -860,7 +860,7 @@ internal partial class Module1
     /// Destroying a range of raw handle pointers needs no work per element, so the body is empty;
     /// the allocator argument only matches the call shape.
     /// </summary>
-    internal static unsafe void DestroyHandleRange(HWND__** _First, HWND__** _Last, std.gp* _Al)
+    internal static unsafe void DestroyHandleRange(HWND__** _First, HWND__** _Last, std.HandleAllocator* _Al)
     {
     }
 }

@@ -210,10 +210,10 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void InitCaptureCore(CCaptureCore* p, ManagedInterfaces.IFeaturesValidator featuresValidator, PostProcessing.IPostProcessing postProcessingQueue, ITormeraManager* pTormeraManager)
     {
-        bdw((fo*)((nint)p + 404), featuresValidator);
-        beb((fp*)((nint)p + 400), postProcessingQueue);
+        SetFeaturesValidator((FeaturesValidatorHandle*)((nint)p + 404), featuresValidator);
+        SetPostProcessing((PostProcessingHandle*)((nint)p + 400), postProcessingQueue);
         p->m_pTormeraManager = pTormeraManager;
-        GetLicenseChecker((gc*)((nint)p + 224)).Init(bdv((fo*)((nint)p + 404)));
+        GetLicenseChecker((gc*)((nint)p + 224)).Init(GetFeaturesValidator((FeaturesValidatorHandle*)((nint)p + 404)));
     }
     /// <summary>
     /// The reference counter sits 4 bytes after the stored pointer. Only the count is released
@@ -246,9 +246,9 @@ internal partial class Module1
     internal unsafe static void StopFeature(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            feature = bby(p, isVideo);
+            feature = GetFeature(p, isVideo);
             if (feature != null && feature.IsStarted())
             {
                 feature.Stop();
@@ -274,7 +274,7 @@ internal partial class Module1
     internal unsafe static void SetFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
         MetaWebEx.IFeature feature = null;
-        feature = bby(p, isVideo);
+        feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             feature.IsMuted = value;
@@ -284,7 +284,7 @@ internal partial class Module1
     internal unsafe static bool IsFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        feature = bby(p, isVideo);
+        feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             return feature.IsMuted;
@@ -294,7 +294,7 @@ internal partial class Module1
     internal unsafe static void SetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, int value)
     {
         MetaWebEx.IFeature feature = null;
-        feature = bby(p, isVideo);
+        feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             feature.VolumeLevel = value;
@@ -306,7 +306,7 @@ internal partial class Module1
     internal unsafe static int GetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.IFeature feature = null;
-        feature = bby(p, isVideo);
+        feature = GetFeature(p, isVideo);
         if (feature == null)
         {
             return 50;
@@ -319,9 +319,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SourcesByCategory GetWebLinks(CCaptureCore* p)
     {
         MetaWebEx.SourcesByCategory result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.WebLinks;
+            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.WebLinks;
         }
         else
         {
@@ -332,15 +332,15 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetSiteHints(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
         MetaWebEx.SiteHints result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
             if (isVideo)
             {
-                result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
+                result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
             }
             else
             {
-                result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
+                result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
             }
         }
         else
@@ -352,9 +352,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetAudioSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
+            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.AudioSiteHints;
         }
         else
         {
@@ -365,9 +365,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetVideoSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
+            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.VideoSiteHints;
         }
         else
         {
@@ -378,9 +378,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.SiteHints GetCustomRecordingModesSiteHints(CCaptureCore* p)
     {
         MetaWebEx.SiteHints result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata.CustomRecordingModesSiteHints;
+            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata.CustomRecordingModesSiteHints;
         }
         else
         {
@@ -395,9 +395,9 @@ internal partial class Module1
     internal unsafe static System.Collections.Generic.IList<string> GetKnownBrowserNames(CCaptureCore* p)
     {
         System.Collections.Generic.IList<string> result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            var siteMetadata = GetMetaWebEx((gh*)((nint)p + 12)).SiteMetadata;
+            var siteMetadata = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).SiteMetadata;
             result = MetaWebEx.SiteMetadata.KnownBrowserNames;
         }
         else
@@ -409,9 +409,9 @@ internal partial class Module1
     internal unsafe static MetaWebEx.IDomainRecognizer GetDomainRecognizer(CCaptureCore* p)
     {
         MetaWebEx.IDomainRecognizer result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = GetMetaWebEx((gh*)((nint)p + 12)).DomainRecognizer;
+            result = GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).DomainRecognizer;
         }
         else
         {
@@ -517,9 +517,9 @@ internal partial class Module1
     {
         if (*(byte*)((nint)p + 264) != 0)
         {
-            if (bcs((fi*)((nint)p + 536)) != null)
+            if (AccessComponent((ComponentHandle*)((nint)p + 536)) != null)
             {
-                bcr((fi*)((nint)p + 536)).FinalizeCO();
+                GetComponent((ComponentHandle*)((nint)p + 536)).FinalizeCO();
             }
             *(sbyte*)((nint)p + 264) = 0;
         }
@@ -531,9 +531,9 @@ internal partial class Module1
     internal unsafe static double GetAvgVolumeLevel(CCaptureCore* p)
     {
         double result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel();
         }
         else
         {
@@ -544,9 +544,9 @@ internal partial class Module1
     internal unsafe static double GetAvgVolumeLevel(CCaptureCore* p, int streamingProcessId)
     {
         double result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).GetAvgVolumeLevel(streamingProcessId);
         }
         else
         {
@@ -558,9 +558,9 @@ internal partial class Module1
     internal unsafe static bool IsRecording(CCaptureCore* p)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording();
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording();
         }
         else
         {
@@ -572,9 +572,9 @@ internal partial class Module1
     internal unsafe static bool IsRecording(CCaptureCore* p, int streamingProcessId)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsRecording(streamingProcessId);
         }
         else
         {
@@ -589,10 +589,10 @@ internal partial class Module1
     internal unsafe static void SetMute(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
         MetaWebEx.IFeature feature = null;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
             SetMasterMute(value);
-            feature = bbz(p, *(byte*)((nint)p + 217) != 0);
+            feature = GetFeatureForMode(p, *(byte*)((nint)p + 217) != 0);
             if (feature != null)
             {
                 feature.IsMuted = value;
@@ -612,10 +612,10 @@ internal partial class Module1
     internal unsafe static void SetVolume(CCaptureCore* p, int value)
     {
         MetaWebEx.IFeature feature = null;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
             SetMasterVolume(value);
-            feature = bbz(p, *(byte*)((nint)p + 217) != 0);
+            feature = GetFeatureForMode(p, *(byte*)((nint)p + 217) != 0);
             if (feature != null)
             {
                 feature.VolumeLevel = value;
@@ -634,9 +634,9 @@ internal partial class Module1
     internal unsafe static bool IsHooking(CCaptureCore* p)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHooking;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHooking;
         }
         else
         {
@@ -648,9 +648,9 @@ internal partial class Module1
     internal unsafe static bool IsHighSpeedHooking(CCaptureCore* p)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking;
         }
         else
         {
@@ -660,18 +660,18 @@ internal partial class Module1
     }
     internal unsafe static void SetHighSpeedHooking(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsHighSpeedHooking = value;
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsOptimizedForAudiobooks(CCaptureCore* p)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks;
         }
         else
         {
@@ -681,18 +681,18 @@ internal partial class Module1
     }
     internal unsafe static void SetOptimizedForAudiobooks(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsOptimizedForAudiobooks = value;
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsStudioQualityRecording(CCaptureCore* p)
     {
         bool result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording;
         }
         else
         {
@@ -702,17 +702,17 @@ internal partial class Module1
     }
     internal unsafe static void SetStudioQualityRecording(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).IsStudioQualityRecording = value;
         }
     }
     internal unsafe static MetaWebEx.RecordingSpeed GetCurrentRecordingSpeed(CCaptureCore* p)
     {
         MetaWebEx.RecordingSpeed result;
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
+            result = ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed;
         }
         else
         {
@@ -722,9 +722,9 @@ internal partial class Module1
     }
     internal unsafe static void SetCurrentRecordingSpeed(CCaptureCore* p, MetaWebEx.RecordingSpeed value)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((gh*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
+            ((MetaWebEx.IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StreamRecorderWithTaggingFeature).CurrentRecordingSpeed = value;
         }
     }
     /// <summary>
@@ -749,12 +749,12 @@ internal partial class Module1
                         // The status becomes Started before the MetaWebEx call. It stays Started
                         // even when the call returns false or no MetaWebEx instance exists.
                         item.SetDownloadingStatus(IPostProcessingQueue.CJob.eStates.eStarted);
-                        result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
-                            && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                        result = AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
+                            && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                         break;
                     case IPostProcessingQueue.CJob.eStates.eStarted:
-                        result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
-                            && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                        result = AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
+                            && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                         break;
                     case IPostProcessingQueue.CJob.eStates.eWaitingProcessing:
                         result = item.ExportDownloadedFile();
@@ -765,15 +765,15 @@ internal partial class Module1
                 }
                 break;
             case CaptureCoreCategory.CaptureCoreCategory_Upload:
-                result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
-                    && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                result = AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
+                    && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                 break;
             case CaptureCoreCategory.CaptureCoreCategory_Capture:
                 // Capture items are reset before every start, so a restart does not carry over
                 // state from an earlier run.
                 item.coreItem.Reset();
-                result = AccessMetaWebEx((gh*)((nint)p + 12)) != null
-                    && GetMetaWebEx((gh*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
+                result = AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null
+                    && GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).StartItem(item.coreItem.MetaWebId);
                 break;
             default:
                 result = false;
@@ -783,7 +783,7 @@ internal partial class Module1
     }
     internal unsafe static ManagedInterfaces.IAdaptiveStreamingJoiner GetAdaptiveStreamingJoiner(CCaptureCore* p)
     {
-        ManagedInterfaces.IAdaptiveStreamingJoiner result = bdq((fn*)((nint)p + 408));
+        ManagedInterfaces.IAdaptiveStreamingJoiner result = GetAdaptiveStreamingJoiner((AdaptiveStreamingJoinerHandle*)((nint)p + 408));
         return result;
     }
     internal unsafe static IHookEngine* GetHookEngine(CCaptureCore* p)
@@ -793,7 +793,7 @@ internal partial class Module1
     }
     internal unsafe static CaptureCore.IFingerprintService GetFingerprintService(CCaptureCore* p)
     {
-        CaptureCore.IFingerprintService result = bdb((fk*)((nint)p + 528));
+        CaptureCore.IFingerprintService result = GetFingerprintService((FingerprintServiceHandle*)((nint)p + 528));
         return result;
     }
     internal unsafe static void ReleaseImageSharedPtr(boost.ImageSharedPtr* p)
@@ -814,9 +814,9 @@ internal partial class Module1
     }
     internal unsafe static void DownloadAudioLink(CCaptureCore* p, MetaWebEx.AudioLinkParams @params)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            GetMetaWebEx((gh*)((nint)p + 12)).DownloadAudioLink(@params);
+            GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).DownloadAudioLink(@params);
         }
     }
     /// <summary>
@@ -830,18 +830,18 @@ internal partial class Module1
     }
     internal unsafe static void ClearCache(CCaptureCore* p)
     {
-        if (AccessMetaWebEx((gh*)((nint)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((nint)p + 12)) != null)
         {
-            GetMetaWebEx((gh*)((nint)p + 12)).ClearCache();
+            GetMetaWebEx((MetaWebExHandle*)((nint)p + 12)).ClearCache();
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsActiveTagPollingBroken(CCaptureCore* p)
     {
         bool activeTagPollingBroken;
-        if (bdm((fm*)((nint)p + 412)) != null)
+        if (AccessMetaWebExConfig((MetaWebExConfigHandle*)((nint)p + 412)) != null)
         {
-            activeTagPollingBroken = bdl((fm*)((nint)p + 412)).ActiveTagPollingBroken;
+            activeTagPollingBroken = GetMetaWebExConfig((MetaWebExConfigHandle*)((nint)p + 412)).ActiveTagPollingBroken;
         }
         else
         {
@@ -877,7 +877,7 @@ internal partial class Module1
     }
     internal unsafe static void OnNewDetectedItem(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
     {
-        GetCaptureCore((gj*)((nint)p + 396)).OnNewDetectedItem(item);
+        GetCaptureCore((CaptureCoreHandle*)((nint)p + 396)).OnNewDetectedItem(item);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool HasDirectDownloadUrl(CCaptureCore* p, CaptureCore.CaptureCoreTormeraItem item)
@@ -900,7 +900,7 @@ internal partial class Module1
     internal unsafe static void OnProgressTimeReport(CCaptureCore* p, int id, int elapsedSeconds)
     {
         CaptureCore.CaptureCoreTormeraItem captureCoreTormeraItem = null;
-        captureCoreTormeraItem = GetCaptureCore((gj*)((nint)p + 396)).GetItem(id);
+        captureCoreTormeraItem = GetCaptureCore((CaptureCoreHandle*)((nint)p + 396)).GetItem(id);
         if (captureCoreTormeraItem != null)
         {
             captureCoreTormeraItem.OnProgressTimeReport(elapsedSeconds);

@@ -21,7 +21,7 @@ internal partial class Module1
     /// one is already running or if SetTimer fails.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool coi(CNegativeFilterDlg* p)
+    internal unsafe static bool StartTimer(CNegativeFilterDlg* p)
     {
         bool result;
         if (*(int*)((nint)p + 2480L) == 0)
@@ -39,9 +39,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Counterpart of coi: kills the recorded timer and clears the id so coi can start it again.
+    /// Counterpart of StartTimer: kills the recorded timer and clears the id so StartTimer can start it again.
     /// </summary>
-    internal unsafe static void coj(CNegativeFilterDlg* p)
+    internal unsafe static void StopTimer(CNegativeFilterDlg* p)
     {
         if (*(int*)((nint)p + 2480L) != 0)
         {
@@ -50,57 +50,57 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void coq(CNegativeFilterDlg* p, int bAutomatic, int bManual)
+    internal unsafe static void RefreshLists(CNegativeFilterDlg* p, int bAutomatic, int bManual)
     {
         // The count is read once, before any list is refreshed. The same value is given to every
         // refresh and to cex at the end, so all lists work from one snapshot.
-        int num = cew(*(int*)((nint)p + 2584L));
+        int num = CountEntries(*(int*)((nint)p + 2584L));
         if (bAutomatic != 0)
         {
             int item = *(int*)((nint)p + 2584L);
-            dpd((CListCtrl*)((nint)p + 2080L), cft(item, num), 3);
-            cou(p, (CListCtrl*)((nint)p + 2080L));
+            SetItemCountEx((CListCtrl*)((nint)p + 2080L), CountAutomaticEntries(item, num), 3);
+            RedrawList(p, (CListCtrl*)((nint)p + 2080L));
         }
         if (bManual != 0)
         {
             int item = *(int*)((nint)p + 2584L);
-            dpd((CListCtrl*)((nint)p + 1440L), cfs(item, num), 3);
-            cou(p, (CListCtrl*)((nint)p + 1440L));
+            SetItemCountEx((CListCtrl*)((nint)p + 1440L), CountManualEntries(item, num), 3);
+            RedrawList(p, (CListCtrl*)((nint)p + 1440L));
         }
         // This list is refreshed on every call, whatever the two flags say.
         int item2 = *(int*)((nint)p + 2584L);
-        dpd((CListCtrl*)((nint)p + 544L), cfu(item2, num), 3);
-        cou(p, (CListCtrl*)((nint)p + 544L));
+        SetItemCountEx((CListCtrl*)((nint)p + 544L), CountAllEntries(item2, num), 3);
+        RedrawList(p, (CListCtrl*)((nint)p + 544L));
         cex(*(int*)((nint)p + 2584L), num);
     }
 
-    internal unsafe static void cou(CNegativeFilterDlg* p, CListCtrl* ctrlList)
+    internal unsafe static void RedrawList(CNegativeFilterDlg* p, CListCtrl* ctrlList)
     {
         // Erases and repaints the whole list before coy runs.
         InvalidateRect(*(int*)((nint)ctrlList + 32L), 0, 1);
         coy(p, ctrlList);
     }
 
-    internal unsafe static void cow(CNegativeFilterDlg* p, tagNMHDR* pNMHDR, int* pResult)
+    internal unsafe static void OnListItemChanged(CNegativeFilterDlg* p, tagNMHDR* pNMHDR, int* pResult)
     {
         tagNMLISTVIEW* ptr = (tagNMLISTVIEW*)pNMHDR;
         // Acts only on a real row (iItem is not -1) whose new state has the focused or selected
         // bit (mask 3). Those two bits are then cleared on the list at offset 544.
         if (*(int*)((nint)ptr + 12L) != -1 && (*(int*)((nint)ptr + 20L) & 3) != 0)
         {
-            dow((CListCtrl*)((nint)p + 544L), *(int*)((nint)ptr + 12L), 0u, 3u);
+            SetItemState((CListCtrl*)((nint)p + 544L), *(int*)((nint)ptr + 12L), 0u, 3u);
         }
         *pResult = 0;
     }
 
     internal unsafe static void coz(CNegativeFilterDlg* p)
     {
-        dot((CWnd*)p, 0);
+        ShowWindow((CWnd*)p, 0);
     }
 
     internal unsafe static void cpa(CNegativeFilterDlg* p)
     {
-        dot((CWnd*)p, 0);
+        ShowWindow((CWnd*)p, 0);
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ internal partial class Module1
     /// Example: pos 3 returns row 2 and asks for the next selected row after it. When there is
     /// none, SendMessage returns -1, so pos becomes 0.
     /// </summary>
-    internal unsafe static int cph(CListCtrl* p, __POSITION** pos)
+    internal unsafe static int GetNextSelectedItem(CListCtrl* p, __POSITION** pos)
     {
         uint num = unchecked((uint)(*(int*)pos - 1));
         int result = unchecked((int)num);
@@ -126,30 +126,30 @@ internal partial class Module1
     {
     }
 
-    internal unsafe static void cqv(ConverterDefs.ConverterFileProperties* p)
+    internal unsafe static void DestroyConverterFileProperties(ConverterDefs.ConverterFileProperties* p)
     {
-        dkh((ATL.av*)p);
+        DestroyCString((ATL.CString*)p);
     }
 
     /// <summary>
     /// Releases the shared count only when one is attached. An empty pointer has a zero count
     /// pointer.
     /// </summary>
-    internal unsafe static void cqz(boost.nu* p)
+    internal unsafe static void DestroySharedPtr(boost.SharedPtr* p)
     {
         boost.detail.shared_count* ptr = (boost.detail.shared_count*)((nint)p + 4L);
         if (*(int*)ptr != 0)
         {
-            bsi(*(int*)ptr);
+            ReleaseCounter(*(int*)ptr);
         }
     }
 
-    internal unsafe static void cra(std.bc* p)
+    internal unsafe static void DestroyStringList(std.StringList* p)
     {
-        crd(p);
+        TidyStringList(p);
     }
 
-    internal unsafe static void crf(std.bj** _Obj, std.bj** p)
+    internal unsafe static void CopyNodePointer(std.StringListNode** _Obj, std.StringListNode** p)
     {
         *(int*)_Obj = *(int*)p;
     }
@@ -158,30 +158,30 @@ internal partial class Module1
     /// Frees one 12-byte node. The string at offset 8 is released before the two link fields and
     /// before the memory itself.
     /// </summary>
-    internal unsafe static void crg(std.bi* _Al, std.bj* _Ptr)
+    internal unsafe static void FreeStringListNode(std.StringListAllocator* _Al, std.StringListNode* _Ptr)
     {
-        ATL.av* ptr = (ATL.av*)((nint)_Ptr + 8L);
-        dkh((ATL.av*)ptr);
-        crh((std.bj**)(void*)_Ptr);
-        crh((std.bj**)(void*)((nint)_Ptr + 4L));
-        blz(_Ptr, checked(unchecked((uint)12) * unchecked((uint)1)));
+        ATL.CString* ptr = (ATL.CString*)((nint)_Ptr + 8L);
+        DestroyCString((ATL.CString*)ptr);
+        DestroyNodePointer((std.StringListNode**)(void*)_Ptr);
+        DestroyNodePointer((std.StringListNode**)(void*)((nint)_Ptr + 4L));
+        delete(_Ptr, checked(unchecked((uint)12) * unchecked((uint)1)));
     }
 
-    internal unsafe static void crh(std.bj** _Obj)
+    internal unsafe static void DestroyNodePointer(std.StringListNode** _Obj)
     {
     }
 
-    internal unsafe static void* crk(boost.detail.nv* p)
-    {
-        return null;
-    }
-
-    internal unsafe static void* crl(boost.detail.nv* p, type_info* A_0)
+    internal unsafe static void* GetUntypedDeleter(boost.detail.SharedCountBody* p)
     {
         return null;
     }
 
-    internal unsafe static void* crm(boost.detail.nv* p, type_info* A_0)
+    internal unsafe static void* GetDeleter(boost.detail.SharedCountBody* p, type_info* A_0)
+    {
+        return null;
+    }
+
+    internal unsafe static void* GetLocalDeleter(boost.detail.SharedCountBody* p, type_info* A_0)
     {
         return null;
     }
@@ -192,7 +192,7 @@ internal partial class Module1
     /// and a flagged item never ranks before an unflagged one.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool cru(h.MoAutomaticFileQualityInfo* item1, h.MoAutomaticFileQualityInfo* item2)
+    internal unsafe static bool IsHigherQuality(h.MoAutomaticFileQualityInfo* item1, h.MoAutomaticFileQualityInfo* item2)
     {
         byte b = *(byte*)((nint)item1 + 16L);
         checked
@@ -213,10 +213,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The flag is set only for music video streams, so cru ranks those by rating instead of
+    /// The flag is set only for music video streams, so IsHigherQuality ranks those by rating instead of
     /// quality score.
     /// </summary>
-    internal unsafe static h.MoAutomaticFileQualityInfo* crv(h.MoAutomaticFileQualityInfo* p, MediaManager.Model.MediaFile mediaFile)
+    internal unsafe static h.MoAutomaticFileQualityInfo* ConstructQualityInfo(h.MoAutomaticFileQualityInfo* p, MediaManager.Model.MediaFile mediaFile)
     {
         *(long*)p = mediaFile.QualityScore;
         *(double*)((nint)p + 8L) = mediaFile.AutoloadResultRating;
@@ -231,7 +231,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void Set_ConvertData_From_ConverterFileProperties(TormeraItems.ConverterData data, ConverterDefs.ConverterFileProperties* props)
     {
-        data.profileName = new string(dkp((ATL.bg*)props));
+        data.profileName = new string(GetCStringText((ATL.CString*)props));
         checked
         {
             data.automaticQuality = (*(byte*)((nint)props + 4L) != 0);
@@ -255,236 +255,236 @@ internal partial class Module1
     /// offset 324 overwrite the managed ones only when they are non-empty or positive, so existing
     /// values survive blank metadata.
     /// </summary>
-    internal unsafe static void crz(CPostProcessingItem* p)
+    internal unsafe static void UpdateItemData(CPostProcessingItem* p)
     {
-        string currentFilePath = new string(dkp((ATL.bg*)((nint)p + 112L)));
-        bll((bb*)((nint)p + 8L)).currentFilePath = currentFilePath;
-        Set_ConvertData_From_ConverterFileProperties(bll((bb*)((nint)p + 8L)).converterData, (ConverterDefs.ConverterFileProperties*)((nint)p + 176L));
+        string currentFilePath = new string(GetCStringText((ATL.CString*)((nint)p + 112L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).currentFilePath = currentFilePath;
+        Set_ConvertData_From_ConverterFileProperties(GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData, (ConverterDefs.ConverterFileProperties*)((nint)p + 176L));
         byte b = *(byte*)((nint)p + 170L);
-        bll((bb*)((nint)p + 8L)).converterData.useCustomOutputFolder = (b != 0);
-        string customOutputFolderPath = new string(dkp((ATL.bg*)((nint)p + 172L)));
-        bll((bb*)((nint)p + 8L)).converterData.customOutputFolderPath = customOutputFolderPath;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.useCustomOutputFolder = (b != 0);
+        string customOutputFolderPath = new string(GetCStringText((ATL.CString*)((nint)p + 172L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.customOutputFolderPath = customOutputFolderPath;
         byte b2 = *(byte*)((nint)p + 160L);
-        bll((bb*)((nint)p + 8L)).converterData.isAudioBook = (b2 != 0);
-        string filePath = new string(dkp((ATL.bg*)((nint)p + 164L)));
-        bll((bb*)((nint)p + 8L)).originalFileData.filePath = filePath;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.isAudioBook = (b2 != 0);
+        string filePath = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = filePath;
         byte b3 = *(byte*)((nint)p + 169L);
-        bll((bb*)((nint)p + 8L)).originalFileData.isProtected = (b3 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.isProtected = (b3 != 0);
         byte b4 = *(byte*)((nint)p + 168L);
-        bll((bb*)((nint)p + 8L)).originalFileData.hasVideo = (b4 != 0);
-        string filePath2 = new string(dkp((ATL.bg*)((nint)p + 164L)));
-        bll((bb*)((nint)p + 8L)).originalFileData.filePath = filePath2;
-        string desiredFilename = new string(dkp((ATL.bg*)((nint)p + 288L)));
-        bll((bb*)((nint)p + 8L)).originalFileData.desiredFilename = desiredFilename;
-        if (!string.IsNullOrEmpty(bnh((bd*)((nint)p + 324L)).Artist))
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.hasVideo = (b4 != 0);
+        string filePath2 = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = filePath2;
+        string desiredFilename = new string(GetCStringText((ATL.CString*)((nint)p + 288L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.desiredFilename = desiredFilename;
+        if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist))
         {
-            string artist = bnh((bd*)((nint)p + 324L)).Artist;
-            bll((bb*)((nint)p + 8L)).fileTagsData.artist = artist;
+            string artist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.artist = artist;
         }
         // Full music clip streams keep whatever album artist and genre they already have.
-        if (bll((bb*)((nint)p + 8L)).sourceType != TormeraItems.SourceType.FullMusicClipStream)
+        if (GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceType != TormeraItems.SourceType.FullMusicClipStream)
         {
-            if (!string.IsNullOrEmpty(bnh((bd*)((nint)p + 324L)).AlbumArtist))
+            if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).AlbumArtist))
             {
-                string albumArtist = bnh((bd*)((nint)p + 324L)).AlbumArtist;
-                bll((bb*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
+                string albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).AlbumArtist;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
             }
             // With no album artist available, the artist is used instead, which may itself be
             // empty.
-            if (string.IsNullOrEmpty(bll((bb*)((nint)p + 8L)).fileTagsData.albumArtist))
+            if (string.IsNullOrEmpty(GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist))
             {
-                string albumArtist = bnh((bd*)((nint)p + 324L)).Artist;
-                bll((bb*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
+                string albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
             }
-            if (!string.IsNullOrEmpty(bnh((bd*)((nint)p + 324L)).Genre))
+            if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Genre))
             {
-                string genre = bnh((bd*)((nint)p + 324L)).Genre;
-                bll((bb*)((nint)p + 8L)).fileTagsData.genre = genre;
+                string genre = GetMetadata((MetadataHandle*)((nint)p + 324L)).Genre;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.genre = genre;
             }
         }
-        string pureTitle = new string(dkp((ATL.bg*)((nint)p + 128L)));
-        bll((bb*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_pureTitle = pureTitle;
-        string titleSuffix = new string(dkp((ATL.bg*)((nint)p + 132L)));
-        bll((bb*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_titleSuffix = titleSuffix;
-        if (!string.IsNullOrEmpty(bnh((bd*)((nint)p + 324L)).Album))
+        string pureTitle = new string(GetCStringText((ATL.CString*)((nint)p + 128L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_pureTitle = pureTitle;
+        string titleSuffix = new string(GetCStringText((ATL.CString*)((nint)p + 132L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_titleSuffix = titleSuffix;
+        if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Album))
         {
-            string album = bnh((bd*)((nint)p + 324L)).Album;
-            bll((bb*)((nint)p + 8L)).fileTagsData.album = album;
+            string album = GetMetadata((MetadataHandle*)((nint)p + 324L)).Album;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.album = album;
         }
-        if (bnh((bd*)((nint)p + 324L)).TrackNumber > 0)
+        if (GetMetadata((MetadataHandle*)((nint)p + 324L)).TrackNumber > 0)
         {
-            int trackNumber = bnh((bd*)((nint)p + 324L)).TrackNumber;
-            bll((bb*)((nint)p + 8L)).fileTagsData.trackNumber = trackNumber;
+            int trackNumber = GetMetadata((MetadataHandle*)((nint)p + 324L)).TrackNumber;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.trackNumber = trackNumber;
         }
-        if (bnh((bd*)((nint)p + 324L)).Year > 0)
+        if (GetMetadata((MetadataHandle*)((nint)p + 324L)).Year > 0)
         {
-            int year = bnh((bd*)((nint)p + 324L)).Year;
-            bll((bb*)((nint)p + 8L)).fileTagsData.year = year;
+            int year = GetMetadata((MetadataHandle*)((nint)p + 324L)).Year;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.year = year;
         }
-        if (!string.IsNullOrEmpty(bnh((bd*)((nint)p + 324L)).Lyrics))
+        if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Lyrics))
         {
-            string lyrics = bnh((bd*)((nint)p + 324L)).Lyrics;
-            bll((bb*)((nint)p + 8L)).fileTagsData.lyrics = lyrics;
+            string lyrics = GetMetadata((MetadataHandle*)((nint)p + 324L)).Lyrics;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.lyrics = lyrics;
         }
         // A zero duration is stored as -1 so that "unknown" stays distinct from a real length.
         // Otherwise the value is truncated to whole milliseconds, for example 3.5 min gives
         // 210000.
         int duration;
-        if ((bnh((bd*)((nint)p + 324L)).Duration).Equals(TimeSpan.Zero))
+        if ((GetMetadata((MetadataHandle*)((nint)p + 324L)).Duration).Equals(TimeSpan.Zero))
         {
             duration = -1;
         }
         else
         {
-            TimeSpan duration2 = bnh((bd*)((nint)p + 324L)).Duration;
+            TimeSpan duration2 = GetMetadata((MetadataHandle*)((nint)p + 324L)).Duration;
             duration = (int)duration2.TotalMilliseconds;
         }
-        bll((bb*)((nint)p + 8L)).fileTagsData.duration = duration;
-        string pictureFilePath = bnh((bd*)((nint)p + 324L)).getPrimaryPicturePath();
-        bll((bb*)((nint)p + 8L)).fileTagsData.pictureFilePath = pictureFilePath;
-        string sourceName = new string(dkp((ATL.bg*)((nint)p + 152L)));
-        bll((bb*)((nint)p + 8L)).sourceName = sourceName;
-        string sourceUrl = new string(dkp((ATL.bg*)((nint)p + 156L)));
-        bll((bb*)((nint)p + 8L)).sourceUrl = sourceUrl;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.duration = duration;
+        string pictureFilePath = GetMetadata((MetadataHandle*)((nint)p + 324L)).getPrimaryPicturePath();
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.pictureFilePath = pictureFilePath;
+        string sourceName = new string(GetCStringText((ATL.CString*)((nint)p + 152L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceName = sourceName;
+        string sourceUrl = new string(GetCStringText((ATL.CString*)((nint)p + 156L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceUrl = sourceUrl;
         byte b5 = *(byte*)((nint)p + 308L);
-        bll((bb*)((nint)p + 8L)).captureData.isStreamRecordingContinuous = (b5 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).captureData.isStreamRecordingContinuous = (b5 != 0);
         byte b6 = *(byte*)((nint)p + 309L);
-        bll((bb*)((nint)p + 8L)).taggingRequired = (b6 != 0);
-        string browserTitle = new string(dkp((ATL.bg*)((nint)p + 312L)));
-        bll((bb*)((nint)p + 8L)).browserTitle = browserTitle;
-        string movieNameQuality = new string(dre((CMovieNameQuality.EType)(*(int*)((nint)p + 316L))));
-        bll((bb*)((nint)p + 8L)).movieNameQuality = movieNameQuality;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).taggingRequired = (b6 != 0);
+        string browserTitle = new string(GetCStringText((ATL.CString*)((nint)p + 312L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).browserTitle = browserTitle;
+        string movieNameQuality = new string(GetMovieNameQualityText((CMovieNameQuality.EType)(*(int*)((nint)p + 316L))));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).movieNameQuality = movieNameQuality;
         byte b7 = *(byte*)((nint)p + 292L);
-        bll((bb*)((nint)p + 8L)).searchData.isSubjectToCopyrigth = (b7 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isSubjectToCopyrigth = (b7 != 0);
         byte b8 = *(byte*)((nint)p + 293L);
-        bll((bb*)((nint)p + 8L)).searchData.isCriticalCopyright = (b8 != 0);
-        string clipUID = new string(dkp((ATL.bg*)((nint)p + 296L)));
-        bll((bb*)((nint)p + 8L)).searchData.clipUID = clipUID;
-        string resultXML = new string(dkp((ATL.bg*)((nint)p + 300L)));
-        bll((bb*)((nint)p + 8L)).searchData.resultXML = resultXML;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isCriticalCopyright = (b8 != 0);
+        string clipUID = new string(GetCStringText((ATL.CString*)((nint)p + 296L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.clipUID = clipUID;
+        string resultXML = new string(GetCStringText((ATL.CString*)((nint)p + 300L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.resultXML = resultXML;
         byte b9 = *(byte*)((nint)p + 116L);
-        bll((bb*)((nint)p + 8L)).hasVideo = (b9 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).hasVideo = (b9 != 0);
         byte b10 = *(byte*)((nint)p + 117L);
-        bll((bb*)((nint)p + 8L)).isMusic = (b10 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).isMusic = (b10 != 0);
         checked
         {
             // Only ever sets the flag. An item already marked reviewed stays reviewed even when
             // the native byte is 0.
             if (*(byte*)((nint)p + 118L) != 0)
             {
-                bll((bb*)((nint)p + 8L)).isReviewed = true;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).isReviewed = true;
             }
             int movieType = *(int*)((nint)p + 364L);
-            bll((bb*)((nint)p + 8L)).fileTagsData.movieType = movieType;
-            string serie = new string(dkp((ATL.bg*)((nint)p + 340L)));
-            bll((bb*)((nint)p + 8L)).fileTagsData.serie = serie;
-            string episode = new string(dkp((ATL.bg*)((nint)p + 344L)));
-            bll((bb*)((nint)p + 8L)).fileTagsData.episode = episode;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieType = movieType;
+            string serie = new string(GetCStringText((ATL.CString*)((nint)p + 340L)));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.serie = serie;
+            string episode = new string(GetCStringText((ATL.CString*)((nint)p + 344L)));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episode = episode;
             int episodeNr = *(int*)((nint)p + 352L);
-            bll((bb*)((nint)p + 8L)).fileTagsData.episodeNr = episodeNr;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episodeNr = episodeNr;
             int seasonNr = *(int*)((nint)p + 348L);
-            bll((bb*)((nint)p + 8L)).fileTagsData.seasonNr = seasonNr;
-            string tvNetworkName = new string(dkp((ATL.bg*)((nint)p + 360L)));
-            bll((bb*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.seasonNr = seasonNr;
+            string tvNetworkName = new string(GetCStringText((ATL.CString*)((nint)p + 360L)));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName;
         }
-        string directors = bnh((bd*)((nint)p + 324L)).MovieDirectors;
-        bll((bb*)((nint)p + 8L)).fileTagsData.directors = directors;
-        string producers = bnh((bd*)((nint)p + 324L)).MovieProducers;
-        bll((bb*)((nint)p + 8L)).fileTagsData.producers = producers;
-        string actors = bnh((bd*)((nint)p + 324L)).MovieActors;
-        bll((bb*)((nint)p + 8L)).fileTagsData.actors = actors;
-        string writers = bnh((bd*)((nint)p + 324L)).MovieWriters;
-        bll((bb*)((nint)p + 8L)).fileTagsData.writers = writers;
-        string productionCompany = bnh((bd*)((nint)p + 324L)).MovieStudio;
-        bll((bb*)((nint)p + 8L)).fileTagsData.productionCompany = productionCompany;
-        string movieDescription = bnh((bd*)((nint)p + 324L)).getMovieTagDescription();
-        bll((bb*)((nint)p + 8L)).fileTagsData.movieDescription = movieDescription;
+        string directors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieDirectors;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.directors = directors;
+        string producers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieProducers;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.producers = producers;
+        string actors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieActors;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.actors = actors;
+        string writers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieWriters;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.writers = writers;
+        string productionCompany = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieStudio;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.productionCompany = productionCompany;
+        string movieDescription = GetMetadata((MetadataHandle*)((nint)p + 324L)).getMovieTagDescription();
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieDescription = movieDescription;
         // This overwrites the network name copied from offset 360 above, so the metadata value
         // wins, even when it is empty.
-        string tvNetworkName2 = bnh((bd*)((nint)p + 324L)).TvNetworkName;
-        bll((bb*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName2;
+        string tvNetworkName2 = GetMetadata((MetadataHandle*)((nint)p + 324L)).TvNetworkName;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName2;
         // The source URL tag is replaced only by a non-empty value.
-        if (!string.IsNullOrEmpty(bnj((be*)((nint)p + 320L))))
+        if (!string.IsNullOrEmpty(GetSourceUrlTag((SourceUrlTagHandle*)((nint)p + 320L))))
         {
-            string sourceUrl2 = bnj((be*)((nint)p + 320L));
-            bll((bb*)((nint)p + 8L)).fileTagsData.sourceUrl = sourceUrl2;
+            string sourceUrl2 = GetSourceUrlTag((SourceUrlTagHandle*)((nint)p + 320L));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.sourceUrl = sourceUrl2;
         }
     }
 
     /// <summary>
-    /// csb runs first, and only then is the shared job pointer stored, so the new pointer is not
+    /// Unbind runs first, and only then is the shared job pointer stored, so the new pointer is not
     /// affected by it.
     /// </summary>
-    internal unsafe static void csc(CPostProcessingItem* p, IPostProcessingQueue.CJob* pSharedItem)
+    internal unsafe static void Bind(CPostProcessingItem* p, IPostProcessingQueue.CJob* pSharedItem)
     {
-        csb(p);
+        Unbind(p);
         *(int*)((nint)p + 24L) = unchecked((int)pSharedItem);
     }
 
-    internal unsafe static void csd(CPostProcessingItem* p, PostProcessing.PPQJob job)
+    internal unsafe static void Bind(CPostProcessingItem* p, PostProcessing.PPQJob job)
     {
-        csb(p);
-        cur((ok*)((nint)p + 20L), job);
+        Unbind(p);
+        SetJob((JobHandle*)((nint)p + 20L), job);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool cse(CPostProcessingItem* p)
+    internal unsafe static bool IsUnbound(CPostProcessingItem* p)
     {
         // The item counts as empty only when it has neither a managed job nor a shared job
         // pointer.
-        return ((object)cuq((ok*)((nint)p + 20L)) == null && 0 == *(int*)((nint)p + 24L)) ? true : false;
+        return ((object)GetJob((JobHandle*)((nint)p + 20L)) == null && 0 == *(int*)((nint)p + 24L)) ? true : false;
     }
 
-    internal unsafe static IPostProcessingQueue.eItemSource csf(CPostProcessingItem* p)
+    internal unsafe static IPostProcessingQueue.eItemSource GetItemSource(CPostProcessingItem* p)
     {
         return (IPostProcessingQueue.eItemSource)(*(int*)((nint)p + 32L));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool csh(CPostProcessingItem* p)
+    internal unsafe static bool HasVideo(CPostProcessingItem* p)
     {
         return *(byte*)((nint)p + 116L) != 0;
     }
 
-    internal unsafe static ATL.av* csi(CPostProcessingItem* p)
+    internal unsafe static ATL.CString* GetCurrentFilePath(CPostProcessingItem* p)
     {
-        return (ATL.av*)((nint)p + 112L);
+        return (ATL.CString*)((nint)p + 112L);
     }
 
-    internal unsafe static ATL.av* csj(CPostProcessingItem* p)
+    internal unsafe static ATL.CString* GetPreBufferPath(CPostProcessingItem* p)
     {
-        return (ATL.av*)((nint)p + 280L);
+        return (ATL.CString*)((nint)p + 280L);
     }
 
-    internal unsafe static void csk(CPostProcessingItem* p, ATL.av* strPreBufferPath)
+    internal unsafe static void SetPreBufferPath(CPostProcessingItem* p, ATL.CString* strPreBufferPath)
     {
-        dkd((ATL.av*)((nint)p + 280L), strPreBufferPath);
+        AssignCString((ATL.CString*)((nint)p + 280L), strPreBufferPath);
     }
 
-    internal unsafe static ATL.av* csl(CPostProcessingItem* p)
+    internal unsafe static ATL.CString* GetPostBufferPath(CPostProcessingItem* p)
     {
-        return (ATL.av*)((nint)p + 284L);
+        return (ATL.CString*)((nint)p + 284L);
     }
 
-    internal unsafe static void csm(CPostProcessingItem* p, ATL.av* strPostBufferPath)
+    internal unsafe static void SetPostBufferPath(CPostProcessingItem* p, ATL.CString* strPostBufferPath)
     {
-        dkd((ATL.av*)((nint)p + 284L), strPostBufferPath);
+        AssignCString((ATL.CString*)((nint)p + 284L), strPostBufferPath);
     }
 
-    internal unsafe static ATL.av* csn(CPostProcessingItem* p)
+    internal unsafe static ATL.CString* csn(CPostProcessingItem* p)
     {
-        return (ATL.av*)((nint)p + 124L);
+        return (ATL.CString*)((nint)p + 124L);
     }
 
-    internal unsafe static ATL.av* cso(CPostProcessingItem* p)
+    internal unsafe static ATL.CString* GetPureTitle(CPostProcessingItem* p)
     {
-        return (ATL.av*)((nint)p + 128L);
+        return (ATL.CString*)((nint)p + 128L);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool csq(CPostProcessingItem* p)
+    internal unsafe static bool IsFilteredOut(CPostProcessingItem* p)
     {
-        return bmw((dw*)((nint)p + 12L)).isFilteredOut();
+        return GetItemFilter((ItemFilterHandle*)((nint)p + 12L)).isFilteredOut();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -493,80 +493,80 @@ internal partial class Module1
         return *(byte*)((nint)p + 368L) != 0;
     }
 
-    internal unsafe static void css(CPostProcessingItem* p)
+    internal unsafe static void ClearCurrentFile(CPostProcessingItem* p)
     {
-        dkq((ATL.bg*)((nint)p + 112L));
+        EmptyCString((ATL.CString*)((nint)p + 112L));
         cst(p);
     }
 
     /// <summary>
-    /// cti and csb run before the state is set to failed.
+    /// cti and Unbind run before the state is set to failed.
     /// </summary>
-    internal unsafe static void csv(CPostProcessingItem* p)
+    internal unsafe static void SetFailed(CPostProcessingItem* p)
     {
         cti(p);
-        csb(p);
-        cta(p, IPostProcessingQueue.CJob.eStates.STATE_FAILED_MIN, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
+        Unbind(p);
+        SetState(p, IPostProcessingQueue.CJob.eStates.STATE_FAILED_MIN, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
     }
 
     /// <summary>
-    /// Here the state is reset to unknown before csb runs, the reverse of the order in csv.
+    /// Here the state is reset to unknown before Unbind runs, the reverse of the order in SetFailed.
     /// </summary>
-    internal unsafe static void ctd(CPostProcessingItem* p)
+    internal unsafe static void ResetState(CPostProcessingItem* p)
     {
-        cta(p, IPostProcessingQueue.CJob.eStates.STATE_UNKNOWN, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
-        csb(p);
+        SetState(p, IPostProcessingQueue.CJob.eStates.STATE_UNKNOWN, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
+        Unbind(p);
     }
 
-    internal unsafe static void cte(CPostProcessingItem* p)
+    internal unsafe static void SetProcessedWithWarning(CPostProcessingItem* p)
     {
-        cta(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_WARNING, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
+        SetState(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_WARNING, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
     }
 
-    internal unsafe static void ctf(CPostProcessingItem* p)
+    internal unsafe static void SetProcessedWithError(CPostProcessingItem* p)
     {
-        cta(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_ERROR, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
+        SetState(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_ERROR, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
     }
 
-    internal unsafe static void ctg(CPostProcessingItem* p)
+    internal unsafe static void SetProcessedOk(CPostProcessingItem* p)
     {
-        cta(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_OK, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
-    }
-
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ctk(CPostProcessingItem* p)
-    {
-        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CBS == csf(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CDTEXT == csf(p)) ? true : false;
+        SetState(p, IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_OK, CPostProcessingItem.EStateChangeCause.CAUSE_UNSPECIFIED);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ctl(CPostProcessingItem* p)
+    internal unsafe static bool IsMusicCbsOrCdText(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE == csf(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == csf(p)) ? true : false;
+        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CBS == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CDTEXT == GetItemSource(p)) ? true : false;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal unsafe static bool IsMusicCapture(CPostProcessingItem* p)
+    {
+        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p)) ? true : false;
     }
 
     /// <summary>
     /// Multitrack music capture is counted here together with video capture.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ctm(CPostProcessingItem* p)
+    internal unsafe static bool IsVideoOrMultitrackCapture(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == csf(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == csf(p)) ? true : false;
+        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p)) ? true : false;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ctn(CPostProcessingItem* p)
+    internal unsafe static bool IsVideoSource(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == csf(p) || IPostProcessingQueue.eItemSource.ITEM_VIDEO_FILES == csf(p)) ? true : false;
+        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_VIDEO_FILES == GetItemSource(p)) ? true : false;
     }
 
     /// <summary>
     /// True for every live recording or capture source. File-based and other sources return false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool cto(CPostProcessingItem* p)
+    internal unsafe static bool IsRecordingSource(CPostProcessingItem* p)
     {
-        IPostProcessingQueue.eItemSource itemSource = csf(p);
+        IPostProcessingQueue.eItemSource itemSource = GetItemSource(p);
         switch (itemSource)
         {
             case IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE:
@@ -582,9 +582,9 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ctp(CPostProcessingItem* p)
+    internal unsafe static bool IsProcessedOk(CPostProcessingItem* p)
     {
-        IPostProcessingQueue.CJob.eStates eStates = bmn((CTormeraItemState*)((nint)p + 36L));
+        IPostProcessingQueue.CJob.eStates eStates = GetState((CTormeraItemState*)((nint)p + 36L));
         return (eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_OK || eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_WARNING) ? true : false;
     }
 
@@ -592,25 +592,25 @@ internal partial class Module1
     /// The jingle flag is cleared first, so only the current length and config decide it. By
     /// operator precedence the test means either a non-continuous music capture or a video capture.
     /// </summary>
-    internal unsafe static void ctq(CPostProcessingItem* p)
+    internal unsafe static void UpdateJingleFlag(CPostProcessingItem* p)
     {
         bool flag = true;
-        bll((bb*)((nint)p + 8L)).isJingle = false;
-        if (ctl(p) == flag && !bll((bb*)((nint)p + 8L)).rippedFileData.isContinuousRip || csf(p) == IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE)
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).isJingle = false;
+        if (IsMusicCapture(p) == flag && !GetItemData((ItemDataHandle*)((nint)p + 8L)).rippedFileData.isContinuousRip || GetItemSource(p) == IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE)
         {
             checked
             {
                 // Integer division truncates. For example, 2999 ms counts as 2 s against
                 // MinSongLength. An unknown length (0 or less) never marks a jingle.
-                if (bll((bb*)((nint)p + 8L)).songLengthInMilliseconds > 0 && bll((bb*)((nint)p + 8L)).songLengthInMilliseconds / 1000 < ManagedConfig.PostProcessingConfig.Instance.MinSongLength)
+                if (GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds > 0 && GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds / 1000 < ManagedConfig.PostProcessingConfig.Instance.MinSongLength)
                 {
-                    bll((bb*)((nint)p + 8L)).isJingle = true;
+                    GetItemData((ItemDataHandle*)((nint)p + 8L)).isJingle = true;
                 }
             }
         }
     }
 
-    internal unsafe static CUniqueTormeraId* ctu(CPostProcessingItem* p)
+    internal unsafe static CUniqueTormeraId* GetUniqueId(CPostProcessingItem* p)
     {
         return (CUniqueTormeraId*)((nint)p + 28L);
     }
@@ -618,15 +618,15 @@ internal partial class Module1
     /// <summary>
     /// Creates the list on first use and adds the id only once, so a duplicate id is ignored.
     /// </summary>
-    internal unsafe static void ctw(CPostProcessingItem* p, int dbId)
+    internal unsafe static void AddDuplicateFileToBeDeleted(CPostProcessingItem* p, int dbId)
     {
-        if (checked(null == bll((bb*)((nint)p + 8L)).duplicateFilesToBeDeleted))
+        if (checked(null == GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted))
         {
-            bll((bb*)((nint)p + 8L)).duplicateFilesToBeDeleted = new System.Collections.Generic.List<int>();
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted = new System.Collections.Generic.List<int>();
         }
         checked
         {
-            using (System.Collections.Generic.List<int>.Enumerator enumerator = bll((bb*)((nint)p + 8L)).duplicateFilesToBeDeleted.GetEnumerator())
+            using (System.Collections.Generic.List<int>.Enumerator enumerator = GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -636,7 +636,7 @@ internal partial class Module1
                     }
                 }
             }
-            bll((bb*)((nint)p + 8L)).duplicateFilesToBeDeleted.Add(dbId);
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted.Add(dbId);
         }
     }
 
@@ -645,7 +645,7 @@ internal partial class Module1
     {
         // True only when the flag at offset 370 is set and the item is a recording source other
         // than multitrack music capture or video capture.
-        return (*(byte*)((nint)p + 370L) != 0 && cto(p) && IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT != csf(p) && IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE != csf(p)) ? true : false;
+        return (*(byte*)((nint)p + 370L) != 0 && IsRecordingSource(p) && IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT != GetItemSource(p) && IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE != GetItemSource(p)) ? true : false;
     }
 
     /// <summary>
@@ -653,16 +653,16 @@ internal partial class Module1
     /// stored in milliseconds, for example 215 gives 215000. If that read also gives 0 or less, the
     /// stored value is left unchanged and returned as is.
     /// </summary>
-    internal unsafe static int cud(CPostProcessingItem* p)
+    internal unsafe static int GetSongLength(CPostProcessingItem* p)
     {
-        if (bll((bb*)((nint)p + 8L)).songLengthInMilliseconds <= 0)
+        if (GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds <= 0)
         {
-            int num = dqz(csi(p));
+            int num = GetMediaLength(GetCurrentFilePath(p));
             if (num > 0)
             {
-                bll((bb*)((nint)p + 8L)).songLengthInMilliseconds = num * 1000;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds = num * 1000;
             }
         }
-        return bll((bb*)((nint)p + 8L)).songLengthInMilliseconds;
+        return GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds;
     }
 }

@@ -12,16 +12,16 @@ internal partial class Module1
     private unsafe static List<bool> FilterEntries(int entries) => (List<bool>)SlotTarget(&entries);
 
     /// <summary>The number of entries now, the snapshot the lists are refreshed from.</summary>
-    internal static int cew(int entries) => FilterEntries(entries).Count;
+    internal static int CountEntries(int entries) => FilterEntries(entries).Count;
 
     /// <summary>Rows of the automatic list: automatic entries among the first count.</summary>
-    internal static int cft(int entries, int count) => FilterEntries(entries).GetRange(0, count).FindAll(automatic => automatic).Count;
+    internal static int CountAutomaticEntries(int entries, int count) => FilterEntries(entries).GetRange(0, count).FindAll(automatic => automatic).Count;
 
     /// <summary>Rows of the manual list: the other entries among the first count.</summary>
-    internal static int cfs(int entries, int count) => count - cft(entries, count);
+    internal static int CountManualEntries(int entries, int count) => count - CountAutomaticEntries(entries, count);
 
     /// <summary>Rows of the list of all entries.</summary>
-    internal static int cfu(int entries, int count) => count;
+    internal static int CountAllEntries(int entries, int count) => count;
 
     internal static void cex(int entries, int count)
     {

@@ -21,11 +21,11 @@ public struct CMovieNameQuality
 }
 
 // Handle slots (a GCHandle in 4 bytes): bb item data, dw filter, ok job, be source URL tag, bd metadata.
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct bb { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct bd { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct be { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct dw { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] public struct ok { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct ItemDataHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct MetadataHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct SourceUrlTagHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct ItemFilterHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] public struct JobHandle { }
 
 namespace ConverterDefs
 {
@@ -41,32 +41,32 @@ internal partial class Module1
 {
     private static readonly Dictionary<CMovieNameQuality.EType, GCHandle> movieNameQualityTexts = new Dictionary<CMovieNameQuality.EType, GCHandle>();
 
-    internal unsafe static TormeraItems.ItemData bll(bb* slot) => (TormeraItems.ItemData)SlotTarget(slot);
+    internal unsafe static TormeraItems.ItemData GetItemData(ItemDataHandle* slot) => (TormeraItems.ItemData)SlotTarget(slot);
 
-    internal unsafe static PostProcessing.ItemFilter bmw(dw* slot) => (PostProcessing.ItemFilter)SlotTarget(slot);
+    internal unsafe static PostProcessing.ItemFilter GetItemFilter(ItemFilterHandle* slot) => (PostProcessing.ItemFilter)SlotTarget(slot);
 
-    internal unsafe static TormeraItems.Metadata bnh(bd* slot) => (TormeraItems.Metadata)SlotTarget(slot);
+    internal unsafe static TormeraItems.Metadata GetMetadata(MetadataHandle* slot) => (TormeraItems.Metadata)SlotTarget(slot);
 
-    internal unsafe static string bnj(be* slot) => (string)SlotTarget(slot);
+    internal unsafe static string GetSourceUrlTag(SourceUrlTagHandle* slot) => (string)SlotTarget(slot);
 
-    internal unsafe static PostProcessing.PPQJob cuq(ok* slot) => (PostProcessing.PPQJob)SlotTarget(slot);
+    internal unsafe static PostProcessing.PPQJob GetJob(JobHandle* slot) => (PostProcessing.PPQJob)SlotTarget(slot);
 
-    internal unsafe static void cur(ok* slot, PostProcessing.PPQJob job) => SetSlotTarget(slot, job);
+    internal unsafe static void SetJob(JobHandle* slot, PostProcessing.PPQJob job) => SetSlotTarget(slot, job);
 
-    internal unsafe static IPostProcessingQueue.CJob.eStates bmn(CTormeraItemState* p)
+    internal unsafe static IPostProcessingQueue.CJob.eStates GetState(CTormeraItemState* p)
     {
         return *(IPostProcessingQueue.CJob.eStates*)p;
     }
 
-    internal unsafe static void cta(CPostProcessingItem* p, IPostProcessingQueue.CJob.eStates state, CPostProcessingItem.EStateChangeCause cause)
+    internal unsafe static void SetState(CPostProcessingItem* p, IPostProcessingQueue.CJob.eStates state, CPostProcessingItem.EStateChangeCause cause)
     {
         *(IPostProcessingQueue.CJob.eStates*)((nint)p + 36L) = state;
     }
 
     /// <summary>Unbinds the item from its managed job and its shared job pointer.</summary>
-    internal unsafe static void csb(CPostProcessingItem* p)
+    internal unsafe static void Unbind(CPostProcessingItem* p)
     {
-        cur((ok*)((nint)p + 20L), null);
+        SetJob((JobHandle*)((nint)p + 20L), null);
         *(int*)((nint)p + 24L) = 0;
     }
 
@@ -78,7 +78,7 @@ internal partial class Module1
     {
     }
 
-    internal unsafe static char* dre(CMovieNameQuality.EType type)
+    internal unsafe static char* GetMovieNameQualityText(CMovieNameQuality.EType type)
     {
         if (!movieNameQualityTexts.TryGetValue(type, out GCHandle text))
             movieNameQualityTexts[type] = text = GCHandle.Alloc(type.ToString(), GCHandleType.Pinned);
@@ -86,7 +86,7 @@ internal partial class Module1
     }
 
     /// <summary>The length of a media file in whole seconds; 0 when it can't be read.</summary>
-    internal unsafe static int dqz(ATL.av* path)
+    internal unsafe static int GetMediaLength(ATL.CString* path)
     {
         try
         {
