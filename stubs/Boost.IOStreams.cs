@@ -1,6 +1,6 @@
-// Stand-in for the boost iostreams pieces 001 uses: device references (a stream or stream buffer
-// pointer at +0), a string source, the buffer release, and zlib_base handing on to the machine's
-// zlib (libz.so.1); 001 only inflates with it.
+// Stand-in for the boost iostreams pieces the installer module uses: device references (a stream or
+// stream buffer pointer at +0), a string source, the buffer release, and zlib_base handing on to
+// the machine's zlib (libz.so.1); the module only inflates with it.
 using System;
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-// Stand-ins for the outside native types the capture core (003) uses: the C++ library's strings,
+// Stand-ins for the outside native types the capture core uses: the C++ library's strings,
 // vectors and their parts, boost's shared pointers, ATL's format-string base, the C++/CLI
 // placement tag, the host's interfaces the core holds (ITormeraManager, the hook engine, the URL
 // ignore list, ...), and the C runtime's invalid-parameter and bad-length failures.

@@ -1,6 +1,6 @@
-// Stand-in for the STL types 001 uses: strings (16-byte buffer or heap pointer, size at +16,
-// capacity at +20), iterators, allocators, tree and vector shells, and the stream objects:
-// a stream buffer over a System.IO.Stream and an iostream reading and writing through it.
+// Stand-in for the STL types the installer module uses: strings (16-byte buffer or heap pointer,
+// size at +16, capacity at +20), iterators, allocators, tree and vector shells, and the stream
+// objects: a stream buffer over a System.IO.Stream and an iostream reading and writing through it.
 using System;
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,7 @@
-// Stand-in for the Windows calls 001 makes: kernel32 threads (CreateThread, ResumeThread,
-// GetExitCodeThread) and Sleep, advapi32's RegSetValueExW with ATL's CRegKey (the key handle at +0)
-// keeping the values it writes, and msi's MsiCloseHandle keeping the handles it closed.
+// Stand-in for the Windows calls the installer module makes: kernel32 threads (CreateThread,
+// ResumeThread, GetExitCodeThread) and Sleep, advapi32's RegSetValueExW with ATL's CRegKey (the key
+// handle at +0) keeping the values it writes, and msi's MsiCloseHandle keeping the handles it
+// closed.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
