@@ -168,12 +168,10 @@ internal partial class Module1
     [System.Security.SecurityCriticalAttribute()]
     internal unsafe static AudioCoreHandle* AssignAudioCore(AudioCoreHandle* p, MetaWebEx.IAudioCore t)
     {
-        AudioCoreHandle* result;
         System.IntPtr handlePointer = new System.IntPtr(*(void**)p);
         System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)handlePointer;
         gCHandle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Security.SecurityCriticalAttribute()]
@@ -506,8 +504,7 @@ internal partial class Module1
     }
     internal unsafe static INetSnifferUrlIgnoreList* GetUrlIgnoreList(CCaptureCore* p)
     {
-        INetSnifferUrlIgnoreList* result = (INetSnifferUrlIgnoreList*)((nint)p + 428);
-        return result;
+        return (INetSnifferUrlIgnoreList*)((nint)p + 428);
     }
     /// <summary>
     /// The byte at offset 264 marks that the component was initialized. It is cleared even when no
@@ -602,8 +599,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsMute(CCaptureCore* p)
     {
-        bool result = GetMasterMute();
-        return result;
+        return GetMasterMute();
     }
     /// <summary>
     /// The master volume is set first. The feature for the current mode receives the same value
@@ -627,8 +623,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int GetVolume(CCaptureCore* p)
     {
-        int result = GetMasterVolume();
-        return result;
+        return GetMasterVolume();
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsHooking(CCaptureCore* p)
@@ -783,18 +778,15 @@ internal partial class Module1
     }
     internal unsafe static ManagedInterfaces.IAdaptiveStreamingJoiner GetAdaptiveStreamingJoiner(CCaptureCore* p)
     {
-        ManagedInterfaces.IAdaptiveStreamingJoiner result = GetAdaptiveStreamingJoiner((AdaptiveStreamingJoinerHandle*)((nint)p + 408));
-        return result;
+        return GetAdaptiveStreamingJoiner((AdaptiveStreamingJoinerHandle*)((nint)p + 408));
     }
     internal unsafe static IHookEngine* GetHookEngine(CCaptureCore* p)
     {
-        IHookEngine* result = (IHookEngine*)((nint)p + 436);
-        return result;
+        return (IHookEngine*)((nint)p + 436);
     }
     internal unsafe static CaptureCore.IFingerprintService GetFingerprintService(CCaptureCore* p)
     {
-        CaptureCore.IFingerprintService result = GetFingerprintService((FingerprintServiceHandle*)((nint)p + 528));
-        return result;
+        return GetFingerprintService((FingerprintServiceHandle*)((nint)p + 528));
     }
     internal unsafe static void ReleaseImageSharedPtr(boost.ImageSharedPtr* p)
     {
@@ -825,8 +817,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsKnownWindow(CCaptureCore* p, HWND__* hwnd)
     {
-        bool result = ContainsWindow((CHWndList*)((nint)p + 484), hwnd);
-        return result;
+        return ContainsWindow((CHWndList*)((nint)p + 484), hwnd);
     }
     internal unsafe static void ClearCache(CCaptureCore* p)
     {

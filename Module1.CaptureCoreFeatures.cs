@@ -436,43 +436,37 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static ManagedInterfaces.ICOMediatorManaged GetComponent(ComponentHandle* p)
     {
-        ManagedInterfaces.ICOMediatorManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         // Reading Target does not free or change the handle; the cast throws if the slot holds an
         // object of another type, and returns null while the slot is still empty.
-        result = (ManagedInterfaces.ICOMediatorManaged)handle.Target;
 
-        return result;
+        return (ManagedInterfaces.ICOMediatorManaged)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static ManagedInterfaces.ICOMediatorManaged AccessComponent(ComponentHandle* p)
     {
-        ManagedInterfaces.ICOMediatorManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (ManagedInterfaces.ICOMediatorManaged)handle.Target;
 
-        return result;
+        return (ManagedInterfaces.ICOMediatorManaged)handle.Target;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static ComponentHandle* SetComponent(ComponentHandle* p, ManagedInterfaces.ICOMediatorManaged t)
     {
-        ComponentHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         // Replacing Target keeps the same handle value in native memory, so native code holding
         // the slot address sees the new object without being updated.
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [SecurityCritical]
@@ -502,39 +496,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static ManagedInterfaces.TvSessionTags GetTvSessionTags(TvSessionTagsHandle* p)
     {
-        ManagedInterfaces.TvSessionTags result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (ManagedInterfaces.TvSessionTags)handle.Target;
 
-        return result;
+        return (ManagedInterfaces.TvSessionTags)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static ManagedInterfaces.TvSessionTags AccessTvSessionTags(TvSessionTagsHandle* p)
     {
-        ManagedInterfaces.TvSessionTags result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (ManagedInterfaces.TvSessionTags)handle.Target;
 
-        return result;
+        return (ManagedInterfaces.TvSessionTags)handle.Target;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static TvSessionTagsHandle* SetTvSessionTags(TvSessionTagsHandle* p, ManagedInterfaces.TvSessionTags t)
     {
-        TvSessionTagsHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough]
@@ -561,39 +549,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static CaptureCore.FingerprintServiceManaged GetFingerprintService(FingerprintServiceHandle* p)
     {
-        CaptureCore.FingerprintServiceManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (CaptureCore.FingerprintServiceManaged)handle.Target;
 
-        return result;
+        return (CaptureCore.FingerprintServiceManaged)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static CaptureCore.FingerprintServiceManaged AccessFingerprintService(FingerprintServiceHandle* p)
     {
-        CaptureCore.FingerprintServiceManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (CaptureCore.FingerprintServiceManaged)handle.Target;
 
-        return result;
+        return (CaptureCore.FingerprintServiceManaged)handle.Target;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static FingerprintServiceHandle* SetFingerprintService(FingerprintServiceHandle* p, CaptureCore.FingerprintServiceManaged t)
     {
-        FingerprintServiceHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [SecurityCritical]
@@ -620,39 +602,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static MetaWebEx.SiteHint GetSiteHint(SiteHintHandle* p)
     {
-        MetaWebEx.SiteHint result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (MetaWebEx.SiteHint)handle.Target;
 
-        return result;
+        return (MetaWebEx.SiteHint)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static MetaWebEx.SiteHint AccessSiteHint(SiteHintHandle* p)
     {
-        MetaWebEx.SiteHint result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (MetaWebEx.SiteHint)handle.Target;
 
-        return result;
+        return (MetaWebEx.SiteHint)handle.Target;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static SiteHintHandle* SetSiteHint(SiteHintHandle* p, MetaWebEx.SiteHint t)
     {
-        SiteHintHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough]
@@ -679,39 +655,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static MetaWebExConfigManaged GetMetaWebExConfig(MetaWebExConfigHandle* p)
     {
-        MetaWebExConfigManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (MetaWebExConfigManaged)handle.Target;
 
-        return result;
+        return (MetaWebExConfigManaged)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static MetaWebExConfigManaged AccessMetaWebExConfig(MetaWebExConfigHandle* p)
     {
-        MetaWebExConfigManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (MetaWebExConfigManaged)handle.Target;
 
-        return result;
+        return (MetaWebExConfigManaged)handle.Target;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static MetaWebExConfigHandle* SetMetaWebExConfig(MetaWebExConfigHandle* p, MetaWebExConfigManaged t)
     {
-        MetaWebExConfigHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [SecurityCritical]
@@ -738,39 +708,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static CaptureCore.AdaptiveStreamingJoinerManaged GetAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p)
     {
-        CaptureCore.AdaptiveStreamingJoinerManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (CaptureCore.AdaptiveStreamingJoinerManaged)handle.Target;
 
-        return result;
+        return (CaptureCore.AdaptiveStreamingJoinerManaged)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static CaptureCore.AdaptiveStreamingJoinerManaged AccessAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p)
     {
-        CaptureCore.AdaptiveStreamingJoinerManaged result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (CaptureCore.AdaptiveStreamingJoinerManaged)handle.Target;
 
-        return result;
+        return (CaptureCore.AdaptiveStreamingJoinerManaged)handle.Target;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static AdaptiveStreamingJoinerHandle* SetAdaptiveStreamingJoiner(AdaptiveStreamingJoinerHandle* p, CaptureCore.AdaptiveStreamingJoinerManaged t)
     {
-        AdaptiveStreamingJoinerHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [SecurityCritical]
@@ -797,27 +761,23 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static ManagedInterfaces.IFeaturesValidator GetFeaturesValidator(FeaturesValidatorHandle* p)
     {
-        ManagedInterfaces.IFeaturesValidator result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (ManagedInterfaces.IFeaturesValidator)handle.Target;
 
-        return result;
+        return (ManagedInterfaces.IFeaturesValidator)handle.Target;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static FeaturesValidatorHandle* SetFeaturesValidator(FeaturesValidatorHandle* p, ManagedInterfaces.IFeaturesValidator t)
     {
-        FeaturesValidatorHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough]
@@ -844,39 +804,33 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static PostProcessing.IPostProcessing GetPostProcessing(PostProcessingHandle* p)
     {
-        PostProcessing.IPostProcessing result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (PostProcessing.IPostProcessing)handle.Target;
 
-        return result;
+        return (PostProcessing.IPostProcessing)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static PostProcessing.IPostProcessing AccessPostProcessing(PostProcessingHandle* p)
     {
-        PostProcessing.IPostProcessing result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
-        result = (PostProcessing.IPostProcessing)handle.Target;
 
-        return result;
+        return (PostProcessing.IPostProcessing)handle.Target;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static PostProcessingHandle* SetPostProcessing(PostProcessingHandle* p, PostProcessing.IPostProcessing t)
     {
-        PostProcessingHandle* result;
         IntPtr ptr = new IntPtr(*((int*)p));
         GCHandle handle = (GCHandle)ptr;
 
         handle.Target = t;
-        result = p;
 
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough]

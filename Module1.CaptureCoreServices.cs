@@ -12,7 +12,6 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe PlaybackDeviceProvider GetPlaybackDeviceProvider(PlaybackDeviceProviderHandle* p)
     {
-        PlaybackDeviceProvider result;
         // The first 4 bytes of the native object hold a GCHandle value. It must come from
         // AllocPlaybackDeviceProviderHandle and must not be freed yet, or the conversion below
         // will fail.
@@ -20,22 +19,19 @@ internal partial class Module1
         GCHandle handle = (GCHandle)handlePtr;
         // The cast throws InvalidCastException if the slot holds another type, and gives null if
         // nothing has been set since allocation.
-        result = (PlaybackDeviceProvider)handle.Target;
-        return result;
+        return (PlaybackDeviceProvider)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe PlaybackDeviceProviderHandle* SetPlaybackDeviceProvider(PlaybackDeviceProviderHandle* p, PlaybackDeviceProvider t)
     {
-        PlaybackDeviceProviderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         // Replacing the target keeps the same handle value, so native copies of the slot stay
         // valid and now reach the new object; the old object is no longer kept alive by this
         // handle.
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -67,11 +63,9 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe DriverChecker GetDriverChecker(DriverCheckerHandle* p)
     {
-        DriverChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (DriverChecker)handle.Target;
-        return result;
+        return (DriverChecker)handle.Target;
     }
 
     /// <summary>
@@ -80,22 +74,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe DriverChecker AccessDriverChecker(DriverCheckerHandle* p)
     {
-        DriverChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (DriverChecker)handle.Target;
-        return result;
+        return (DriverChecker)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe DriverCheckerHandle* SetDriverChecker(DriverCheckerHandle* p, DriverChecker t)
     {
-        DriverCheckerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -118,22 +108,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCoreAsyncer GetAsyncer(AsyncerHandle* p)
     {
-        CaptureCoreAsyncer result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCoreAsyncer)handle.Target;
-        return result;
+        return (CaptureCoreAsyncer)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe AsyncerHandle* SetAsyncer(AsyncerHandle* p, CaptureCoreAsyncer t)
     {
-        AsyncerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -156,11 +142,9 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe SystemDefaultPlaybackDeviceResetterManaged GetPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p)
     {
-        SystemDefaultPlaybackDeviceResetterManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (SystemDefaultPlaybackDeviceResetterManaged)handle.Target;
-        return result;
+        return (SystemDefaultPlaybackDeviceResetterManaged)handle.Target;
     }
 
     /// <summary>
@@ -169,22 +153,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe SystemDefaultPlaybackDeviceResetterManaged AccessPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p)
     {
-        SystemDefaultPlaybackDeviceResetterManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (SystemDefaultPlaybackDeviceResetterManaged)handle.Target;
-        return result;
+        return (SystemDefaultPlaybackDeviceResetterManaged)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe PlaybackDeviceResetterHandle* SetPlaybackDeviceResetter(PlaybackDeviceResetterHandle* p, SystemDefaultPlaybackDeviceResetterManaged t)
     {
-        PlaybackDeviceResetterHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -207,22 +187,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe HookingVideoRecorderManaged GetVideoRecorder(VideoRecorderHandle* p)
     {
-        HookingVideoRecorderManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (HookingVideoRecorderManaged)handle.Target;
-        return result;
+        return (HookingVideoRecorderManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe VideoRecorderHandle* SetVideoRecorder(VideoRecorderHandle* p, HookingVideoRecorderManaged t)
     {
-        VideoRecorderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -245,22 +221,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe EqualizersManagerManaged GetEqualizersManager(EqualizersManagerHandle* p)
     {
-        EqualizersManagerManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (EqualizersManagerManaged)handle.Target;
-        return result;
+        return (EqualizersManagerManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe EqualizersManagerHandle* SetEqualizersManager(EqualizersManagerHandle* p, EqualizersManagerManaged t)
     {
-        EqualizersManagerHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -283,22 +255,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe EncodingBackendManaged GetEncodingBackend(EncodingBackendHandle* p)
     {
-        EncodingBackendManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (EncodingBackendManaged)handle.Target;
-        return result;
+        return (EncodingBackendManaged)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe EncodingBackendHandle* SetEncodingBackend(EncodingBackendHandle* p, EncodingBackendManaged t)
     {
-        EncodingBackendHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -321,22 +289,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe MediaFileFactoryManaged GetMediaFileFactory(MediaFileFactoryHandle* p)
     {
-        MediaFileFactoryManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (MediaFileFactoryManaged)handle.Target;
-        return result;
+        return (MediaFileFactoryManaged)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe MediaFileFactoryHandle* SetMediaFileFactory(MediaFileFactoryHandle* p, MediaFileFactoryManaged t)
     {
-        MediaFileFactoryHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -359,22 +323,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe TagsReaderFactoryManaged GetTagsReaderFactory(TagsReaderFactoryHandle* p)
     {
-        TagsReaderFactoryManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (TagsReaderFactoryManaged)handle.Target;
-        return result;
+        return (TagsReaderFactoryManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe TagsReaderFactoryHandle* SetTagsReaderFactory(TagsReaderFactoryHandle* p, TagsReaderFactoryManaged t)
     {
-        TagsReaderFactoryHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -397,22 +357,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCoreTextProvider GetTextProvider(TextProviderHandle* p)
     {
-        CaptureCoreTextProvider result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCoreTextProvider)handle.Target;
-        return result;
+        return (CaptureCoreTextProvider)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe TextProviderHandle* SetTextProvider(TextProviderHandle* p, CaptureCoreTextProvider t)
     {
-        TextProviderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -435,22 +391,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe ProxyRetrieverManaged GetProxyRetriever(ProxyRetrieverHandle* p)
     {
-        ProxyRetrieverManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (ProxyRetrieverManaged)handle.Target;
-        return result;
+        return (ProxyRetrieverManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe ProxyRetrieverHandle* SetProxyRetriever(ProxyRetrieverHandle* p, ProxyRetrieverManaged t)
     {
-        ProxyRetrieverHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -473,11 +425,9 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCoreLicenseChecker GetLicenseChecker(gc* p)
     {
-        CaptureCoreLicenseChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCoreLicenseChecker)handle.Target;
-        return result;
+        return (CaptureCoreLicenseChecker)handle.Target;
     }
 
     /// <summary>
@@ -486,22 +436,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCoreLicenseChecker AccessLicenseChecker(gc* p)
     {
-        CaptureCoreLicenseChecker result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCoreLicenseChecker)handle.Target;
-        return result;
+        return (CaptureCoreLicenseChecker)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe gc* SetLicenseChecker(gc* p, CaptureCoreLicenseChecker t)
     {
-        gc* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -524,11 +470,9 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCore.UserDataEventsManaged GetUserDataEvents(UserDataEventsHandle* p)
     {
-        CaptureCore.UserDataEventsManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCore.UserDataEventsManaged)handle.Target;
-        return result;
+        return (CaptureCore.UserDataEventsManaged)handle.Target;
     }
 
     /// <summary>
@@ -537,22 +481,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCore.UserDataEventsManaged AccessUserDataEvents(UserDataEventsHandle* p)
     {
-        CaptureCore.UserDataEventsManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCore.UserDataEventsManaged)handle.Target;
-        return result;
+        return (CaptureCore.UserDataEventsManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe UserDataEventsHandle* SetUserDataEvents(UserDataEventsHandle* p, CaptureCore.UserDataEventsManaged t)
     {
-        UserDataEventsHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -575,22 +515,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe DownloaderManaged GetDownloader(DownloaderHandle* p)
     {
-        DownloaderManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (DownloaderManaged)handle.Target;
-        return result;
+        return (DownloaderManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe DownloaderHandle* SetDownloader(DownloaderHandle* p, DownloaderManaged t)
     {
-        DownloaderHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -613,22 +549,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe UrlResolverManaged GetUrlResolver(UrlResolverHandle* p)
     {
-        UrlResolverManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (UrlResolverManaged)handle.Target;
-        return result;
+        return (UrlResolverManaged)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe UrlResolverHandle* SetUrlResolver(UrlResolverHandle* p, UrlResolverManaged t)
     {
-        UrlResolverHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -651,22 +583,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe IdGeneratorManaged GetIdGenerator(IdGeneratorHandle* p)
     {
-        IdGeneratorManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (IdGeneratorManaged)handle.Target;
-        return result;
+        return (IdGeneratorManaged)handle.Target;
     }
 
     [DebuggerStepThrough, SecurityCritical]
     internal static unsafe IdGeneratorHandle* SetIdGenerator(IdGeneratorHandle* p, IdGeneratorManaged t)
     {
-        IdGeneratorHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [SecurityCritical, DebuggerStepThrough]
@@ -689,11 +617,9 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe MetaWebEx.IMetaWebEx GetMetaWebEx(MetaWebExHandle* p)
     {
-        MetaWebEx.IMetaWebEx result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (MetaWebEx.IMetaWebEx)handle.Target;
-        return result;
+        return (MetaWebEx.IMetaWebEx)handle.Target;
     }
 
     /// <summary>
@@ -703,22 +629,18 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe MetaWebEx.IMetaWebEx AccessMetaWebEx(MetaWebExHandle* p)
     {
-        MetaWebEx.IMetaWebEx result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (MetaWebEx.IMetaWebEx)handle.Target;
-        return result;
+        return (MetaWebEx.IMetaWebEx)handle.Target;
     }
 
     [SecurityCritical, DebuggerStepThrough]
     internal static unsafe MetaWebExHandle* SetMetaWebEx(MetaWebExHandle* p, MetaWebEx.IMetaWebEx t)
     {
-        MetaWebExHandle* result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Target = t;
-        result = p;
-        return result;
+        return p;
     }
 
     [DebuggerStepThrough, SecurityCritical]
@@ -754,21 +676,17 @@ internal partial class Module1
     [SecuritySafeCritical]
     internal static unsafe CaptureCore.CaptureCoreManaged GetCaptureCore(CaptureCoreHandle* p)
     {
-        CaptureCore.CaptureCoreManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCore.CaptureCoreManaged)handle.Target;
-        return result;
+        return (CaptureCore.CaptureCoreManaged)handle.Target;
     }
 
     [SecuritySafeCritical]
     internal static unsafe CaptureCore.CaptureCoreManaged AccessCaptureCore(CaptureCoreHandle* p)
     {
-        CaptureCore.CaptureCoreManaged result;
         IntPtr handlePtr = new IntPtr(*(int*)p);
         GCHandle handle = (GCHandle)handlePtr;
-        result = (CaptureCore.CaptureCoreManaged)handle.Target;
-        return result;
+        return (CaptureCore.CaptureCoreManaged)handle.Target;
     }
 
     /// <summary>

@@ -9,9 +9,7 @@ internal partial class Module1
 {
 	internal unsafe static boost.iostreams.StreamBufferDevice* Unwrap(boost.iostreams.StreamBufferDevice* t)
 	{
-		boost.iostreams.StreamBufferDevice* result;
-		result = t;
-		return result;
+		return t;
 	}
 
     internal unsafe static void Close(boost.iostreams.StreamBufferDevice* t, int which)
@@ -50,9 +48,7 @@ internal partial class Module1
 
 	internal unsafe static boost.iostreams.StreamHolderDevice* Unwrap(boost.iostreams.StreamHolderDevice* t)
 	{
-		boost.iostreams.StreamHolderDevice* result;
-		result = t;
-		return result;
+		return t;
 	}
 
 	internal unsafe static long Write(boost.iostreams.StreamHolderDevice* a, sbyte* s, long n)
@@ -76,8 +72,7 @@ internal partial class Module1
 
 	internal unsafe static long Write(boost.iostreams.detail.StreamBufferWrapper* a, sbyte* s, long n)
 	{
-		long result = Module1.Write((boost.StreamBufferReference*)a, s, n);
-		return result;
+		return Module1.Write((boost.StreamBufferReference*)a, s, n);
 	}
 
 	internal unsafe static void Close(boost.iostreams.detail.StreamBufferWrapper* a)
@@ -120,15 +115,12 @@ internal partial class Module1
 
 	internal unsafe static int GetChar(boost.iostreams.detail.StringSource* t)
 	{
-		int result = Module1.NextChar(Module1.Unwrap(t));
-		return result;
+		return Module1.NextChar(Module1.Unwrap(t));
 	}
 
 	internal unsafe static std.StreamBuffer* GetStreamBuffer(boost.StreamBufferReference* t)
 	{
-		std.StreamBuffer* result;
-		result = *(std.StreamBuffer**)t;
-		return result;
+		return *(std.StreamBuffer**)t;
 	}
 
 	internal unsafe static void Close(boost.iostreams.detail.ZlibDecompressor* a)
@@ -156,16 +148,12 @@ internal partial class Module1
 
 	internal unsafe static boost.iostreams.detail.StringSource* Unwrap(boost.iostreams.detail.StringSource* t)
 	{
-		boost.iostreams.detail.StringSource* result;
-		result = t;
-		return result;
+		return t;
 	}
 
 	internal unsafe static boost.iostreams.detail.IOStreamWrapper* Unwrap(boost.iostreams.detail.IOStreamWrapper* t)
 	{
-		boost.iostreams.detail.IOStreamWrapper* result;
-		result = t;
-		return result;
+		return t;
 	}
 
 	internal unsafe static long Read(boost.iostreams.detail.IOStreamWrapper* t, sbyte* s, long n)
@@ -187,9 +175,7 @@ internal partial class Module1
 
 	internal unsafe static boost.iostreams.IOStreamDevice* Unwrap(boost.iostreams.IOStreamDevice* t)
 	{
-		boost.iostreams.IOStreamDevice* result;
-		result = t;
-		return result;
+		return t;
 	}
 
 	internal unsafe static long Write(boost.iostreams.IOStreamDevice* a, sbyte* s, long n)
@@ -211,9 +197,7 @@ internal partial class Module1
 
 	internal unsafe static std.StreamBuffer* Unwrap(std.StreamBuffer* t)
 	{
-		std.StreamBuffer* result;
-		result = t;
-		return result;
+		return t;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -222,16 +206,14 @@ internal partial class Module1
 		*(int*)((byte*)a + 84) = (bCaseSensitive ? 0 : 1048576) | 65536;
 		boost.BasicRegex* expression = (boost.BasicRegex*)((byte*)a + 32);
 		*(sbyte*)((byte*)a + 89) = (sbyte)((Module1.AssignRegex(expression, pszRegExp, *(uint*)((byte*)a + 84)) == 0u) ? 1 : 0);
-		bool result = *(byte*)((byte*)a + 89) != 0;
-		return result;
+		return *(byte*)((byte*)a + 89) != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool Search(BoostRegEx* a, std.WideStringValue* csSource)
 	{
 		Module1.SetSource(a, csSource);
-		bool result = Module1.Search(a);
-		return result;
+		return Module1.Search(a);
 	}
 
 	internal unsafe static boost.SubMatch* GetSubMatch(boost.MatchResults* a, int sub)
@@ -363,15 +345,12 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool RegexSearch(std.WideStringConstIterator first, std.WideStringConstIterator last, boost.MatchResults* m, boost.BasicRegex* e, boost.regex_constants._match_flags flags)
 	{
-		bool result = Module1.RegexSearch(first, last, m, e, flags, first);
-		return result;
+		return Module1.RegexSearch(first, last, m, e, flags, first);
 	}
 
 	internal unsafe static char* Unfancy(char* _Ptr)
 	{
-		char* result;
-		result = _Ptr;
-		return result;
+		return _Ptr;
 	}
 
 	internal unsafe static void CopyAllocator(std.WideCharAllocator* _Left, std.WideCharAllocator* _Right)
@@ -504,8 +483,7 @@ internal partial class Module1
 	internal unsafe static char* UninitializedMove(char* _First, char* _Last, char* _Dest, std.WideCharAllocator* _Al)
 	{
 		Module1.CopyMemmove(_First, _Last, _Dest);
-		char* result = _Dest + (_Last - _First);
-		return result;
+		return _Dest + (_Last - _First);
 	}
 
 	internal unsafe static void FreeTreeHead(std.TreeNodeHolder* a)
@@ -539,8 +517,7 @@ internal partial class Module1
 		// The byte difference lets overlapping ranges be moved with memmove.
 		uint num = (uint)((byte*)_Last - (byte*)_First);
 		Module1.memmove((void*)_Dest, (void*)_First, num);
-		char* result = (char*)((byte*)_Dest + num);
-		return result;
+		return (char*)((byte*)_Dest + num);
 	}
 
 	internal unsafe static void DestroyNodePointer(std.TreeNode** _Obj)
@@ -668,15 +645,12 @@ internal partial class Module1
 			Module1.MsiCloseHandle((uint)(*(int*)a));
         }
         *(int*)a = 0;
-		uint* result;
-		result = (uint*)a;
-		return result;
+		return (uint*)a;
 	}
 
 	internal unsafe static int UIHandler_Progress(MSIUIHANDLERINFO* uih, char* szMessage)
 	{
-		int result = 0;
-		return result;
+		return 0;
 	}
 
 	internal unsafe static void DestroyTree(std.TreeContainer* a)
@@ -691,8 +665,7 @@ internal partial class Module1
 		{
 			*(int*)((byte*)a + 40) = 1;
 		}
-		int result = 0;
-		return result;
+		return 0;
 	}
 
 	internal unsafe static void DestroyCharVector(std.WideCharVector* a)
@@ -708,8 +681,7 @@ internal partial class Module1
 		{
 			_First = *(char**)a;
 		}
-		uint result = Module1.FindChar(_First, size, _Off, _Ch);
-		return result;
+		return Module1.FindChar(_First, size, _Off, _Ch);
 	}
 
 	internal unsafe static std.WideCharVectorIterator* ConstructVectorIterator(std.WideCharVectorIterator* a, char* _Parg, std._Container_base0* _Pvector)
@@ -785,36 +757,31 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cln(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool clo(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool clp(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool clq(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool clr(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	internal unsafe static void cls(BelsaTra.BaseServices.log4NetNativeWrapper.Log* a, ATL.CString* msg)
@@ -937,8 +904,7 @@ internal partial class Module1
 	{
 		byte* bytes = (byte*)guid;
 		// The fields are read at offsets 0, 4, 6 and 8 to 15, matching the layout of a Win32 GUID.
-		Guid result = new Guid((uint)(*(int*)guid), *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
-		return result;
+		return new Guid((uint)(*(int*)guid), *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
 	}
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -962,8 +928,7 @@ internal partial class Module1
 	{
 		GC.KeepAlive(int.MaxValue);
 
-		int result = 0;
-		return result;
+		return 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -987,9 +952,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool cmt()
 	{
-		bool result;
-		result = Module1.azp;
-		return result;
+		return Module1.azp;
 	}
 
 	internal static void cmv()
@@ -1072,7 +1035,6 @@ internal partial class Module1
 			Module1.azv = false;
 		}
 		Module1.azy = false;
-		int result = 0;
-		return result;
+		return 0;
 	}
 }
