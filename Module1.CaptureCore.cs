@@ -271,8 +271,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void SetFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value)
     {
-        MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        MetaWebEx.IFeature feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             feature.IsMuted = value;
@@ -281,8 +280,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool IsFeatureMuted(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
-        MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        MetaWebEx.IFeature feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             return feature.IsMuted;
@@ -291,8 +289,7 @@ internal partial class Module1
     }
     internal unsafe static void SetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo, int value)
     {
-        MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        MetaWebEx.IFeature feature = GetFeature(p, isVideo);
         if (feature != null)
         {
             feature.VolumeLevel = value;
@@ -303,8 +300,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int GetFeatureVolume(CCaptureCore* p, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool isVideo)
     {
-        MetaWebEx.IFeature feature = null;
-        feature = GetFeature(p, isVideo);
+        MetaWebEx.IFeature feature = GetFeature(p, isVideo);
         if (feature == null)
         {
             return 50;
@@ -425,8 +421,6 @@ internal partial class Module1
     {
         MetaWebEx.IBrowsersUrlsMonitorFactory browsersUrlsMonitorFactory = null;
         MetaWebEx.IBrowsersUrlsMonitor result = null;
-        browsersUrlsMonitorFactory = null;
-        result = null;
         MetaWebExInterfaceLoader metaWebExInterfaceLoader = new MetaWebExInterfaceLoader();
         browsersUrlsMonitorFactory = metaWebExInterfaceLoader.LoadInterface<MetaWebEx.IBrowsersUrlsMonitorFactory>();
         if (browsersUrlsMonitorFactory != null)
@@ -439,8 +433,6 @@ internal partial class Module1
     {
         MetaWebEx.IOpenedSourcesMonitorFactory openedSourcesMonitorFactory = null;
         MetaWebEx.IOpenedSourcesMonitor result = null;
-        openedSourcesMonitorFactory = null;
-        result = null;
         MetaWebExInterfaceLoader metaWebExInterfaceLoader = new MetaWebExInterfaceLoader();
         openedSourcesMonitorFactory = metaWebExInterfaceLoader.LoadInterface<MetaWebEx.IOpenedSourcesMonitorFactory>();
         if (openedSourcesMonitorFactory != null)
@@ -459,8 +451,6 @@ internal partial class Module1
         Capture.IRecommendedRecordingSpeedDetector result;
         CaptureCore.RecommendedRecordingSpeedDetectorManaged recommendedRecordingSpeedDetectorManaged;
         MetaWebExInterfaceLoader metaWebExInterfaceLoader = null;
-        recommendedRecordingSpeedFactory = null;
-        recommendedRecordingSpeedDetectorManaged = null;
         metaWebExInterfaceLoader = new MetaWebExInterfaceLoader();
         recommendedRecordingSpeedFactory = metaWebExInterfaceLoader.LoadInterface<MetaWebEx.IRecommendedRecordingSpeedFactory>();
         if (recommendedRecordingSpeedFactory == null)
@@ -478,8 +468,6 @@ internal partial class Module1
     {
         MetaWebEx.IUrlListRecorderFactory urlListRecorderFactory = null;
         MetaWebEx.IUrlListRecorder result = null;
-        urlListRecorderFactory = null;
-        result = null;
         MetaWebExInterfaceLoader metaWebExInterfaceLoader = new MetaWebExInterfaceLoader();
         urlListRecorderFactory = metaWebExInterfaceLoader.LoadInterface<MetaWebEx.IUrlListRecorderFactory>();
         if (urlListRecorderFactory != null)
@@ -492,8 +480,6 @@ internal partial class Module1
     {
         MetaWebEx.IDisplayResolutionManagerFactory displayResolutionManagerFactory = null;
         MetaWebEx.IDisplayResolutionManager result = null;
-        displayResolutionManagerFactory = null;
-        result = null;
         MetaWebExInterfaceLoader metaWebExInterfaceLoader = new MetaWebExInterfaceLoader();
         displayResolutionManagerFactory = metaWebExInterfaceLoader.LoadInterface<MetaWebEx.IDisplayResolutionManagerFactory>();
         if (displayResolutionManagerFactory != null)
@@ -890,8 +876,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void OnProgressTimeReport(CCaptureCore* p, int id, int elapsedSeconds)
     {
-        CaptureCore.CaptureCoreTormeraItem captureCoreTormeraItem = null;
-        captureCoreTormeraItem = GetCaptureCore((CaptureCoreHandle*)((nint)p + 396)).GetItem(id);
+        CaptureCore.CaptureCoreTormeraItem captureCoreTormeraItem = GetCaptureCore((CaptureCoreHandle*)((nint)p + 396)).GetItem(id);
         if (captureCoreTormeraItem != null)
         {
             captureCoreTormeraItem.OnProgressTimeReport(elapsedSeconds);

@@ -14,7 +14,7 @@ internal unsafe partial class Module1
         // Returns true when the item is unknown, so callers treat a missing id the same as an item
         // that may be processed.
         CaptureCore.CaptureCoreTormeraItem item = GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).GetItem(id);
-        if ((object)item == null)
+        if (item == null)
             return true;
 
         // An item being edited is never allowed, whether or not it already has a user description.
@@ -39,7 +39,7 @@ internal unsafe partial class Module1
 
     internal static void OnRecordSoundcardFeatureStateChanged(CCaptureCore* p, Capture.FeatureState state)
     {
-        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).featureStates)
+        if (null != GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).featureStates)
         {
             GetCaptureCore((CaptureCoreHandle*)((byte*)p + 396)).featureStates.RecordSoundcardFeatureState = state;
         }
@@ -57,7 +57,7 @@ internal unsafe partial class Module1
         // Here the pointer is offset by -4 before the field offsets apply, so this callback
         // receives an address four bytes past the CCaptureCore start; the same adjustment is
         // required for every field read in these three methods.
-        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
+        if (null != GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
             GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_ENABLED;
         }
@@ -65,7 +65,7 @@ internal unsafe partial class Module1
 
     internal static void OnScreenCapturePartiallyEnabled(CCaptureCore* p)
     {
-        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
+        if (null != GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
             GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_PARTIALLY_ENABLED;
         }
@@ -73,7 +73,7 @@ internal unsafe partial class Module1
 
     internal static void OnScreenCaptureDisabled(CCaptureCore* p, bool timeLimitReached)
     {
-        if (null != (object)GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
+        if (null != GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates)
         {
             GetCaptureCore((CaptureCoreHandle*)((byte*)p - 4 + 396)).featureStates.ScreenCaptureFeatureState = Capture.FeatureState.FEATURESTATE_DISABLED;
         }
@@ -165,7 +165,7 @@ internal unsafe partial class Module1
         SessionTags tags = null;
         // Tags are applied only when the feature holder exists; otherwise the call does nothing
         // and no tags object is created.
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
         {
             tags = new SessionTags();
             tags.Artist = new string(GetCStringText((ATL.CString*)artist));
@@ -187,7 +187,7 @@ internal unsafe partial class Module1
 
     internal static void SetSessionTagsActive(CCaptureCore* p, bool value)
     {
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
             ((IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTagsActive(value);
     }
 
@@ -299,7 +299,7 @@ internal unsafe partial class Module1
 
         // Both features are null when the feature holder is absent, so callers must check the
         // result.
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
         {
             result = null;
         }
@@ -319,7 +319,7 @@ internal unsafe partial class Module1
     {
         MetaWebEx.IFeature result;
 
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
         {
             result = null;
         }
@@ -339,7 +339,7 @@ internal unsafe partial class Module1
     {
         // Each link of the hook chain is checked because any of them may be missing; subtitle
         // capture is silently skipped then.
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine() != null && GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook() != null)
         {
             GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.GetHookEngine().GetVideoHook().CaptureSubtitles(bCapture);
         }
@@ -347,7 +347,7 @@ internal unsafe partial class Module1
 
     internal static void SetAdvancedSplitting(CCaptureCore* p, bool bEnable)
     {
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
             return;
 
         // Unlike the other accessors, this assumes InternetVideoFeature exists once the holder
@@ -359,7 +359,7 @@ internal unsafe partial class Module1
     {
         // Returns null when there is no feature holder, not a default speed.
         RecordingSpeed speed = null;
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
             speed = GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed;
 
         return speed;
@@ -367,7 +367,7 @@ internal unsafe partial class Module1
 
     internal static void SetVideoRecordingSpeed(CCaptureCore* p, RecordingSpeed value)
     {
-        if ((object)AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
+        if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) == null)
             return;
 
         GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).InternetVideoFeature.CurrentRecordingSpeed = value;

@@ -29,7 +29,7 @@ internal partial class Module1
             *(int*)((nint)p + 2480L) = unchecked((int)SetTimer(*(int*)((nint)p + 32L), 2u, 100u, 0));
             // SetTimer returns 0 on failure. The stored id then stays 0, so a later call can
             // retry.
-            result = (*(int*)((nint)p + 2480L) != 0) ? true : false;
+            result = *(int*)((nint)p + 2480L) != 0;
         }
         else
         {
@@ -113,7 +113,7 @@ internal partial class Module1
         uint num = unchecked((uint)(*(int*)pos - 1));
         int result = unchecked((int)num);
         HWND__* hWnd = (HWND__*)(*(int*)((nint)p + 32L));
-        *(int*)pos = SendMessageW(hWnd, 4108u, num, unchecked((ushort)(2 & 0xFFFF))) + 1;
+        *(int*)pos = SendMessageW(hWnd, 4108u, num, 2) + 1;
         return result;
     }
 
@@ -164,7 +164,7 @@ internal partial class Module1
         DestroyCString((ATL.CString*)ptr);
         DestroyNodePointer((std.StringListNode**)(void*)_Ptr);
         DestroyNodePointer((std.StringListNode**)(void*)((nint)_Ptr + 4L));
-        delete(_Ptr, checked(unchecked((uint)12) * unchecked((uint)1)));
+        delete(_Ptr, 12u);
     }
 
     internal unsafe static void DestroyNodePointer(std.StringListNode** _Obj)
@@ -242,10 +242,10 @@ internal partial class Module1
             data.recordingMethod = *(int*)((nint)props + 20L);
             data.conversionQualityPercent = *(double*)((nint)props + 24L);
             data.conversionResult = *(int*)((nint)props + 32L);
-            data.captureErrors[0] = *(int*)((nint)props + (nint)checked(unchecked((long)0) * 4L + 36L));
+            data.captureErrors[0] = *(int*)((nint)props + 36L);
             data.captureErrors[1] = *(int*)((nint)props + 40L);
-            data.captureErrors[2] = *(int*)((nint)props + (nint)checked(unchecked((long)2) * 4L + 36L));
-            data.captureErrors[3] = *(int*)((nint)props + (nint)checked(unchecked((long)3) * 4L + 36L));
+            data.captureErrors[2] = *(int*)((nint)props + 44L);
+            data.captureErrors[3] = *(int*)((nint)props + 48L);
             data.playerType = *(int*)((nint)props + 52L);
         }
     }
@@ -257,74 +257,55 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void UpdateItemData(CPostProcessingItem* p)
     {
-        string currentFilePath = new string(GetCStringText((ATL.CString*)((nint)p + 112L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).currentFilePath = currentFilePath;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).currentFilePath = new string(GetCStringText((ATL.CString*)((nint)p + 112L)));
         Set_ConvertData_From_ConverterFileProperties(GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData, (ConverterDefs.ConverterFileProperties*)((nint)p + 176L));
-        byte b = *(byte*)((nint)p + 170L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.useCustomOutputFolder = (b != 0);
-        string customOutputFolderPath = new string(GetCStringText((ATL.CString*)((nint)p + 172L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.customOutputFolderPath = customOutputFolderPath;
-        byte b2 = *(byte*)((nint)p + 160L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.isAudioBook = (b2 != 0);
-        string filePath = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = filePath;
-        byte b3 = *(byte*)((nint)p + 169L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.isProtected = (b3 != 0);
-        byte b4 = *(byte*)((nint)p + 168L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.hasVideo = (b4 != 0);
-        string filePath2 = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = filePath2;
-        string desiredFilename = new string(GetCStringText((ATL.CString*)((nint)p + 288L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.desiredFilename = desiredFilename;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.useCustomOutputFolder = (*(byte*)((nint)p + 170L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.customOutputFolderPath = new string(GetCStringText((ATL.CString*)((nint)p + 172L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).converterData.isAudioBook = (*(byte*)((nint)p + 160L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.isProtected = (*(byte*)((nint)p + 169L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.hasVideo = (*(byte*)((nint)p + 168L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.filePath = new string(GetCStringText((ATL.CString*)((nint)p + 164L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).originalFileData.desiredFilename = new string(GetCStringText((ATL.CString*)((nint)p + 288L)));
         if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist))
         {
-            string artist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.artist = artist;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.artist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
         }
         // Full music clip streams keep whatever album artist and genre they already have.
         if (GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceType != TormeraItems.SourceType.FullMusicClipStream)
         {
             if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).AlbumArtist))
             {
-                string albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).AlbumArtist;
-                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).AlbumArtist;
             }
             // With no album artist available, the artist is used instead, which may itself be
             // empty.
             if (string.IsNullOrEmpty(GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist))
             {
-                string albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
-                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = albumArtist;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.albumArtist = GetMetadata((MetadataHandle*)((nint)p + 324L)).Artist;
             }
             if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Genre))
             {
-                string genre = GetMetadata((MetadataHandle*)((nint)p + 324L)).Genre;
-                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.genre = genre;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.genre = GetMetadata((MetadataHandle*)((nint)p + 324L)).Genre;
             }
         }
-        string pureTitle = new string(GetCStringText((ATL.CString*)((nint)p + 128L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_pureTitle = pureTitle;
-        string titleSuffix = new string(GetCStringText((ATL.CString*)((nint)p + 132L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_titleSuffix = titleSuffix;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_pureTitle = new string(GetCStringText((ATL.CString*)((nint)p + 128L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.FILETAGSDATA_titleSuffix = new string(GetCStringText((ATL.CString*)((nint)p + 132L)));
         if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Album))
         {
-            string album = GetMetadata((MetadataHandle*)((nint)p + 324L)).Album;
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.album = album;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.album = GetMetadata((MetadataHandle*)((nint)p + 324L)).Album;
         }
         if (GetMetadata((MetadataHandle*)((nint)p + 324L)).TrackNumber > 0)
         {
-            int trackNumber = GetMetadata((MetadataHandle*)((nint)p + 324L)).TrackNumber;
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.trackNumber = trackNumber;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.trackNumber = GetMetadata((MetadataHandle*)((nint)p + 324L)).TrackNumber;
         }
         if (GetMetadata((MetadataHandle*)((nint)p + 324L)).Year > 0)
         {
-            int year = GetMetadata((MetadataHandle*)((nint)p + 324L)).Year;
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.year = year;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.year = GetMetadata((MetadataHandle*)((nint)p + 324L)).Year;
         }
         if (!string.IsNullOrEmpty(GetMetadata((MetadataHandle*)((nint)p + 324L)).Lyrics))
         {
-            string lyrics = GetMetadata((MetadataHandle*)((nint)p + 324L)).Lyrics;
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.lyrics = lyrics;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.lyrics = GetMetadata((MetadataHandle*)((nint)p + 324L)).Lyrics;
         }
         // A zero duration is stored as -1 so that "unknown" stays distinct from a real length.
         // Otherwise the value is truncated to whole milliseconds, for example 3.5 min gives
@@ -336,36 +317,22 @@ internal partial class Module1
         }
         else
         {
-            TimeSpan duration2 = GetMetadata((MetadataHandle*)((nint)p + 324L)).Duration;
-            duration = (int)duration2.TotalMilliseconds;
+            duration = (int)GetMetadata((MetadataHandle*)((nint)p + 324L)).Duration.TotalMilliseconds;
         }
         GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.duration = duration;
-        string pictureFilePath = GetMetadata((MetadataHandle*)((nint)p + 324L)).getPrimaryPicturePath();
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.pictureFilePath = pictureFilePath;
-        string sourceName = new string(GetCStringText((ATL.CString*)((nint)p + 152L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceName = sourceName;
-        string sourceUrl = new string(GetCStringText((ATL.CString*)((nint)p + 156L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceUrl = sourceUrl;
-        byte b5 = *(byte*)((nint)p + 308L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).captureData.isStreamRecordingContinuous = (b5 != 0);
-        byte b6 = *(byte*)((nint)p + 309L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).taggingRequired = (b6 != 0);
-        string browserTitle = new string(GetCStringText((ATL.CString*)((nint)p + 312L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).browserTitle = browserTitle;
-        string movieNameQuality = new string(GetMovieNameQualityText((CMovieNameQuality.EType)(*(int*)((nint)p + 316L))));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).movieNameQuality = movieNameQuality;
-        byte b7 = *(byte*)((nint)p + 292L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isSubjectToCopyrigth = (b7 != 0);
-        byte b8 = *(byte*)((nint)p + 293L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isCriticalCopyright = (b8 != 0);
-        string clipUID = new string(GetCStringText((ATL.CString*)((nint)p + 296L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.clipUID = clipUID;
-        string resultXML = new string(GetCStringText((ATL.CString*)((nint)p + 300L)));
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.resultXML = resultXML;
-        byte b9 = *(byte*)((nint)p + 116L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).hasVideo = (b9 != 0);
-        byte b10 = *(byte*)((nint)p + 117L);
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).isMusic = (b10 != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.pictureFilePath = GetMetadata((MetadataHandle*)((nint)p + 324L)).getPrimaryPicturePath();
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceName = new string(GetCStringText((ATL.CString*)((nint)p + 152L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).sourceUrl = new string(GetCStringText((ATL.CString*)((nint)p + 156L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).captureData.isStreamRecordingContinuous = (*(byte*)((nint)p + 308L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).taggingRequired = (*(byte*)((nint)p + 309L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).browserTitle = new string(GetCStringText((ATL.CString*)((nint)p + 312L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).movieNameQuality = new string(GetMovieNameQualityText((CMovieNameQuality.EType)(*(int*)((nint)p + 316L))));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isSubjectToCopyrigth = (*(byte*)((nint)p + 292L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.isCriticalCopyright = (*(byte*)((nint)p + 293L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.clipUID = new string(GetCStringText((ATL.CString*)((nint)p + 296L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).searchData.resultXML = new string(GetCStringText((ATL.CString*)((nint)p + 300L)));
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).hasVideo = (*(byte*)((nint)p + 116L) != 0);
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).isMusic = (*(byte*)((nint)p + 117L) != 0);
         checked
         {
             // Only ever sets the flag. An item already marked reviewed stays reviewed even when
@@ -374,40 +341,26 @@ internal partial class Module1
             {
                 GetItemData((ItemDataHandle*)((nint)p + 8L)).isReviewed = true;
             }
-            int movieType = *(int*)((nint)p + 364L);
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieType = movieType;
-            string serie = new string(GetCStringText((ATL.CString*)((nint)p + 340L)));
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.serie = serie;
-            string episode = new string(GetCStringText((ATL.CString*)((nint)p + 344L)));
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episode = episode;
-            int episodeNr = *(int*)((nint)p + 352L);
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episodeNr = episodeNr;
-            int seasonNr = *(int*)((nint)p + 348L);
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.seasonNr = seasonNr;
-            string tvNetworkName = new string(GetCStringText((ATL.CString*)((nint)p + 360L)));
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieType = *(int*)((nint)p + 364L);
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.serie = new string(GetCStringText((ATL.CString*)((nint)p + 340L)));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episode = new string(GetCStringText((ATL.CString*)((nint)p + 344L)));
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.episodeNr = *(int*)((nint)p + 352L);
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.seasonNr = *(int*)((nint)p + 348L);
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = new string(GetCStringText((ATL.CString*)((nint)p + 360L)));
         }
-        string directors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieDirectors;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.directors = directors;
-        string producers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieProducers;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.producers = producers;
-        string actors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieActors;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.actors = actors;
-        string writers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieWriters;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.writers = writers;
-        string productionCompany = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieStudio;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.productionCompany = productionCompany;
-        string movieDescription = GetMetadata((MetadataHandle*)((nint)p + 324L)).getMovieTagDescription();
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieDescription = movieDescription;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.directors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieDirectors;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.producers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieProducers;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.actors = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieActors;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.writers = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieWriters;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.productionCompany = GetMetadata((MetadataHandle*)((nint)p + 324L)).MovieStudio;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.movieDescription = GetMetadata((MetadataHandle*)((nint)p + 324L)).getMovieTagDescription();
         // This overwrites the network name copied from offset 360 above, so the metadata value
         // wins, even when it is empty.
-        string tvNetworkName2 = GetMetadata((MetadataHandle*)((nint)p + 324L)).TvNetworkName;
-        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = tvNetworkName2;
+        GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.tvNetworkName = GetMetadata((MetadataHandle*)((nint)p + 324L)).TvNetworkName;
         // The source URL tag is replaced only by a non-empty value.
         if (!string.IsNullOrEmpty(GetSourceUrlTag((SourceUrlTagHandle*)((nint)p + 320L))))
         {
-            string sourceUrl2 = GetSourceUrlTag((SourceUrlTagHandle*)((nint)p + 320L));
-            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.sourceUrl = sourceUrl2;
+            GetItemData((ItemDataHandle*)((nint)p + 8L)).fileTagsData.sourceUrl = GetSourceUrlTag((SourceUrlTagHandle*)((nint)p + 320L));
         }
     }
 
@@ -432,7 +385,7 @@ internal partial class Module1
     {
         // The item counts as empty only when it has neither a managed job nor a shared job
         // pointer.
-        return ((object)GetJob((JobHandle*)((nint)p + 20L)) == null && 0 == *(int*)((nint)p + 24L)) ? true : false;
+        return GetJob((JobHandle*)((nint)p + 20L)) == null && 0 == *(int*)((nint)p + 24L);
     }
 
     internal unsafe static IPostProcessingQueue.eItemSource GetItemSource(CPostProcessingItem* p)
@@ -536,13 +489,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsMusicCbsOrCdText(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CBS == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CDTEXT == GetItemSource(p)) ? true : false;
+        return IPostProcessingQueue.eItemSource.ITEM_MUSIC_CBS == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CDTEXT == GetItemSource(p);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsMusicCapture(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p)) ? true : false;
+        return IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p);
     }
 
     /// <summary>
@@ -551,13 +504,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsVideoOrMultitrackCapture(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p)) ? true : false;
+        return IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT == GetItemSource(p);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsVideoSource(CPostProcessingItem* p)
     {
-        return (IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_VIDEO_FILES == GetItemSource(p)) ? true : false;
+        return IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE == GetItemSource(p) || IPostProcessingQueue.eItemSource.ITEM_VIDEO_FILES == GetItemSource(p);
     }
 
     /// <summary>
@@ -585,7 +538,7 @@ internal partial class Module1
     internal unsafe static bool IsProcessedOk(CPostProcessingItem* p)
     {
         IPostProcessingQueue.CJob.eStates eStates = GetState((CTormeraItemState*)((nint)p + 36L));
-        return (eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_OK || eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_WARNING) ? true : false;
+        return eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_OK || eStates == IPostProcessingQueue.CJob.eStates.STATE_PROCESSED_WITH_WARNING;
     }
 
     /// <summary>
@@ -620,7 +573,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void AddDuplicateFileToBeDeleted(CPostProcessingItem* p, int dbId)
     {
-        if (checked(null == GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted))
+        if (null == GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted)
         {
             GetItemData((ItemDataHandle*)((nint)p + 8L)).duplicateFilesToBeDeleted = new System.Collections.Generic.List<int>();
         }
@@ -645,7 +598,7 @@ internal partial class Module1
     {
         // True only when the flag at offset 370 is set and the item is a recording source other
         // than multitrack music capture or video capture.
-        return (*(byte*)((nint)p + 370L) != 0 && IsRecordingSource(p) && IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT != GetItemSource(p) && IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE != GetItemSource(p)) ? true : false;
+        return *(byte*)((nint)p + 370L) != 0 && IsRecordingSource(p) && IPostProcessingQueue.eItemSource.ITEM_MUSIC_CAPTURE_MT != GetItemSource(p) && IPostProcessingQueue.eItemSource.ITEM_VIDEO_CAPTURE != GetItemSource(p);
     }
 
     /// <summary>
