@@ -27,8 +27,8 @@ internal partial class Module1
     internal unsafe static void AdjustManuallyVectorAligned(void** _Ptr, uint* _Bytes)
     {
         *_Bytes = *_Bytes + 35 /*0x23*/;
-        uint* pointer1 = (uint*)*_Ptr;
-        uint containerAddress = pointer1[-1];
+        uint* alignedPointer = (uint*)*_Ptr;
+        uint containerAddress = alignedPointer[-1];
         uint backShift = (uint)*_Ptr - containerAddress;
         // The gap between the aligned pointer and the raw address must fall in the 4 to 35 range
         // the allocator can produce. Any other gap means the pointer did not come from that
@@ -48,13 +48,13 @@ internal partial class Module1
     {
         if (*(uint*)((nint)p + 20) >= 8u)
         {
-            char* pointer1 = *(char**)p;
+            char* buffer = *(char**)p;
             DestroyWideCharPointer((char**)p);
-            uint num1 = *(uint*)((nint)p + 20) + 1;
+            uint characters = *(uint*)((nint)p + 20) + 1;
             // The buffer held capacity + 1 characters of 2 bytes each. A capacity of 10 therefore
             // frees 22 bytes. The size must match what was allocated, because large blocks are
             // checked against the aligned-allocation padding.
-            Deallocate((void*)pointer1, num1 * 2u);
+            Deallocate((void*)buffer, characters * 2u);
         }
         *(int*)((nint)p + 16) = 0;
         *(int*)((nint)p + 20) = 7;
@@ -66,23 +66,23 @@ internal partial class Module1
         // The request is padded by 35 bytes: 31 for the worst-case shift to a 32-byte boundary
         // plus 4 for the stored raw address. If the addition wraps around, the sum is not larger
         // than the request, so that case is rejected as a bad length.
-        uint num2 = _Bytes + 35 /*0x23*/;
-        if (num2 <= _Bytes)
+        uint paddedBytes = _Bytes + 35 /*0x23*/;
+        if (paddedBytes <= _Bytes)
         {
             ThrowBadArrayNewLength();
         }
-        uint num1 = (uint)@new(num2);
+        uint rawAddress = (uint)@new(paddedBytes);
         // A zero raw address would make the aligned result and the stored back pointer
         // meaningless, so it is rejected instead of being used.
-        if (num1 == 0)
+        if (rawAddress == 0)
         {
             _invalid_parameter_noinfo_noreturn();
         }
         // Rounds up to the next 32-byte boundary, which leaves 4 to 35 spare bytes below the
         // result. The slot just below the result stores the raw address. For example, a raw block
         // at 1000 gives (1000 + 35) & ~31 = 1024, and 1000 is kept at 1020.
-        void* result = (void*)((num1 + 35) & 4294967264u);
-        *(uint*)((nint)result - 4) = num1;
+        void* result = (void*)((rawAddress + 35) & 4294967264u);
+        *(uint*)((nint)result - 4) = rawAddress;
         return result;
     }
     internal unsafe static void* Allocate(uint _Bytes)
@@ -116,10 +116,10 @@ internal partial class Module1
     {
         if (*(uint*)((nint)p + 20) >= 16u)
         {
-            sbyte* pointer1 = *(sbyte**)p;
+            sbyte* buffer = *(sbyte**)p;
             DestroyNarrowCharPointer((sbyte**)p);
-            uint num1 = *(uint*)((nint)p + 20) + 1;
-            Deallocate((void*)pointer1, num1);
+            uint bytes = *(uint*)((nint)p + 20) + 1;
+            Deallocate((void*)buffer, bytes);
         }
         *(int*)((nint)p + 16) = 0;
         *(int*)((nint)p + 20) = 15;
@@ -154,23 +154,23 @@ internal partial class Module1
     internal unsafe static MetaWebEx.IAudioCore GetAudioCore(AudioCoreHandle* p)
     {
         System.IntPtr handlePointer = new System.IntPtr(*(void**)p);
-        System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)handlePointer;
-        return (MetaWebEx.IAudioCore)gCHandle.Target;
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePointer;
+        return (MetaWebEx.IAudioCore)handle.Target;
     }
     [System.Security.SecuritySafeCriticalAttribute()]
     internal unsafe static MetaWebEx.IAudioCore GetAudioCoreConst(AudioCoreHandle* p)
     {
         System.IntPtr handlePointer = new System.IntPtr(*(void**)p);
-        System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)handlePointer;
-        return (MetaWebEx.IAudioCore)gCHandle.Target;
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePointer;
+        return (MetaWebEx.IAudioCore)handle.Target;
     }
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Security.SecurityCriticalAttribute()]
     internal unsafe static AudioCoreHandle* AssignAudioCore(AudioCoreHandle* p, MetaWebEx.IAudioCore t)
     {
         System.IntPtr handlePointer = new System.IntPtr(*(void**)p);
-        System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)handlePointer;
-        gCHandle.Target = t;
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePointer;
+        handle.Target = t;
         return p;
     }
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -178,8 +178,8 @@ internal partial class Module1
     internal unsafe static void FreeAudioCoreHandle(AudioCoreHandle* p)
     {
         System.IntPtr handlePointer = new System.IntPtr(*(void**)p);
-        System.Runtime.InteropServices.GCHandle gCHandle = (System.Runtime.InteropServices.GCHandle)handlePointer;
-        gCHandle.Free();
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePointer;
+        handle.Free();
         *(void**)p = null;
     }
     /// <summary>

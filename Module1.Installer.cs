@@ -53,21 +53,21 @@ internal partial class Module1
 
 	internal unsafe static long Write(boost.iostreams.StreamHolderDevice* a, sbyte* s, long n)
 	{
-		long num = 0L;
+		long written = 0L;
 		// Writes until n bytes are accepted; a -1 from the device stops the loop, and the count
 		// written so far is returned, so a short count means failure.
-		while (num < n)
+		while (written < n)
 		{
-			boost.StreamHolderSharedPtr* ptr = *(boost.StreamHolderSharedPtr**)a;
-			std.StreamHolder* value = Module1.GetStreamHolder(ptr);
-			long num2 = Module1.Write((std.IOStream*)((byte*)value + 24), s + num, n - num);
-			if (num2 == -1L)
+			boost.StreamHolderSharedPtr* sharedHolder = *(boost.StreamHolderSharedPtr**)a;
+			std.StreamHolder* holder = Module1.GetStreamHolder(sharedHolder);
+			long count = Module1.Write((std.IOStream*)((byte*)holder + 24), s + written, n - written);
+			if (count == -1L)
 			{
 				break;
 			}
-			num += num2;
+			written += count;
 		}
-		return num;
+		return written;
 	}
 
 	internal unsafe static long Write(boost.iostreams.detail.StreamBufferWrapper* a, sbyte* s, long n)
@@ -84,7 +84,7 @@ internal partial class Module1
 	internal unsafe static void ReplaceConsumed(boost.iostreams.detail.StringSource* a, std.NarrowStringValue* s)
 	{
 		std.NarrowStringValue* target = (std.NarrowStringValue*)((byte*)a + 4);
-		uint num = (uint)(*(long*)((byte*)a + 32));
+		uint position = (uint)(*(long*)((byte*)a + 32));
 		uint size = *(uint*)((byte*)s + 16);
 		sbyte* _Ptr = (sbyte*)s;
 		// A capacity of 16 or more means the characters live in a heap buffer pointed to by the
@@ -93,7 +93,7 @@ internal partial class Module1
 		{
 			_Ptr = *(sbyte**)s;
 		}
-		Module1.Replace(target, 0u, num, _Ptr, size);
+		Module1.Replace(target, 0u, position, _Ptr, size);
 		*(long*)((byte*)a + 32) = 0L;
 		return;
 	}
@@ -180,19 +180,19 @@ internal partial class Module1
 
 	internal unsafe static long Write(boost.iostreams.IOStreamDevice* a, sbyte* s, long n)
 	{
-		long num = 0L;
-		while (num < n)
+		long written = 0L;
+		while (written < n)
 		{
-			boost.iostreams.detail.IOStreamWrapper* ptr = *(boost.iostreams.detail.IOStreamWrapper**)a;
-			boost.iostreams.detail.IOStreamWrapper* device = Module1.Unwrap(ptr);
-			long num2 = Module1.Write((std.IOStream*)device, s + num, n - num);
-			if (num2 == -1L)
+			boost.iostreams.detail.IOStreamWrapper* wrapper = *(boost.iostreams.detail.IOStreamWrapper**)a;
+			boost.iostreams.detail.IOStreamWrapper* device = Module1.Unwrap(wrapper);
+			long count = Module1.Write((std.IOStream*)device, s + written, n - written);
+			if (count == -1L)
 			{
 				break;
 			}
-			num += num2;
+			written += count;
 		}
-		return num;
+		return written;
 	}
 
 	internal unsafe static std.StreamBuffer* Unwrap(std.StreamBuffer* t)
@@ -326,19 +326,19 @@ internal partial class Module1
 
 	internal unsafe static void TidySubMatchVector(std.SubMatchVector* a)
 	{
-		boost.SubMatch** ptr = (boost.SubMatch**)a;
-		boost.SubMatch** ptr2 = (boost.SubMatch**)((byte*)a + 4);
-		boost.SubMatch** ptr3 = (boost.SubMatch**)((byte*)a + 8);
-		if (*ptr != null)
+		boost.SubMatch** first = (boost.SubMatch**)a;
+		boost.SubMatch** last = (boost.SubMatch**)((byte*)a + 4);
+		boost.SubMatch** end = (boost.SubMatch**)((byte*)a + 8);
+		if (*first != null)
 		{
-			Module1.DestroySubMatchRange(*ptr, *ptr2, (std.SubMatchAllocator*)a);
+			Module1.DestroySubMatchRange(*first, *last, (std.SubMatchAllocator*)a);
 			// Capacity is measured in 12-byte entries, and the same byte size is passed to the
 			// release call; the three pointers are nulled so a second call finds nothing to free.
-			uint size = (uint)(((byte*)*ptr3 - (byte*)*ptr) / 12);
-			Module1.delete((void*)*ptr, size * 12u);
-			*ptr = null;
-			*ptr2 = null;
-			*ptr3 = null;
+			uint size = (uint)(((byte*)*end - (byte*)*first) / 12);
+			Module1.delete((void*)*first, size * 12u);
+			*first = null;
+			*last = null;
+			*end = null;
 		}
 	}
 
@@ -379,18 +379,18 @@ internal partial class Module1
 
 	internal unsafe static void TidyRecursionVector(std.RecursionInfoVector* a)
 	{
-		boost.re_detail_107400.RecursionInfo** ptr = (boost.re_detail_107400.RecursionInfo**)a;
-		boost.re_detail_107400.RecursionInfo** ptr2 = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 4);
-		boost.re_detail_107400.RecursionInfo** ptr3 = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 8);
-		if (*ptr != null)
+		boost.re_detail_107400.RecursionInfo** first = (boost.re_detail_107400.RecursionInfo**)a;
+		boost.re_detail_107400.RecursionInfo** last = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 4);
+		boost.re_detail_107400.RecursionInfo** end = (boost.re_detail_107400.RecursionInfo**)((byte*)a + 8);
+		if (*first != null)
 		{
-			Module1.DestroyRecursionRange(*ptr, *ptr2, (std.RecursionInfoAllocator*)a);
+			Module1.DestroyRecursionRange(*first, *last, (std.RecursionInfoAllocator*)a);
 			// The element size here is 60 bytes, matching the step used in DestroyRecursionRange.
-			uint count = (uint)(((byte*)*ptr3 - (byte*)*ptr) / 60);
-			Module1.delete((void*)*ptr, count * 60u);
-			*ptr = null;
-			*ptr2 = null;
-			*ptr3 = null;
+			uint count = (uint)(((byte*)*end - (byte*)*first) / 60);
+			Module1.delete((void*)*first, count * 60u);
+			*first = null;
+			*last = null;
+			*end = null;
 		}
 	}
   
@@ -406,14 +406,14 @@ internal partial class Module1
 
 	internal unsafe static void ClearTree(std.Tree* a)
 	{
-		std.TreeValue* ptr = (std.TreeValue*)a;
-		std.TreeNode* head = *(std.TreeNode**)ptr;
+		std.TreeValue* tree = (std.TreeValue*)a;
+		std.TreeNode* head = *(std.TreeNode**)tree;
 		std.TreeNode* node = *(std.TreeNode**)((byte*)head + 4);
 		// The byte at offset 13 marks the sentinel head; erasing stops there, then the head is
 		// linked to itself and the size is set to 0, which leaves an empty tree.
 		while (*(sbyte*)((byte*)node + 13) == 0)
 		{
-			Module1.EraseTree(ptr, (std.TreeNodeAllocator*)a, *(std.TreeNode**)((byte*)node + 8));
+			Module1.EraseTree(tree, (std.TreeNodeAllocator*)a, *(std.TreeNode**)((byte*)node + 8));
 			std.TreeNode* erased = node;
 			node = *(std.TreeNode**)node;
 			Module1.FreeTreeNode((std.TreeNodeAllocator*)a, erased);
@@ -421,15 +421,15 @@ internal partial class Module1
 		*(std.TreeNode**)((byte*)head + 4) = head;
 		*(std.TreeNode**)head = head;
 		*(std.TreeNode**)((byte*)head + 8) = head;
-		*(int*)((byte*)ptr + 4) = 0;
+		*(int*)((byte*)tree + 4) = 0;
 	}
 
 	internal unsafe static void ClearCharVector(std.WideCharVector* a)
 	{
-		char** ptr = (char**)a;
-		char** ptr2 = (char**)((byte*)a + 4);
-		Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
-		*ptr2 = *ptr;
+		char** first = (char**)a;
+		char** last = (char**)((byte*)a + 4);
+		Module1.DestroyRange(*first, *last, (std.WideCharAllocator*)a);
+		*last = *first;
 	}
 
 	internal unsafe static void DestroyElements(std.WideCharVector* a, char* _First, char* _Last)
@@ -464,20 +464,20 @@ internal partial class Module1
 
 	internal unsafe static void ChangeArray(std.WideCharVector* a, char* _Newvec, uint _Newsize, uint _Newcapacity)
 	{
-		char** ptr = (char**)a;
-		char** ptr2 = (char**)((byte*)a + 4);
-		char** ptr3 = (char**)((byte*)a + 8);
-		if (*ptr != null)
+		char** first = (char**)a;
+		char** last = (char**)((byte*)a + 4);
+		char** end = (char**)((byte*)a + 8);
+		if (*first != null)
 		{
-			Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
-			uint num = (uint)(*ptr3 - *ptr);
+			Module1.DestroyRange(*first, *last, (std.WideCharAllocator*)a);
+			uint capacity = (uint)(*end - *first);
 			// Capacity is counted in 2-byte characters, so the byte count passed to the release
 			// call is doubled.
-			Module1.delete((void*)*ptr, num * 2u);
+			Module1.delete((void*)*first, capacity * 2u);
 		}
-		*ptr = _Newvec;
-		*ptr2 = _Newvec + _Newsize;
-		*ptr3 = _Newvec + _Newcapacity;
+		*first = _Newvec;
+		*last = _Newvec + _Newsize;
+		*end = _Newvec + _Newcapacity;
 	}
 
 	internal unsafe static char* UninitializedMove(char* _First, char* _Last, char* _Dest, std.WideCharAllocator* _Al)
@@ -515,9 +515,9 @@ internal partial class Module1
 	internal unsafe static char* CopyMemmove(char* _First, char* _Last, char* _Dest)
 	{
 		// The byte difference lets overlapping ranges be moved with memmove.
-		uint num = (uint)((byte*)_Last - (byte*)_First);
-		Module1.memmove((void*)_Dest, (void*)_First, num);
-		return (char*)((byte*)_Dest + num);
+		uint bytes = (uint)((byte*)_Last - (byte*)_First);
+		Module1.memmove((void*)_Dest, (void*)_First, bytes);
+		return (char*)((byte*)_Dest + bytes);
 	}
 
 	internal unsafe static void DestroyNodePointer(std.TreeNode** _Obj)
@@ -606,25 +606,25 @@ internal partial class Module1
     internal unsafe static int SetStringValue(ATL.CRegKey* a, char* pszValueName, char* pszValue, uint dwType)
     {
         int result;
-        int num;
-		if (pszValue!=null) { num=1;}
-			else { num=0; }
+        int hasValue;
+		if (pszValue!=null) { hasValue=1;}
+			else { hasValue=0; }
 		// A null value string is refused before the registry call and returns 13 instead of
 		// writing an empty value.
-		if(num==0){result=13; }
+		if(hasValue==0){result=13; }
 		else
 		{
-			char* ptr = pszValue;
+			char* end = pszValue;
 			// Scans for the null terminator one wide character at a time; the pointer difference
 			// is therefore in characters, not bytes.
-			while (*(short*)ptr != 0)
+			while (*(short*)end != 0)
 			{
-				ptr = (ptr) + 1;
+				end = (end) + 1;
 			}
-			uint num2 = (uint)(ptr - pszValue);
+			uint length = (uint)(end - pszValue);
 			// Length is passed in bytes and counts the terminating null, so "ab" is sent as 3
 			// chars * 2 = 6 bytes; dropping the +1 would store the value without its terminator.
-			result = Module1.RegSetValueExW(*(int*)a, pszValueName, 0u, dwType, (byte*)pszValue, (num2 + 1u) * 2u);
+			result = Module1.RegSetValueExW(*(int*)a, pszValueName, 0u, dwType, (byte*)pszValue, (length + 1u) * 2u);
 		}
         return result;
     }
@@ -655,8 +655,8 @@ internal partial class Module1
 
 	internal unsafe static void DestroyTree(std.TreeContainer* a)
 	{
-		std.TreeValue* ptr = (std.TreeValue*)a;
-		Module1.TidyTree(ptr, (std.TreeNodeAllocator*)a);
+		std.TreeValue* tree = (std.TreeValue*)a;
+		Module1.TidyTree(tree, (std.TreeNodeAllocator*)a);
 	}
 
 	internal unsafe static int Stop(CProcessExecuter* a, [MarshalAs(UnmanagedType.U1)] bool bMarkStopped)
@@ -692,17 +692,17 @@ internal partial class Module1
 
 	internal unsafe static void TidyCharVector(std.WideCharVector* a)
 	{
-		char** ptr = (char**)a;
-		char** ptr2 = (char**)((byte*)a + 4);
-		char** ptr3 = (char**)((byte*)a + 8);
-		if (*ptr != null)
+		char** first = (char**)a;
+		char** last = (char**)((byte*)a + 4);
+		char** end = (char**)((byte*)a + 8);
+		if (*first != null)
 		{
-			Module1.DestroyRange(*ptr, *ptr2, (std.WideCharAllocator*)a);
-			uint num = (uint)(*ptr3 - *ptr);
-			Module1.delete((void*)*ptr, num * 2u);
-			*ptr = null;
-			*ptr2 = null;
-			*ptr3 = null;
+			Module1.DestroyRange(*first, *last, (std.WideCharAllocator*)a);
+			uint capacity = (uint)(*end - *first);
+			Module1.delete((void*)*first, capacity * 2u);
+			*first = null;
+			*last = null;
+			*end = null;
 		}
 	}
 

@@ -54,24 +54,24 @@ internal partial class Module1
     {
         // The count is read once, before any list is refreshed. The same value is given to every
         // refresh and to cex at the end, so all lists work from one snapshot.
-        int num = CountEntries(*(int*)((nint)p + 2584L));
+        int count = CountEntries(*(int*)((nint)p + 2584L));
         if (bAutomatic != 0)
         {
-            int item = *(int*)((nint)p + 2584L);
-            SetItemCountEx((CListCtrl*)((nint)p + 2080L), CountAutomaticEntries(item, num), 3);
+            int entries = *(int*)((nint)p + 2584L);
+            SetItemCountEx((CListCtrl*)((nint)p + 2080L), CountAutomaticEntries(entries, count), 3);
             RedrawList(p, (CListCtrl*)((nint)p + 2080L));
         }
         if (bManual != 0)
         {
-            int item = *(int*)((nint)p + 2584L);
-            SetItemCountEx((CListCtrl*)((nint)p + 1440L), CountManualEntries(item, num), 3);
+            int entries = *(int*)((nint)p + 2584L);
+            SetItemCountEx((CListCtrl*)((nint)p + 1440L), CountManualEntries(entries, count), 3);
             RedrawList(p, (CListCtrl*)((nint)p + 1440L));
         }
         // This list is refreshed on every call, whatever the two flags say.
-        int item2 = *(int*)((nint)p + 2584L);
-        SetItemCountEx((CListCtrl*)((nint)p + 544L), CountAllEntries(item2, num), 3);
+        int allEntries = *(int*)((nint)p + 2584L);
+        SetItemCountEx((CListCtrl*)((nint)p + 544L), CountAllEntries(allEntries, count), 3);
         RedrawList(p, (CListCtrl*)((nint)p + 544L));
-        cex(*(int*)((nint)p + 2584L), num);
+        cex(*(int*)((nint)p + 2584L), count);
     }
 
     internal unsafe static void RedrawList(CNegativeFilterDlg* p, CListCtrl* ctrlList)
@@ -110,10 +110,10 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int GetNextSelectedItem(CListCtrl* p, __POSITION** pos)
     {
-        uint num = unchecked((uint)(*(int*)pos - 1));
-        int result = unchecked((int)num);
+        uint item = unchecked((uint)(*(int*)pos - 1));
+        int result = unchecked((int)item);
         HWND__* hWnd = (HWND__*)(*(int*)((nint)p + 32L));
-        *(int*)pos = SendMessageW(hWnd, 4108u, num, 2) + 1;
+        *(int*)pos = SendMessageW(hWnd, 4108u, item, 2) + 1;
         return result;
     }
 
@@ -160,8 +160,8 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void FreeStringListNode(std.StringListAllocator* _Al, std.StringListNode* _Ptr)
     {
-        ATL.CString* ptr = (ATL.CString*)((nint)_Ptr + 8L);
-        DestroyCString((ATL.CString*)ptr);
+        ATL.CString* text = (ATL.CString*)((nint)_Ptr + 8L);
+        DestroyCString((ATL.CString*)text);
         DestroyNodePointer((std.StringListNode**)(void*)_Ptr);
         DestroyNodePointer((std.StringListNode**)(void*)((nint)_Ptr + 4L));
         delete(_Ptr, 12u);
@@ -194,19 +194,19 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool IsHigherQuality(h.MoAutomaticFileQualityInfo* item1, h.MoAutomaticFileQualityInfo* item2)
     {
-        byte b = *(byte*)((nint)item1 + 16L);
+        byte flagged1 = *(byte*)((nint)item1 + 16L);
         checked
         {
             bool result;
-            if (b != 0)
+            if (flagged1 != 0)
             {
-                byte b2 = *(byte*)((nint)item2 + 16L);
-                result = (b2 != 0 && *(double*)((nint)item1 + 8L) > *(double*)((nint)item2 + 8L));
+                byte flagged2 = *(byte*)((nint)item2 + 16L);
+                result = (flagged2 != 0 && *(double*)((nint)item1 + 8L) > *(double*)((nint)item2 + 8L));
             }
             else
             {
-                byte b2 = *(byte*)((nint)item2 + 16L);
-                result = (b2 != 0 || *(long*)((nint)item1) > *(long*)((nint)item2));
+                byte flagged2 = *(byte*)((nint)item2 + 16L);
+                result = (flagged2 != 0 || *(long*)((nint)item1) > *(long*)((nint)item2));
             }
             return result;
         }
@@ -220,8 +220,8 @@ internal partial class Module1
     {
         *(long*)p = mediaFile.QualityScore;
         *(double*)((nint)p + 8L) = mediaFile.AutoloadResultRating;
-        byte b = (mediaFile.SourceType == TormeraItems.SourceType.MusicVideoStream) ? ((byte)1) : ((byte)0);
-        *(byte*)((nint)p + 16L) = b;
+        byte isMusicVideo = (mediaFile.SourceType == TormeraItems.SourceType.MusicVideoStream) ? ((byte)1) : ((byte)0);
+        *(byte*)((nint)p + 16L) = isMusicVideo;
         return p;
     }
 
@@ -610,10 +610,10 @@ internal partial class Module1
     {
         if (GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds <= 0)
         {
-            int num = GetMediaLength(GetCurrentFilePath(p));
-            if (num > 0)
+            int seconds = GetMediaLength(GetCurrentFilePath(p));
+            if (seconds > 0)
             {
-                GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds = num * 1000;
+                GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds = seconds * 1000;
             }
         }
         return GetItemData((ItemDataHandle*)((nint)p + 8L)).songLengthInMilliseconds;
