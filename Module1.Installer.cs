@@ -825,8 +825,8 @@ internal partial class Module1
 		*(int*)a = AfxIsModuleDll();
 		HINSTANCE__* value = AfxGetInstanceHandleHelper();
 		*(HINSTANCE__**)((byte*)a + 4) = value;
-		// The internal DLL main is called only when the module is a DLL; DestroyPostDllMain uses the same test so
-		// attach and detach stay paired.
+		// The internal DLL main is called only when the module is a DLL; DestroyPostDllMain uses the
+		// same test so attach and detach stay paired.
 		if (*(int*)a != 0)
 		{
 			InternalDllMain(value, 1u, 0);

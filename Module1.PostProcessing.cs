@@ -39,7 +39,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Counterpart of StartTimer: kills the recorded timer and clears the id so StartTimer can start it again.
+    /// Counterpart of StartTimer: kills the recorded timer and clears the id so StartTimer can start
+    /// it again.
     /// </summary>
     internal unsafe static void StopTimer(CNegativeFilterDlg* p)
     {

@@ -20,7 +20,7 @@ public struct CMovieNameQuality
     public enum EType { }
 }
 
-// Handle slots (a GCHandle in 4 bytes): bb item data, dw filter, ok job, be source URL tag, bd metadata.
+// Handle slots (a GCHandle in 4 bytes): the item data, filter, job, source URL tag and metadata.
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ItemDataHandle { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct MetadataHandle { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct SourceUrlTagHandle { }

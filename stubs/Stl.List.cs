@@ -1,7 +1,8 @@
 // Stand-in for the C++ standard library and boost types the post-processing items use: a list of
-// strings (std.StringList, its 12-byte node std.StringListNode with the string at +8, its allocator std.StringListAllocator), a boost
-// shared pointer (boost.SharedPtr: object at +0, shared count at +4), a shared count body
-// (boost.detail.SharedCountBody) and type_info, as native layouts; TidyStringList empties and frees a list.
+// strings (std.StringList, its 12-byte node std.StringListNode with the string at +8, its allocator
+// std.StringListAllocator), a boost shared pointer (boost.SharedPtr: object at +0, shared count at
+// +4), a shared count body (boost.detail.SharedCountBody) and type_info, as native layouts;
+// TidyStringList empties and frees a list.
 using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct type_info { }
