@@ -26,7 +26,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void AdjustManuallyVectorAligned(void** _Ptr, uint* _Bytes)
     {
-        *_Bytes = *_Bytes + 35 /*0x23*/;
+        *_Bytes = *_Bytes + 35;
         uint* alignedPointer = (uint*)*_Ptr;
         uint containerAddress = alignedPointer[-1];
         uint backShift = (uint)*_Ptr - containerAddress;
@@ -66,7 +66,7 @@ internal partial class Module1
         // The request is padded by 35 bytes: 31 for the worst-case shift to a 32-byte boundary
         // plus 4 for the stored raw address. If the addition wraps around, the sum is not larger
         // than the request, so that case is rejected as a bad length.
-        uint paddedBytes = _Bytes + 35 /*0x23*/;
+        uint paddedBytes = _Bytes + 35;
         if (paddedBytes <= _Bytes)
         {
             ThrowBadArrayNewLength();
