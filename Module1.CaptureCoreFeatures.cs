@@ -168,10 +168,10 @@ internal unsafe partial class Module1
         if (AccessMetaWebEx((MetaWebExHandle*)((byte*)p + 12)) != null)
         {
             tags = new SessionTags();
-            tags.Artist = new string(GetCStringText((ATL.CString*)artist));
-            tags.Album = new string(GetCStringText((ATL.CString*)album));
+            tags.Artist = new string(GetCStringText(artist));
+            tags.Album = new string(GetCStringText(album));
             tags.Year = year;
-            tags.Genre = new string(GetCStringText((ATL.CString*)genre));
+            tags.Genre = new string(GetCStringText(genre));
             tags.TrackNumber = trackNumber;
             tags.AutoIncrementTrackNumber = autoIncrementTrackNumber;
             ((IStreamRecorderFeature)GetMetaWebEx((MetaWebExHandle*)((byte*)p + 12)).StreamRecorderWithTaggingFeature).SetSessionTags(tags);
@@ -411,7 +411,7 @@ internal unsafe partial class Module1
 
     internal static void DestroyVector(std.HandleVector* p)
     {
-        TidyHandleVector((std.HandleVector*)p);
+        TidyHandleVector(p);
     }
 
     internal static void bcp(std.ff* p)

@@ -162,7 +162,7 @@ internal partial class Module1
     internal unsafe static void FreeStringListNode(std.StringListAllocator* _Al, std.StringListNode* _Ptr)
     {
         ATL.CString* text = (ATL.CString*)((nint)_Ptr + 8L);
-        DestroyCString((ATL.CString*)text);
+        DestroyCString(text);
         DestroyNodePointer((std.StringListNode**)(void*)_Ptr);
         DestroyNodePointer((std.StringListNode**)(void*)((nint)_Ptr + 4L));
         delete(_Ptr, 12u);
